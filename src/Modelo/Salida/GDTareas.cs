@@ -1,0 +1,241 @@
+using SQLite;
+using MelmeVel.Clases;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+
+namespace MelmeVel.Modelo.Salida
+{
+    class GDTareas
+    {
+        [PrimaryKey, AutoIncrement]
+        public int idGD { get; set; }
+        public string EMPRESA { get; set; }
+        public int CODTAR { get; set; }
+        public String URI { get; set; }
+        public Double LATITUD { get; set; }
+        public Double LONGITUD { get; set; }
+        public String FECHA { get; set; }
+        public String DIRECCION1 { get; set; }
+        public String DIRECCION2 { get; set; }
+        public String DIRECCION3 { get; set; }
+        public String CLASE { get; set; }
+        public String DESCRIPCION { get; set; }
+        public Boolean PROCESADO { get; set; }
+        public String ClaveAmazon { get; set; }
+        public Boolean SubidoWeb { get; set; }
+
+        public GDTareas() { }
+
+
+        public GDTareas GetGD(int idGD)
+        {
+            var _usuario = new GDTareas();
+
+            var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
+            {
+                BusyTimeout = new TimeSpan(0, 0, 3)
+            };
+
+            _usuario = db.Get<GDTareas>(idGD);
+            db.Close();
+
+            return _usuario;
+        }
+
+        public  async Task<bool> InsertarDatos(GDTareas Datos)
+        {
+            try
+            {
+                var db = new SQLiteConnection(@ShComandos.GetRuta(), true)
+                {
+                    BusyTimeout = new TimeSpan(0, 0, 3)
+                };
+
+                int aux = db.Insert(Datos);
+                db.Close();
+                if (aux > 0)
+                {
+                    idGD = Datos.idGD;
+                    await ProcesarImagenesNoSubidas();
+                    return true;
+                }
+                return false;
+            }
+            catch (SQLiteException)
+            {
+                return false;
+            }
+        }
+
+        public async Task<bool> ProcesarImagenesNoSubidas()
+        {
+            var gd = new GDTareas();
+            List<GDTareas> lista = new List<GDTareas>();
+            try {
+                lista = await gd.GetAllSinSubir(ShUtils.GetEmpresaActual());
+                if(lista != null)
+                {
+                    foreach (var cgd in lista)
+                    {
+                        AmazonWs.SubirS3(cgd.URI, cgd.idGD, cgd.ClaveAmazon);
+                    }
+                }
+            }catch(Exception ex)
+            {
+                ShUtils.GenerarError(ex, 1);
+
+            }
+            
+            return true;
+        }
+
+        public bool Delete(int idGD)
+        {
+            var db = new SQLiteConnection(@ShComandos.GetRuta(), true)
+            {
+                BusyTimeout = new TimeSpan(0, 0, 3)
+            };
+            int i = db.Delete<GDTareas>(idGD);
+            db.Close();
+            return i != 0;
+        }
+
+        public bool Update(GDTareas Datos)
+        {
+            var db = new SQLiteConnection(@ShComandos.GetRuta(), true)
+            {
+                BusyTimeout = new TimeSpan(0, 0, 3)
+            };
+            int i = db.Update(Datos);
+            db.Close();
+            return i != 0;
+        }
+
+        public async Task<bool> ExisteGD(string Empresa)
+        {
+            try
+            {
+                var db = new SQLiteAsyncConnection(@ShComandos.GetRuta(), true);
+                int aux = await db.ExecuteScalarAsync<int>("SELECT Count(*) FROM GDTareas WHERE EMPRESA=?", Empresa);
+                db.CloseAsync();
+                return aux > 0;
+            }
+            catch (SQLiteException)
+            {
+                return false;
+            }
+        }
+
+        public async Task<List<GDTareas>> GetAll(string Empresa)
+        {
+            var _usuario = new GDTareas();
+
+            try
+            {
+                var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
+                {
+                    BusyTimeout = new TimeSpan(0, 0, 3)
+                };
+
+                TableQuery<GDTareas> aux = db.Table<GDTareas>();
+                List<GDTareas> aux2 = new List<GDTareas>();
+
+                foreach (var x in aux)
+                {
+                    if (x.EMPRESA == Empresa)
+                    {
+                        var _auxGd = new GDTareas();
+                        aux2.Add(x);
+                    }
+                }
+                db.Close();
+                return aux2;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        public string[] GetAllTable(string Empresa)
+        {
+            var _usuario = new GDTareas();
+
+            try
+            {
+                var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
+                {
+                    BusyTimeout = new TimeSpan(0, 0, 3)
+                };
+
+                TableQuery<GDTareas> aux = db.Table<GDTareas>();
+                string[] auxUsuarios = new string[aux.Count()];
+
+                int i = 0;
+                foreach (var x in aux)
+                {
+                    if (x.EMPRESA == Empresa)
+                    {
+                        auxUsuarios[i] = x.idGD.ToString() + "-" + x.URI;
+                        i++;
+                    }
+                }
+                db.Close();
+                return auxUsuarios;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        public List<GDTareas> GetGDAsociados(int codigotarea, string Empresa)
+        {
+            var _usuario = new GDTareas();
+
+            var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
+            {
+                BusyTimeout = new TimeSpan(0, 0, 3)
+            };
+
+            List<GDTareas> maa = db.Query<GDTareas>("SELECT * FROM GDTareas where CODTAR=" + codigotarea.ToString() + " AND EMPRESA=?", Empresa);
+            db.Close();
+
+            return maa;
+        }
+
+        internal async Task<List<GDTareas>> GetAllSinSubir(string Empresa)
+        {
+            var _usuario = new GDTareas();
+
+            try
+            {
+                var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
+                {
+                    BusyTimeout = new TimeSpan(0, 0, 3)
+                };
+
+                TableQuery<GDTareas> aux = db.Table<GDTareas>();
+                List<GDTareas> aux2 = new List<GDTareas>();
+
+                foreach (var x in aux)
+                {
+                    if (x.EMPRESA == Empresa && x.SubidoWeb == false)
+                    {
+                        var _auxGd = new GDTareas();
+                        aux2.Add(x);
+                    }
+                }
+                db.Close();
+                return aux2;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+    }
+}

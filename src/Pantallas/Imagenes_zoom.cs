@@ -1,0 +1,74 @@
+using Android.App;
+using Android.Content;
+using Android.Graphics;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using RestSharp;
+using System;
+using Xamarina.Android.Clases.BD;
+using Java.Net;
+using Java.IO;
+using MelmeVel.Clases.Negocios;
+
+namespace MelmeVel.Pantallas
+{
+    /// <summary>
+    /// Full-screen view of one image, using the path and the text passed in the extras by
+    /// Imagenes_Lista.
+    /// </summary>
+    [Activity(Label = "Imagenes_zoom")]
+    public class Imagenes_zoom : Activity
+    {
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            Android.Graphics.Bitmap bitmap;
+            ShUtils.QuitarBarraTitulo(this);
+
+            base.OnCreate(savedInstanceState);
+            var Path = Intent.GetStringExtra("Path");
+
+            // Create your application here
+            SetContentView(Resource.Layout.Imagenes_zoom);
+            ShUtils.ConfiguraTitulo(this, "Zoom");
+
+            var file = new Java.IO.File(Path);
+
+             // Decodes at full resolution with no downsampling; DecodeFile returns null when the
+             // path is missing or unreadable, and that leaves the image view empty.
+             bitmap = Android.Graphics.BitmapFactory.DecodeFile(Path);
+
+            var btSalirzz = FindViewById<ImageView>(Resource.Id.Imagenes_Zoom_Imagen);
+
+            btSalirzz.SetImageBitmap(bitmap);
+
+            var Titulovar = FindViewById<TextView>(Resource.Id.Imagenes_Zoom_Titulo);
+
+            Titulovar.Text = Intent.GetStringExtra("Titulo");
+
+            var Fechavar = FindViewById<TextView>(Resource.Id.Imagenes_Zoom_Fecha);
+
+            Fechavar.Text = Intent.GetStringExtra("Fecha");
+
+            var Transfervar = FindViewById<TextView>(Resource.Id.Imagenes_Zoom_Transferido);
+
+            Transfervar.Text = Intent.GetStringExtra("Transferido");
+
+            var btSalir = FindViewById<Button>(Resource.Id.Imagenes_Zoom_btContinuar);
+
+            btSalir.Click += Boton_Click;
+
+            // Clears only the local reference; the ImageView still holds the bitmap while it is on
+            // screen.
+            bitmap = null;
+
+        }
+
+        private void Boton_Click(object sender, EventArgs e)
+        {
+            Finish();
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Linq.Expressions;
+
+using Sqlite3DatabaseHandle = System.IntPtr;
+using Sqlite3Statement = System.IntPtr;
+
+
+namespace SQLite
+{
+    public class SQLiteException : System.Exception
+    {
+        public SQLiteException(int r,string message) : base(message)
+        {
+            Result = r;
+        }
+
+        public int Result { get; private set; }
+    }
+
+    [Flags]
+    public enum SQLiteOpenFlags
+    {
+        ReadOnly = 1, ReadWrite = 2, Create = 4, 
+        NoMutex = 0x8000, FullMutex = 0x10000,
+        SharedCache = 0x20000, PrivateCache = 0x40000,
+        ProtectionComplete = 0x00100000,
+        ProtectionCompleteUnlessOpen = 0x00200000,
+        ProtectionCompleteUntilFirstUserAuthentication = 0x00300000,
+        ProtectionNone = 0x00400000
+    }
+
+    [Flags]
+    public enum CreateFlags
+    {
+        None                =     0,
+        ImplicitPK          =     1,
+        ImplicitIndex       =     2,
+        AllImplicit         =     3,
+        
+        AutoIncPK           =     4
+    }
+}
