@@ -391,8 +391,8 @@ namespace MelmeVel
             {
                 // The configured app id is written to the log only when it differs from the
                 // template value.
-                if (GetString(Resource.Color.openbutton_firebase_app_id) != "YOUR_FIREBASE_APP_ID")
-                    ShUtils.GenerarInformacion("InicializarFirebase", 1, "Recurso " + GetString(Resource.Color.openbutton_firebase_app_id));
+                if (GetString(Resource.String.openbutton_firebase_app_id) != "YOUR_FIREBASE_APP_ID")
+                    ShUtils.GenerarInformacion("InicializarFirebase", 1, "Recurso " + GetString(Resource.String.openbutton_firebase_app_id));
                 Task.Run(() =>
                 {
                     // A new token is requested only when none is stored. These are blocking calls,
@@ -403,7 +403,7 @@ namespace MelmeVel
                         // The instance id is deleted before GetToken so that the token returned
                         // belongs to a new id.
                         instanceID.DeleteInstanceId();
-                        ShUtils.AlmacenarTokenPush(instanceID.GetToken(GetString(Resource.Color.gcmsenderid), "FCM"));
+                        ShUtils.AlmacenarTokenPush(instanceID.GetToken(GetString(Resource.String.gcmsenderid), "FCM"));
                     }
 
                     // The token is queued before pending data is sent, so it goes out in the same

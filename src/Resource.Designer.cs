@@ -171,6 +171,9 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f070008
 			public const int notification_material_background_media_default_color = 2131165192;
 			
+			// aapt resource value: 0x7f070020
+			public const int orange_claro_transparente_75 = 2131165216;
+			
 			// aapt resource value: 0x7f070009
 			public const int primary_text_default_material_dark = 2131165193;
 			
@@ -269,6 +272,12 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f020000
 			public const int aDetalle = 2130837504;
 			
+			// aapt resource value: 0x7f02006d
+			public const int apptheme_list_selector_holo_dark = 2130837613;
+			
+			// aapt resource value: 0x7f02006e
+			public const int azul_small = 2130837614;
+			
 			// aapt resource value: 0x7f020001
 			public const int bckfin = 2130837505;
 			
@@ -325,6 +334,15 @@ namespace MelmeVel {
 			
 			// aapt resource value: 0x7f020013
 			public const int Cabecera = 2130837523;
+			
+			// aapt resource value: 0x7f02006f
+			public const int Cancelado = 2130837615;
+			
+			// aapt resource value: 0x7f020070
+			public const int Cancelar = 2130837616;
+			
+			// aapt resource value: 0x7f020071
+			public const int carga = 2130837617;
 			
 			// aapt resource value: 0x7f020014
 			public const int common_full_open_on_phone = 2130837524;
@@ -383,17 +401,29 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f020026
 			public const int common_google_signin_btn_text_light_normal_background = 2130837542;
 			
+			// aapt resource value: 0x7f020072
+			public const int cumplimentado_99 = 2130837618;
+			
 			// aapt resource value: 0x7f020027
 			public const int CustomSelector = 2130837543;
 			
+			// aapt resource value: 0x7f020073
+			public const int descarga = 2130837619;
+			
 			// aapt resource value: 0x7f020028
 			public const int dialogo = 2130837544;
+			
+			// aapt resource value: 0x7f020074
+			public const int entrega_firmada_9 = 2130837620;
 			
 			// aapt resource value: 0x7f020029
 			public const int FEDER_OFERTA_COMPUTACION = 2130837545;
 			
 			// aapt resource value: 0x7f02002a
 			public const int finmapa = 2130837546;
+			
+			// aapt resource value: 0x7f020075
+			public const int flecha_arriba = 2130837621;
 			
 			// aapt resource value: 0x7f02002b
 			public const int googleg_disabled_color_18 = 2130837547;
@@ -406,6 +436,9 @@ namespace MelmeVel {
 			
 			// aapt resource value: 0x7f02002e
 			public const int Icon = 2130837550;
+			
+			// aapt resource value: 0x7f020076
+			public const int icono_aplicacion = 2130837622;
 			
 			// aapt resource value: 0x7f02002f
 			public const int iconodos = 2130837551;
@@ -427,6 +460,12 @@ namespace MelmeVel {
 			
 			// aapt resource value: 0x7f020035
 			public const int List_Selector = 2130837557;
+			
+			// aapt resource value: 0x7f020077
+			public const int Logo32 = 2130837623;
+			
+			// aapt resource value: 0x7f020078
+			public const int Logo48 = 2130837624;
 			
 			// aapt resource value: 0x7f020036
 			public const int Logo7681024 = 2130837558;
@@ -521,6 +560,9 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f020054
 			public const int mVisualizar = 2130837588;
 			
+			// aapt resource value: 0x7f020079
+			public const int naranja_small = 2130837625;
+			
 			// aapt resource value: 0x7f020055
 			public const int notification_action_background = 2130837589;
 			
@@ -566,8 +608,26 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f020061
 			public const int PantallaCarga = 2130837601;
 			
+			// aapt resource value: 0x7f02007a
+			public const int radio_yellow = 2130837626;
+			
+			// aapt resource value: 0x7f02007b
+			public const int recogido_99 = 2130837627;
+			
+			// aapt resource value: 0x7f02007c
+			public const int rojo = 2130837628;
+			
+			// aapt resource value: 0x7f02007d
+			public const int rojo_small = 2130837629;
+			
+			// aapt resource value: 0x7f02007e
+			public const int row_selected = 2130837630;
+			
 			// aapt resource value: 0x7f020062
 			public const int row_selected_background = 2130837602;
+			
+			// aapt resource value: 0x7f02007f
+			public const int select_option = 2130837631;
 			
 			// aapt resource value: 0x7f020063
 			public const int servicios = 2130837603;
@@ -584,11 +644,20 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f020067
 			public const int tfbackgroundblue = 2130837607;
 			
+			// aapt resource value: 0x7f020080
+			public const int TIENES_PENDIENTES_ENVIAR = 2130837632;
+			
+			// aapt resource value: 0x7f020081
+			public const int trafico_9 = 2130837633;
+			
 			// aapt resource value: 0x7f020068
 			public const int Transbordo = 2130837608;
 			
 			// aapt resource value: 0x7f020069
 			public const int Transferir = 2130837609;
+			
+			// aapt resource value: 0x7f020082
+			public const int verde_small = 2130837634;
 			
 			// aapt resource value: 0x7f02006a
 			public const int zoom = 2130837610;
@@ -603,8 +672,29 @@ namespace MelmeVel {
 		
 		public class Id {
 			
+			// aapt resource value: 0x7f0b00c4
+			public const int Atras = 2131427524;
+			
 			// aapt resource value: 0x7f0b0019
 			public const int BtActualizar = 2131427353;
+			
+			// aapt resource value: 0x7f0b00c5
+			public const int BtMovildataKmIni = 2131427525;
+			
+			// aapt resource value: 0x7f0b00c6
+			public const int BtnAceptar = 2131427526;
+			
+			// aapt resource value: 0x7f0b00c7
+			public const int BtnSolicitarVisita = 2131427527;
+			
+			// aapt resource value: 0x7f0b00c8
+			public const int CabeceraTitulo = 2131427528;
+			
+			// aapt resource value: 0x7f0b00c9
+			public const int CabeceraTxtKm = 2131427529;
+			
+			// aapt resource value: 0x7f0b00ca
+			public const int CancelBtn = 2131427530;
 			
 			// aapt resource value: 0x7f0b002b
 			public const int CodigoServicio = 2131427371;
@@ -614,6 +704,42 @@ namespace MelmeVel {
 			
 			// aapt resource value: 0x7f0b0033
 			public const int Detalle = 2131427379;
+			
+			// aapt resource value: 0x7f0b00cb
+			public const int DetalleIncidenciaTxtFEcha = 2131427531;
+			
+			// aapt resource value: 0x7f0b00cc
+			public const int DetalleIncidenciaTxtHora = 2131427532;
+			
+			// aapt resource value: 0x7f0b00cd
+			public const int DetalleIncidenciaTxtImporte = 2131427533;
+			
+			// aapt resource value: 0x7f0b00ce
+			public const int DetalleIncidenciaTxtObservaciones = 2131427534;
+			
+			// aapt resource value: 0x7f0b00cf
+			public const int DetalleIncidenciasSpinnerAsociadasA = 2131427535;
+			
+			// aapt resource value: 0x7f0b00d0
+			public const int DetalleIncidenciasSpinnerTiposIncidenciasa = 2131427536;
+			
+			// aapt resource value: 0x7f0b00d1
+			public const int DetalleIncidenciasbtCrearIncidencia = 2131427537;
+			
+			// aapt resource value: 0x7f0b00d2
+			public const int DetalleIncidenciasbtEditarIncidencia = 2131427538;
+			
+			// aapt resource value: 0x7f0b00d3
+			public const int DetalleIncidenciasbtEliminarIncidencia = 2131427539;
+			
+			// aapt resource value: 0x7f0b00d4
+			public const int DocControl_lblCodigoServicio = 2131427540;
+			
+			// aapt resource value: 0x7f0b00d5
+			public const int DocControl_lblCodigoTarea = 2131427541;
+			
+			// aapt resource value: 0x7f0b00d6
+			public const int DocControl_lblDatos = 2131427542;
 			
 			// aapt resource value: 0x7f0b005e
 			public const int EditMenuOculto = 2131427422;
@@ -632,6 +758,63 @@ namespace MelmeVel {
 			
 			// aapt resource value: 0x7f0b0020
 			public const int ImageTransbordo = 2131427360;
+			
+			// aapt resource value: 0x7f0b00d7
+			public const int Imagenes_Lista_ListView01 = 2131427543;
+			
+			// aapt resource value: 0x7f0b00d8
+			public const int Imagenes_Zoom_Fecha = 2131427544;
+			
+			// aapt resource value: 0x7f0b00d9
+			public const int Imagenes_Zoom_Imagen = 2131427545;
+			
+			// aapt resource value: 0x7f0b00da
+			public const int Imagenes_Zoom_Titulo = 2131427546;
+			
+			// aapt resource value: 0x7f0b00db
+			public const int Imagenes_Zoom_Transferido = 2131427547;
+			
+			// aapt resource value: 0x7f0b00dc
+			public const int Imagenes_Zoom_btContinuar = 2131427548;
+			
+			// aapt resource value: 0x7f0b00dd
+			public const int ImgZalsatec = 2131427549;
+			
+			// aapt resource value: 0x7f0b00de
+			public const int MensajeError = 2131427550;
+			
+			// aapt resource value: 0x7f0b00df
+			public const int MenuTareasChecking = 2131427551;
+			
+			// aapt resource value: 0x7f0b00e0
+			public const int MenuTareasDocControl = 2131427552;
+			
+			// aapt resource value: 0x7f0b00e1
+			public const int MenuTareasFin = 2131427553;
+			
+			// aapt resource value: 0x7f0b00e2
+			public const int MenuTareasIniciar = 2131427554;
+			
+			// aapt resource value: 0x7f0b00e3
+			public const int MenuTareasRetroceder = 2131427555;
+			
+			// aapt resource value: 0x7f0b00e4
+			public const int MenuTareasSalida = 2131427556;
+			
+			// aapt resource value: 0x7f0b00e5
+			public const int MenuTareasSetLLegada = 2131427557;
+			
+			// aapt resource value: 0x7f0b00e6
+			public const int Servicio_Derecha = 2131427558;
+			
+			// aapt resource value: 0x7f0b00e7
+			public const int Servicio_Izquierda = 2131427559;
+			
+			// aapt resource value: 0x7f0b00e8
+			public const int SincroActivity = 2131427560;
+			
+			// aapt resource value: 0x7f0b00e9
+			public const int SpinnerImpresora = 2131427561;
 			
 			// aapt resource value: 0x7f0b0021
 			public const int Text = 2131427361;
@@ -666,14 +849,35 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f0b0056
 			public const int TxtImporte = 2131427414;
 			
+			// aapt resource value: 0x7f0b00ea
+			public const int TxtMenuOculto = 2131427562;
+			
+			// aapt resource value: 0x7f0b00eb
+			public const int TxtMovil = 2131427563;
+			
 			// aapt resource value: 0x7f0b0057
 			public const int TxtObservaciones = 2131427415;
+			
+			// aapt resource value: 0x7f0b00ec
+			public const int TxtPassword = 2131427564;
 			
 			// aapt resource value: 0x7f0b005b
 			public const int TxtTelefono = 2131427419;
 			
 			// aapt resource value: 0x7f0b008b
 			public const int Txtkm = 2131427467;
+			
+			// aapt resource value: 0x7f0b00ed
+			public const int accioncalendario = 2131427565;
+			
+			// aapt resource value: 0x7f0b00ee
+			public const int accionfin = 2131427566;
+			
+			// aapt resource value: 0x7f0b00ef
+			public const int accioninicio = 2131427567;
+			
+			// aapt resource value: 0x7f0b00f0
+			public const int accionruta = 2131427568;
 			
 			// aapt resource value: 0x7f0b006f
 			public const int action0 = 2131427439;
@@ -714,6 +918,9 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f0b001c
 			public const int btCancelar = 2131427356;
 			
+			// aapt resource value: 0x7f0b00f1
+			public const int btDesbloqueo = 2131427569;
+			
 			// aapt resource value: 0x7f0b008f
 			public const int btDetalles = 2131427471;
 			
@@ -731,6 +938,9 @@ namespace MelmeVel {
 			
 			// aapt resource value: 0x7f0b003e
 			public const int btFoto = 2131427390;
+			
+			// aapt resource value: 0x7f0b00f2
+			public const int btFotografiar = 2131427570;
 			
 			// aapt resource value: 0x7f0b0090
 			public const int btImagenes = 2131427472;
@@ -759,17 +969,38 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f0b0092
 			public const int btRuta = 2131427474;
 			
+			// aapt resource value: 0x7f0b00f3
+			public const int btSeleccFoto = 2131427571;
+			
 			// aapt resource value: 0x7f0b0060
 			public const int btTareas = 2131427424;
 			
 			// aapt resource value: 0x7f0b0048
 			public const int btcerrar = 2131427400;
 			
+			// aapt resource value: 0x7f0b00f4
+			public const int btnImprimir = 2131427572;
+			
+			// aapt resource value: 0x7f0b00f5
+			public const int btnImprimirTxt = 2131427573;
+			
 			// aapt resource value: 0x7f0b005c
 			public const int btoAceptar = 2131427420;
 			
 			// aapt resource value: 0x7f0b0018
 			public const int btweb = 2131427352;
+			
+			// aapt resource value: 0x7f0b00f6
+			public const int buttonCancel = 2131427574;
+			
+			// aapt resource value: 0x7f0b00f7
+			public const int buttonSaveAndClose = 2131427575;
+			
+			// aapt resource value: 0x7f0b00f8
+			public const int buttonUPdate = 2131427576;
+			
+			// aapt resource value: 0x7f0b00f9
+			public const int buttoncancel = 2131427577;
 			
 			// aapt resource value: 0x7f0b002d
 			public const int cabeceraImpresora = 2131427373;
@@ -834,6 +1065,9 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f0b0010
 			public const int forever = 2131427344;
 			
+			// aapt resource value: 0x7f0b00fa
+			public const int form_container = 2131427578;
+			
 			// aapt resource value: 0x7f0b0096
 			public const int fragmentContainer = 2131427478;
 			
@@ -858,11 +1092,74 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f0b0008
 			public const int icon_only = 2131427336;
 			
+			// aapt resource value: 0x7f0b00fb
+			public const int imGpsActivo = 2131427579;
+			
 			// aapt resource value: 0x7f0b0014
 			public const int imageFeder = 2131427348;
 			
+			// aapt resource value: 0x7f0b00fc
+			public const int imageGps = 2131427580;
+			
+			// aapt resource value: 0x7f0b00fd
+			public const int imageMenuPrincipal = 2131427581;
+			
+			// aapt resource value: 0x7f0b00fe
+			public const int imageTransferir = 2131427582;
+			
 			// aapt resource value: 0x7f0b0015
 			public const int imageView1 = 2131427349;
+			
+			// aapt resource value: 0x7f0b00ff
+			public const int imageView2 = 2131427583;
+			
+			// aapt resource value: 0x7f0b0100
+			public const int imageViewGeneral = 2131427584;
+			
+			// aapt resource value: 0x7f0b0101
+			public const int imageViewGeneral1 = 2131427585;
+			
+			// aapt resource value: 0x7f0b0102
+			public const int imageViewGeneral2 = 2131427586;
+			
+			// aapt resource value: 0x7f0b0103
+			public const int imageViewGeneral3 = 2131427587;
+			
+			// aapt resource value: 0x7f0b0104
+			public const int imageViewIconoEstadoServicio = 2131427588;
+			
+			// aapt resource value: 0x7f0b0105
+			public const int imagenes_Lista_btAtras = 2131427589;
+			
+			// aapt resource value: 0x7f0b0106
+			public const int imagenes_Lista_btEditar = 2131427590;
+			
+			// aapt resource value: 0x7f0b0107
+			public const int imagenes_Lista_btEliminar = 2131427591;
+			
+			// aapt resource value: 0x7f0b0108
+			public const int imbTRuta = 2131427592;
+			
+			// aapt resource value: 0x7f0b0109
+			public const int imgDetalleTarea = 2131427593;
+			
+			// aapt resource value: 0x7f0b010a
+			public const int imgIncidencia = 2131427594;
+			
+			// aapt resource value: 0x7f0b010b
+			public const int imgRed = 2131427595;
+			
+			// aapt resource value: 0x7f0b010c
+			public const int imgTareaImagenes = 2131427596;
+			
+			// aapt resource value: 0x7f0b010d
+			public const int imgTransferenciaDatos = 2131427597;
+			
+			// aapt resource value: 0x7f0b010e
+			public const int imgTransmitir = 2131427598;
+			
+			// aapt resource value: 0x7f0b010f
+			public const int imgbTareaCambioEstado = 2131427599;
 			
 			// aapt resource value: 0x7f0b003b
 			public const int imgtitulod = 2131427387;
@@ -993,6 +1290,9 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f0b001d
 			public const int linearLayout2 = 2131427357;
 			
+			// aapt resource value: 0x7f0b0110
+			public const int listTareas = 2131427600;
+			
 			// aapt resource value: 0x7f0b003c
 			public const int listaimagenes = 2131427388;
 			
@@ -1005,6 +1305,9 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f0b008e
 			public const int listatareas = 2131427470;
 			
+			// aapt resource value: 0x7f0b0111
+			public const int listview = 2131427601;
+			
 			// aapt resource value: 0x7f0b0058
 			public const int llPrincipal = 2131427416;
 			
@@ -1013,6 +1316,33 @@ namespace MelmeVel {
 			
 			// aapt resource value: 0x7f0b0072
 			public const int media_actions = 2131427442;
+			
+			// aapt resource value: 0x7f0b0112
+			public const int menAcercaDe = 2131427602;
+			
+			// aapt resource value: 0x7f0b0113
+			public const int menActualizarEstado = 2131427603;
+			
+			// aapt resource value: 0x7f0b0114
+			public const int menActualizarServicios = 2131427604;
+			
+			// aapt resource value: 0x7f0b0115
+			public const int menSalir = 2131427605;
+			
+			// aapt resource value: 0x7f0b0116
+			public const int mnAceptarServicio = 2131427606;
+			
+			// aapt resource value: 0x7f0b0117
+			public const int mnActualizar = 2131427607;
+			
+			// aapt resource value: 0x7f0b0118
+			public const int mnCopiarRutaPublica = 2131427608;
+			
+			// aapt resource value: 0x7f0b0119
+			public const int mnEsBorrarTodosServicios = 2131427609;
+			
+			// aapt resource value: 0x7f0b011a
+			public const int mnRechazarServicio = 2131427610;
 			
 			// aapt resource value: 0x7f0b00a6
 			public const int nomenv1 = 2131427494;
@@ -1062,6 +1392,9 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f0b00a2
 			public const int referencia = 2131427490;
 			
+			// aapt resource value: 0x7f0b011b
+			public const int rejilla = 2131427611;
+			
 			// aapt resource value: 0x7f0b007b
 			public const int right_icon = 2131427451;
 			
@@ -1088,6 +1421,9 @@ namespace MelmeVel {
 			
 			// aapt resource value: 0x7f0b002e
 			public const int spinnerImpresora = 2131427374;
+			
+			// aapt resource value: 0x7f0b011c
+			public const int spinnerTiposGd = 2131427612;
 			
 			// aapt resource value: 0x7f0b0009
 			public const int standard = 2131427337;
@@ -1146,6 +1482,9 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f0b0077
 			public const int time = 2131427447;
 			
+			// aapt resource value: 0x7f0b011d
+			public const int timePicker = 2131427613;
+			
 			// aapt resource value: 0x7f0b0081
 			public const int timePicker1 = 2131427457;
 			
@@ -1158,8 +1497,20 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f0b0039
 			public const int transferir = 2131427385;
 			
+			// aapt resource value: 0x7f0b011e
+			public const int tvDescripProdesdor = 2131427614;
+			
 			// aapt resource value: 0x7f0b006a
 			public const int txtCaption = 2131427434;
+			
+			// aapt resource value: 0x7f0b011f
+			public const int txtLinea1 = 2131427615;
+			
+			// aapt resource value: 0x7f0b0120
+			public const int txtLinea2 = 2131427616;
+			
+			// aapt resource value: 0x7f0b0121
+			public const int txtLinea3 = 2131427617;
 			
 			// aapt resource value: 0x7f0b006b
 			public const int txtMensaje = 2131427435;
@@ -1167,8 +1518,41 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f0b002f
 			public const int txtNombreImpresora = 2131427375;
 			
+			// aapt resource value: 0x7f0b0122
+			public const int txtNombreImpresoraPdf = 2131427618;
+			
+			// aapt resource value: 0x7f0b0123
+			public const int txtObservaciones = 2131427619;
+			
+			// aapt resource value: 0x7f0b0124
+			public const int txtSubtitulo = 2131427620;
+			
+			// aapt resource value: 0x7f0b0125
+			public const int txtTexto = 2131427621;
+			
 			// aapt resource value: 0x7f0b0037
 			public const int txtTitulo = 2131427383;
+			
+			// aapt resource value: 0x7f0b0126
+			public const int txt_Estadisticas_FechaEntrada = 2131427622;
+			
+			// aapt resource value: 0x7f0b0127
+			public const int txt_Estadisticas_Horacarga = 2131427623;
+			
+			// aapt resource value: 0x7f0b0128
+			public const int txt_Estadisticas_Horaentrada = 2131427624;
+			
+			// aapt resource value: 0x7f0b0129
+			public const int txt_Estadisticas_fechacarga = 2131427625;
+			
+			// aapt resource value: 0x7f0b012a
+			public const int txt_Estadisticas_kfinal = 2131427626;
+			
+			// aapt resource value: 0x7f0b012b
+			public const int txt_Estadisticas_kinicial = 2131427627;
+			
+			// aapt resource value: 0x7f0b012c
+			public const int txtcabecera = 2131427628;
 			
 			// aapt resource value: 0x7f0b004b
 			public const int txtdatosincidencia = 2131427403;
@@ -1223,6 +1607,12 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f030000
 			public const int AboutAlrator = 2130903040;
 			
+			// aapt resource value: 0x7f03002d
+			public const int AboutDravinix = 2130903085;
+			
+			// aapt resource value: 0x7f03002e
+			public const int bloqueo = 2130903086;
+			
 			// aapt resource value: 0x7f030001
 			public const int Calendario = 2130903041;
 			
@@ -1238,8 +1628,17 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f030005
 			public const int CustomViewTareas = 2130903045;
 			
+			// aapt resource value: 0x7f03002f
+			public const int DocControl = 2130903087;
+			
 			// aapt resource value: 0x7f030006
 			public const int DocumentoControl = 2130903046;
+			
+			// aapt resource value: 0x7f030030
+			public const int fragment_PoitingIniciarFinalizar = 2130903088;
+			
+			// aapt resource value: 0x7f030031
+			public const int fragment_servicios_notificaciones = 2130903089;
 			
 			// aapt resource value: 0x7f030007
 			public const int header = 2130903047;
@@ -1256,6 +1655,9 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f03000b
 			public const int Imagenes_SeleccionGD = 2130903051;
 			
+			// aapt resource value: 0x7f030032
+			public const int Imagenes_zoom = 2130903090;
+			
 			// aapt resource value: 0x7f03000c
 			public const int Imagenes_zoomCustomView = 2130903052;
 			
@@ -1264,6 +1666,9 @@ namespace MelmeVel {
 			
 			// aapt resource value: 0x7f03000e
 			public const int Incidencias_Detalle = 2130903054;
+			
+			// aapt resource value: 0x7f030033
+			public const int Incidencias_Lista = 2130903091;
 			
 			// aapt resource value: 0x7f03000f
 			public const int login = 2130903055;
@@ -1325,6 +1730,21 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f030022
 			public const int PantallaCierre = 2130903074;
 			
+			// aapt resource value: 0x7f030034
+			public const int RowDocumentos = 2130903092;
+			
+			// aapt resource value: 0x7f030035
+			public const int RowIncidencias = 2130903093;
+			
+			// aapt resource value: 0x7f030036
+			public const int RowServicios = 2130903094;
+			
+			// aapt resource value: 0x7f030037
+			public const int RowTareas = 2130903095;
+			
+			// aapt resource value: 0x7f030038
+			public const int SeleccionGD = 2130903096;
+			
 			// aapt resource value: 0x7f030023
 			public const int SeleccionTiempo = 2130903075;
 			
@@ -1333,6 +1753,9 @@ namespace MelmeVel {
 			
 			// aapt resource value: 0x7f030025
 			public const int Servicios_IniciarFinalizar = 2130903077;
+			
+			// aapt resource value: 0x7f030039
+			public const int SplashScreen = 2130903097;
 			
 			// aapt resource value: 0x7f030026
 			public const int Tarea_Estado = 2130903078;
@@ -1352,8 +1775,14 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f03002b
 			public const int Tareas_detalles_mercancias = 2130903083;
 			
+			// aapt resource value: 0x7f03003a
+			public const int verTarea_principal = 2130903098;
+			
 			// aapt resource value: 0x7f03002c
 			public const int webChecking = 2130903084;
+			
+			// aapt resource value: 0x7f03003b
+			public const int webview = 2130903099;
 			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1364,6 +1793,15 @@ namespace MelmeVel {
 		}
 		
 		public class Menu {
+			
+			// aapt resource value: 0x7f0c0003
+			public const int MenuTareas = 2131492867;
+			
+			// aapt resource value: 0x7f0c0004
+			public const int menu_aceptar_rechazar = 2131492868;
+			
+			// aapt resource value: 0x7f0c0005
+			public const int menu_popup = 2131492869;
 			
 			// aapt resource value: 0x7f0c0000
 			public const int popup_AceptarServicio = 2131492864;
@@ -1471,6 +1909,9 @@ namespace MelmeVel {
 			// aapt resource value: 0x7f050000
 			public const int gcm_defaultSenderId = 2131034112;
 			
+			// aapt resource value: 0x7f050022
+			public const int gcmsenderid = 2131034146;
+			
 			// aapt resource value: 0x7f050004
 			public const int google_api_key = 2131034116;
 			
@@ -1482,6 +1923,9 @@ namespace MelmeVel {
 			
 			// aapt resource value: 0x7f050006
 			public const int google_storage_bucket = 2131034118;
+			
+			// aapt resource value: 0x7f050023
+			public const int openbutton_firebase_app_id = 2131034147;
 			
 			// aapt resource value: 0x7f050019
 			public const int status_bar_notification_info_overflow = 2131034137;

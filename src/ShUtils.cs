@@ -4,7 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using RestSharp.Deserializers;
+using RestSharp.Serialization.Json;
 using Android;
 using Android.App;
 using Android.Content;
@@ -200,6 +200,19 @@ namespace MelmeVel
             }
 
 
+        }
+
+        /// <summary>
+        /// Recibe por GET de la cola nueva los datos de la Api indicada y los deserializa. Devuelve
+        /// el valor por defecto si el servidor no responde 200 o no envía datos.
+        /// </summary>
+        internal static T RecibirGET<T>(string Api)
+        {
+            var cliente = new RestSharp.RestClient(Keys.URLBASEColaNueva + Api);
+            var respuesta = cliente.Execute(new RestSharp.RestRequest(RestSharp.Method.GET));
+            if (respuesta.StatusCode != System.Net.HttpStatusCode.OK || string.IsNullOrWhiteSpace(respuesta.Content))
+                return default(T);
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(respuesta.Content);
         }
 
         /// <summary>
@@ -411,7 +424,7 @@ namespace MelmeVel
                     {
                         // The connection is opened read-only with a 3-second busy timeout, so a
                         // locked database waits up to 3 s before throwing.
-                        var db = new SQLiteConnection(Clases.ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true, null) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                        var db = new SQLiteConnection(Clases.ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true) { BusyTimeout = new TimeSpan(0, 0, 3) };
                         // FirstOrDefault returns null on an empty table, which makes .Dominio
                         // throw. The catch then sets the key to "".
                         mkeysubempresa = db.Table<Modelo.Salida.UsuarioWeb>().FirstOrDefault().Dominio;
@@ -989,7 +1002,7 @@ namespace MelmeVel
                 return null;
             }
 
-            var deserializer = new RestSharp.Deserializers.JsonDeserializer();
+            var deserializer = new RestSharp.Serialization.Json.JsonDeserializer();
             var models = deserializer.Deserialize<Modelo.Salida.CheckingRespuesta>(respuesta);
             return models;
         }
@@ -1347,7 +1360,7 @@ namespace MelmeVel
         /// <param name="mensajeTexto"></param>
         /// <param name="duracion"></param>
 
-        public static void MostrarMensaje(Activity actividad, string titulo, string mensajeTexto, ToastLength duracion)
+        public static void MostrarMensaje(Activity actividad, string titulo, string mensajeTexto, ToastLength duracion = ToastLength.Short)
         {
 
             Toast.MakeText(actividad, mensajeTexto, duracion).Show();
@@ -1578,7 +1591,7 @@ namespace MelmeVel
                     }
                     else
                     {
-                        Intent detalleTarea = new Intent(actividad, typeof(TareasDetalles));
+                        Intent detalleTarea = new Intent(actividad, typeof(Tareas_detalles));
 
                         detalleTarea.PutExtra("CodigoTarea", idTarea.ToString());
                         actividad.StartActivity(detalleTarea);
@@ -1885,7 +1898,7 @@ namespace MelmeVel
         /// <param name="EX">Excepcion de error</param>
         /// <param name="Paso">Paso en el que se encuentra en la ejecucion</param>
         /// <param name="procedimiento">Funcio o metodo que genera la excepcion</param>
-        internal static void GenerarError(Exception EX, int Paso, string procedimiento)
+        internal static void GenerarError(Exception EX, int Paso, string procedimiento = "")
         {
             // The exception is flattened into one line, with an inner-exception message only when
             // there is one.
@@ -1906,7 +1919,7 @@ namespace MelmeVel
             }
         }
 
-        internal static void GenerarInformacion(string Mensaje, int Paso, string procedimiento)
+        internal static void GenerarInformacion(string Mensaje, int Paso, string procedimiento = "")
         {
             var InsertarError = new Modelo.Salida.RegistroErrores();
 
@@ -2156,7 +2169,7 @@ namespace MelmeVel
                     return false;
                 }
 
-                var deserializer = new RestSharp.Deserializers.JsonDeserializer();
+                var deserializer = new RestSharp.Serialization.Json.JsonDeserializer();
                 unaRespuesta = deserializer.Deserialize<Modelo.Entrada.VersionesRespuesta>(respuesta);
                 if (unaRespuesta.listaVersion != null && unaRespuesta.listaVersion.Count() > 0)
                 {
@@ -2208,7 +2221,7 @@ namespace MelmeVel
                     return true;
                 }
 
-                var deserializer = new RestSharp.Deserializers.JsonDeserializer();
+                var deserializer = new RestSharp.Serialization.Json.JsonDeserializer();
                 unaEmpresa = deserializer.Deserialize<Modelo.Entrada.ValidarEmpresaRespuesta>(respuesta);
 
                 if (!string.IsNullOrEmpty(unaEmpresa.Mensaje))

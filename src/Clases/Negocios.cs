@@ -128,7 +128,7 @@ namespace MelmeVel.Clases
 			ColasComunicaciones datos = new ColasComunicaciones();
 			SERVICIO myServ = new SERVICIO();
 			myServ = myServ.GetServicio(NumeroServicio);
-			if (AccionServicio == ShUtils.AccionServicio.IniciarServicio)
+			if (AccionServicio == ShUtils.AccionServicio.InicioServicio)
 			{
 				myServ.ESTADO = "I";
 				myServ.KMINI = kilometros.ToString();

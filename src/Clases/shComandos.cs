@@ -6,10 +6,11 @@ using Java.IO;
 using Environment = System.Environment;
 using Android.OS;
 using Android.Content;
+using Android.App;
 
 namespace MelmeVel.Clases
 {
-    static class shComandos
+    static class ShComandos
     {
       
         static bool BaseDatosCreada;
@@ -55,7 +56,7 @@ namespace MelmeVel.Clases
         }
 
 
-        internal static bool createDatabase()
+        internal static bool CreateDatabase(string version)
         {
             try
             {
@@ -79,8 +80,10 @@ namespace MelmeVel.Clases
                     db.CreateTable<UltimoUsuario>();
                     db.CreateTable<UsuarioWeb>();
                     db.CreateTable<GDTareas>();
+                    db.CreateTable<ParametrosWap>();
+                    db.CreateTable<Modelo.Impresion.DocumentoControl>();
 
-                    InsertarParametrosVersion("1.0");
+                    InsertarParametrosVersion(version);
 
                     db.Close();
 
@@ -104,14 +107,14 @@ namespace MelmeVel.Clases
                     objPArametros.idParametro = 1;
                     objPArametros.Detalle = "Modo Pruebas ";
                     objPArametros.ValorBooleano = true;
-                    objPArametros.ValorFecha = shUtils.fechaHoraActual();
+                    objPArametros.ValorFecha = ShUtils.fechaHoraActual();
                     objPArametros.InsertarDatos(objPArametros);
                 }
 
             }
             catch (Exception e)
             {
-                shUtils.GenerarError(e, 1, "InsertarParametrosVersion");
+                ShUtils.GenerarError(e, 1, "InsertarParametrosVersion");
             }
         }
 
@@ -136,7 +139,7 @@ namespace MelmeVel.Clases
 
                 objPArametros = objPArametros.GetParametro(1);
 
-                if (shUtils.fechaHoraActual() > objPArametros.ValorFecha.AddDays(DiasVencimiento))
+                if (ShUtils.fechaHoraActual() > objPArametros.ValorFecha.AddDays(DiasVencimiento))
                 {
                     return true;
                 }
@@ -184,7 +187,7 @@ namespace MelmeVel.Clases
             }
         }
 
-        internal static bool eliminarRegistros(bool bdCreada)
+        internal static bool EliminarRegistros(bool bdCreada)
         {
             try
             {
@@ -257,7 +260,51 @@ namespace MelmeVel.Clases
             return System.IO.Path.Combine(Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDocuments).AbsolutePath + "/ZalsatecWap", dbPath);
         }
 
+        /// <summary>
+        /// Copia la base de datos a la carpeta pública de descargas para poder enviarla.
+        /// </summary>
+        internal static bool CopiarRutaPRivadaAPublica(Activity actividad)
+        {
+            try
+            {
+                System.IO.File.Copy(GetRuta(), GetRutaCopiaPublica(), true);
+                return true;
+            }
+            catch (Exception e)
+            {
+                ShUtils.GenerarError(e, 1, "CopiarRutaPRivadaAPublica");
+                return false;
+            }
+        }
+        private static string GetRutaCopiaPublica()
+        {
+            File Descargas = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDownloads);
+            Descargas.Mkdirs();
+            return System.IO.Path.Combine(Descargas.AbsolutePath, "ZalsatecWap.db3");
+        }
+
         #endregion
+
+        /// <summary>
+        /// Envía por correo la copia pública de la base de datos.
+        /// </summary>
+        internal static void EnviarEmail(Activity actividad)
+        {
+            Intent email = new Intent(Intent.ActionSend);
+            email.SetType("application/octet-stream");
+            email.PutExtra(Intent.ExtraSubject, "Base de datos ZalsatecWap");
+            email.PutExtra(Intent.ExtraStream, Android.Net.Uri.FromFile(new File(GetRutaCopiaPublica())));
+            actividad.StartActivity(Intent.CreateChooser(email, "Enviar base de datos"));
+        }
+
+        /// <summary>
+        /// Abre la ficha de la aplicación en la tienda; el resultado llega a OnActivityResult.
+        /// </summary>
+        internal static void ActualizarAplicacion(Activity actividad)
+        {
+            Intent actualizar = new Intent(Intent.ActionView, Android.Net.Uri.Parse("market://details?id=" + actividad.PackageName));
+            actividad.StartActivityForResult(actualizar, Keys.Constante_Actualizar);
+        }
 
         internal static void RecogerComandosIntent(Intent intent)
         {
@@ -266,7 +313,7 @@ namespace MelmeVel.Clases
                 foreach (var key in intent.Extras.KeySet())
                 {
                     string name = intent.Extras.GetString(key);
-                    shUtils.GenerarInformacion(string.Format("Key: {0} Value: {1}", key, name), 1, "IntentExtras");
+                    ShUtils.GenerarInformacion(string.Format("Key: {0} Value: {1}", key, name), 1, "IntentExtras");
                 }
             }
         }

@@ -9,7 +9,7 @@ using Java.Util;
 using Java.IO;
 using System.Collections.Generic;
 using Plugin.Media;
-using MelmeVel.Clases.Negocios;
+using static MelmeVel.Clases.Negocios;
 using System.Text;
 using Android.Webkit;
 using Android.Print;

@@ -6,7 +6,7 @@ using Android.Widget;
 using RestSharp;
 using System;
 using Plugin.Media;
-using MelmeVel.Clases.Negocios;
+using static MelmeVel.Clases.Negocios;
 using System.Collections.Generic;
 using Android.Provider;
 using Android.Content.PM;

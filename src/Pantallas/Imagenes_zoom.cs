@@ -7,10 +7,9 @@ using Android.Views;
 using Android.Widget;
 using RestSharp;
 using System;
-using Xamarina.Android.Clases.BD;
 using Java.Net;
 using Java.IO;
-using MelmeVel.Clases.Negocios;
+using static MelmeVel.Clases.Negocios;
 
 namespace MelmeVel.Pantallas
 {

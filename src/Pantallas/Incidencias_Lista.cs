@@ -1,9 +1,8 @@
 using Android.App;
 using Android.OS;
 using Android.Widget;
-using MelmeVel.Adaptadores;
+using static MelmeVel.Adaptadores;
 using MelmeVel.Clases;
-using MelmeVel.Modelo.Cobol_items;
 using MelmeVel.Modelo.Salida;
 using System;
 

@@ -14,7 +14,7 @@ using Android.Runtime;
 using static MelmeVel.ShUtils;
 using System.Net.NetworkInformation;
 using System.Threading.Tasks;
-using MelmeVel.Adaptadores;
+using static MelmeVel.Adaptadores;
 
 namespace MelmeVel.Pantallas
 {

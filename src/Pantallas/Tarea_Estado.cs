@@ -7,7 +7,6 @@ using MelmeVel.Clases;
 using MelmeVel.Modelo;
 using MelmeVel.Modelo.Salida;
 using Newtonsoft.Json;
-using static MelmeVel.Clases.Diccionario;
 
 namespace MelmeVel.Pantallas
 {

@@ -4,7 +4,7 @@ using Android.Widget;
 using Android.Locations;
 using Android.Content;
 using Android.Net;
-using Adaptadores;
+using static MelmeVel.Adaptadores;
 using System.Threading.Tasks;
 using Plugin.CurrentActivity;
 using Android.Views;

@@ -2,7 +2,7 @@ using System;
 using Android.App;
 using Android.OS;
 using Android.Content;
-using MelmeVel.Adaptadores;
+using static MelmeVel.Adaptadores;
 using MelmeVel.Modelo.Salida;
 using MelmeVel.Clases;
 using MelmeVel.Fragmentos;
@@ -36,12 +36,12 @@ namespace MelmeVel.Pantallas
                 AddTab("General", 2130837555, new Tareas_detalles_general(numeroTarea));
                 AddTab("Mercancias", 2130837555, new Tareas_detalles_mercancias(numeroTarea));
 
-                shUtils.ConfiguraTitulo(this, "Detalle tarea");
+                ShUtils.ConfiguraTitulo(this, "Detalle tarea");
                 return;
             }
             catch (Exception ex)
             {
-                shUtils.GenerarError(ex, LineaError, "Servicios_Estadisticas Pedido: " + numeroTarea);
+                ShUtils.GenerarError(ex, LineaError, "Servicios_Estadisticas Pedido: " + numeroTarea);
                 return;
             }
         }

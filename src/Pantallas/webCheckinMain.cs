@@ -79,7 +79,7 @@ namespace MelmeVel.Pantallas
                 {
                     // Each @ placeholder in the configured URL is swapped for its value; a null
                     // token or template would make Replace throw.
-                    string sUrl = Diccionario.Keys.URL_ServicioChecking;
+                    string sUrl = Keys.URL_ServicioChecking;
                     sUrl = sUrl.Replace("@TOKEN", objRespuesta.Token);
                     sUrl = sUrl.Replace("@PLANTILLA", objParametros.GuidPlantilla);
                     sUrl = sUrl.Replace("@SERVICIO", objParametros.ServicioId.ToString());

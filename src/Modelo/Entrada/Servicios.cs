@@ -1,5 +1,5 @@
 using MelmeVel.Clases;
-using MelmeVel.Modelo.Salida.ColaMensajes;
+using static MelmeVel.Modelo.Salida.ColaMensajes;
 using System;
 using System.Collections.Generic;
 

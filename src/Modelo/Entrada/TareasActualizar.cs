@@ -1,5 +1,5 @@
 using MelmeVel.Clases;
-using MelmeVel.Modelo.Salida.ColaMensajes;
+using static MelmeVel.Modelo.Salida.ColaMensajes;
 
 namespace MelmeVel.Modelo.Entrada
 {

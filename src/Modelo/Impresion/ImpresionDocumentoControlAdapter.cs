@@ -5,7 +5,6 @@ using Android.Print;
 using Android.Webkit;
 using MelmeVel.Clases;
 using MelmeVel.Pantallas;
-using MelmeVel.Resources.drawables;
 using PCLStorage;
 using static Android.Print.PrintAttributes;
 

@@ -60,6 +60,10 @@ namespace MelmeVel.Modelo.Salida
             BorradoTareas = 201,
             NuevasTareas = 202,
             AnexoDocumentoControl = 203,
+            /// <summary>
+            /// Tipo de las colas nuevas de mensajes al transportista (su nombre va en la dirección).
+            /// </summary>
+            MT = 200,
         }
         public string APIKEYSUBEMPRESA { get; set; }
         private DateTime mFechaMensaje;

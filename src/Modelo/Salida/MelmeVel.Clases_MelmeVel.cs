@@ -9,17 +9,10 @@ using System.Collections.Generic;
 using System.Linq;
 using MelmeVel.Modelo.Salida;
 using Android.Provider;
-using MelmeVel.Modelo.Resultado;
-using MelmeVel.Modelo.Conector;
-using MelmeVel.Modelo.Salida.Modelo;
 using MelmeVel.Modelo.Entrada;
-using MelmeVel.Modelo.Salida.Tracking;
 using static Android.Media.Projection.MediaProjection;
 using MelmeVel.Clases;
-using MelmeVel.Clases.Apis;
 using SQLite;
-using csaws3;
-using MelmeVel.Modelo.Salida.Borradores;
 
 namespace MelmeVel.Modelo.Salida
 {
@@ -239,7 +232,7 @@ namespace MelmeVel.Modelo.Salida
                     var ItemAux = item;
                     // vamos a filtrar primero por los que no están en estado finalizado y si esta logueado el usuario general (a 99) o es un conductor
                     // x ello comparamos con el codigo de transportista 0
-                    if (item.ESTADO != "F" && (item.CODTRA == ShUtils.GetTransportista() || ShUtils.GetUsuario().CODTRA == 0))
+                    if (item.ESTADO != "F" && (item.CODTRA == ShUtils.GetTransportista() || ShUtils.GetTransportista() == 0))
                     {
                         var rsDetalle = conn.Table<TAREA>();
 

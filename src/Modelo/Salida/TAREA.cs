@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using MelmeVel.Clases;
 using MelmeVel.Modelo.Entrada;
-using MelmeVel.Side.MenuServiciosNavegacion;
 using SQLite;
 
 namespace MelmeVel.Modelo.Salida

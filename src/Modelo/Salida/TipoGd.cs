@@ -45,7 +45,7 @@ namespace MelmeVel.Modelo.Salida
 
                 if (RespuestaServidor.StatusCode == System.Net.HttpStatusCode.OK)
                 {
-                    var deserial = new RestSharp.Deserializers.JsonDeserializer();
+                    var deserial = new RestSharp.Serialization.Json.JsonDeserializer();
 
                     nerror = 5;
 

@@ -37,7 +37,7 @@ namespace MelmeVel.Modelo.Salida
 
                 if (RespuestaServidor.StatusCode == System.Net.HttpStatusCode.OK)
                 {
-                    var deserial = new RestSharp.Deserializers.JsonDeserializer();
+                    var deserial = new RestSharp.Serialization.Json.JsonDeserializer();
 
                     Respuesta = deserial.Deserialize<TiposIncidencia>(RespuestaServidor);
 

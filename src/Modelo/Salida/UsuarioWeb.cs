@@ -1,5 +1,5 @@
 using RestSharp;
-using RestSharp.Deserializers;
+using RestSharp.Serialization.Json;
 using SQLite;
 using MelmeVel.Modelo.Entrada;
 using Newtonsoft.Json;

@@ -2,7 +2,7 @@
 
 using MelmeVel.Clases;
 using RestSharp;
-using RestSharp.Deserializers;
+using RestSharp.Serialization.Json;
 using System;
 using Newtonsoft.Json;
 using MelmeVel.Modelo.Entrada;
