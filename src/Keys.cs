@@ -75,13 +75,19 @@ namespace MelmeVel
         public static string URLBASEColaNueva { get => mURLBASEColaNueva; set => mURLBASEColaNueva = value; }
         public static string URL_ServicioChecking { get => mURL_ServicioChecking; set => mURL_ServicioChecking = value; }
 
-        private static string mURLBASE = "https://wap.melmevel.com/";
-        private static string mURLBASEColaNueva = "https://mobile.melmevel.com/";
+        /// <summary>
+        /// Server of every address: the MELMEVEL_SERVIDOR setting (a base address ending in "/") when
+        /// it is set, else the production host written for each address.
+        /// </summary>
+        private static string Servidor(string produccion) => System.Environment.GetEnvironmentVariable("MELMEVEL_SERVIDOR") ?? produccion;
+
+        private static string mURLBASE = Servidor("https://wap.melmevel.com/");
+        private static string mURLBASEColaNueva = Servidor("https://mobile.melmevel.com/");
         /// <summary>
         /// The @ placeholders are meant to be replaced with the real values before the address is
         /// opened.
         /// </summary>
-        private static string mURL_ServicioChecking = "https://transportista.melmevel.com/clientes/CheckingWap?GuidPlantilla=@PLANTILLA&ServicioId=@SERVICIO&PortavehiculosCodigo=@PORTAVEHICULOSCODIGO&CodigoSubEmpresa=@CODIGOSUBEMPRESA&IdChecking=@IDCHECKING&Token=@TOKEN";
+        private static string mURL_ServicioChecking = Servidor("https://transportista.melmevel.com/") + "clientes/CheckingWap?GuidPlantilla=@PLANTILLA&ServicioId=@SERVICIO&PortavehiculosCodigo=@PORTAVEHICULOSCODIGO&CodigoSubEmpresa=@CODIGOSUBEMPRESA&IdChecking=@IDCHECKING&Token=@TOKEN";
 
         /// <summary>
         /// This rewrites the production host names into the tester ones; the first Replace leaves
@@ -100,8 +106,8 @@ namespace MelmeVel
         /// </summary>
         internal static void FijarURLRelease()
         {
-            mURLBASE = "https://wap.melmevel.com/";
-            mURL_ServicioChecking = "https://transportista.melmevel.com/clientes/CheckingWap?GuidPlantilla=@PLANTILLA&ServicioId=@SERVICIO&PortavehiculosCodigo=@PORTAVEHICULOSCODIGO&CodigoSubEmpresa=@CODIGOSUBEMPRESA&IdChecking=@IDCHECKING&Token=@TOKEN";
+            mURLBASE = Servidor("https://wap.melmevel.com/");
+            mURL_ServicioChecking = Servidor("https://transportista.melmevel.com/") + "clientes/CheckingWap?GuidPlantilla=@PLANTILLA&ServicioId=@SERVICIO&PortavehiculosCodigo=@PORTAVEHICULOSCODIGO&CodigoSubEmpresa=@CODIGOSUBEMPRESA&IdChecking=@IDCHECKING&Token=@TOKEN";
 
         }
 
