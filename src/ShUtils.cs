@@ -222,12 +222,13 @@ namespace MelmeVel
         /// <param name="eventName">Nombre del evento</param>
         public static void ClearEventInvocations(this object obj, string eventName)
         {
-            FieldInfo campoEvento = GetEventField(obj.GetType(), eventName);
+            // A Type stands for the class whose static event is cleared, such as ShUtils.Dismissed.
+            FieldInfo campoEvento = GetEventField(obj as Type ?? obj.GetType(), eventName);
             if (campoEvento == null)
                 return;
             // Setting the backing field to null drops every subscriber at once. If no matching
             // field is found, the call does nothing.
-            campoEvento.SetValue(obj, null);
+            campoEvento.SetValue(campoEvento.IsStatic ? null : obj, null);
         }
 
         private static FieldInfo GetEventField(this Type type, string eventName)
@@ -1987,7 +1988,9 @@ namespace MelmeVel
             string salida = "";
             try
             {
-                salida = Convert.ToDateTime(fecha).ToShortDateString();
+                // Convert.ToDateTime gives 01/01/0001 for null instead of throwing, so null is
+                // sent to the catch like empty text.
+                salida = Convert.ToDateTime(fecha ?? "").ToShortDateString();
             }
             catch (Exception ex)
             {
@@ -2003,7 +2006,7 @@ namespace MelmeVel
             string salida = "";
             try
             {
-                salida = Convert.ToDateTime(fecha).ToShortTimeString();
+                salida = Convert.ToDateTime(fecha ?? "").ToShortTimeString();
             }
             catch (Exception ex)
             {

@@ -20,9 +20,10 @@ namespace MelmeVel.Tests
         public readonly Telefono Telefono;
         public readonly string Carpeta = Path.Combine(Path.GetTempPath(), "melmevel-" + Guid.NewGuid().ToString("N"));
 
-        public Entorno()
+        /// <param name="semilla">The backend's seed as JSON text; null for stubs/Servidor/semilla.json.</param>
+        public Entorno(string semilla = null)
         {
-            Servidor = new ServidorEmpresa(carpetaBuzon: Carpeta + ".s3");
+            Servidor = new ServidorEmpresa(semilla, Carpeta + ".s3");
             Environment.SetEnvironmentVariable("MELMEVEL_SERVIDOR", Servidor.UrlBase);
             Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL_S3", Servidor.UrlBase.TrimEnd('/'));
             Telefono = new Telefono(Carpeta);
@@ -44,6 +45,15 @@ namespace MelmeVel.Tests
         {
             Telefono.Arrancar();
             return Teclear("type TxtEmpresa TRANSUR", "type TxtMovil 600111222", "type TxtPassword " + password, "tap BtnAceptar");
+        }
+
+        /// <summary>Signs in, starts again with the stored user and waits for the services from the backend.</summary>
+        public string AbrirMenuPrincipal()
+        {
+            IniciarSesion();
+            Telefono.Ejecutar("restart");
+            Esperar(() => Consultar<int>("SELECT COUNT(*) FROM SERVICIO") == 3);
+            return Telefono.Ejecutar("show");
         }
 
         /// <summary>Waits until the background work of the app makes the condition true.</summary>

@@ -278,7 +278,7 @@ namespace MelmeVel.Pantallas
                 IndiceSeleccionado = -1;
                 // Earlier Dismissed handlers are removed before adding a new one. Without this,
                 // every tap would stack another reload on the shared event.
-                ShUtils.ClearEventInvocations(this, "Dismissed");
+                ShUtils.ClearEventInvocations(typeof(ShUtils), "Dismissed");
                 ShUtils.Dismissed += (object s, ShUtils.DialogEventArgs args) =>
                 {
                     try
@@ -436,7 +436,7 @@ namespace MelmeVel.Pantallas
 
                 // Only one Dismissed handler may stay attached, for the same reason as in
                 // btFin_Click.
-                ShUtils.ClearEventInvocations(this, "Dismissed");
+                ShUtils.ClearEventInvocations(typeof(ShUtils), "Dismissed");
                 ShUtils.Dismissed += (object s, ShUtils.DialogEventArgs args) =>
                 {
                     try

@@ -135,7 +135,7 @@ namespace MelmeVel.Pantallas
                                             ShUtils.EnAccionAplicacion.IncidenciaAbrir);
                 // Handlers are cleared before subscribing so repeated taps do not stack reload
                 // callbacks.
-                ShUtils.ClearEventInvocations(this, "Dismissed");
+                ShUtils.ClearEventInvocations(typeof(ShUtils), "Dismissed");
                 ShUtils.Dismissed += delegate (object s, ShUtils.DialogEventArgs ee)
                 {
                     CargarTareas();
@@ -159,7 +159,7 @@ namespace MelmeVel.Pantallas
             ShUtils.EjecutarAccionTarea(idServicio, IndiceSeleccionado, this,
                                         ShUtils.EnAccionAplicacion.AbrirImagenes);
 
-            ShUtils.ClearEventInvocations(this, "Dismissed");
+            ShUtils.ClearEventInvocations(typeof(ShUtils), "Dismissed");
             ShUtils.Dismissed += delegate (object s, ShUtils.DialogEventArgs ee)
             {
                 CargarTareas();
@@ -171,7 +171,7 @@ namespace MelmeVel.Pantallas
         {           
             ShUtils.EjecutarAccionTarea(idServicio, IndiceSeleccionado, this,
                                   ShUtils.EnAccionAplicacion.InicioCargaDescarga);
-            ShUtils.ClearEventInvocations(this, "Dismissed");
+            ShUtils.ClearEventInvocations(typeof(ShUtils), "Dismissed");
             ShUtils.Dismissed += delegate (object s, ShUtils.DialogEventArgs ee)
             {
                 CargarTareas();
@@ -186,7 +186,7 @@ namespace MelmeVel.Pantallas
                 // The last known GPS fix is stored in the history before the menu is shown.
                 ObtenerPosicionActual();
                 EjecutaOpcionesMenuCambioEstadoTarea(sender, e);
-                ShUtils.ClearEventInvocations(this, "Dismissed");
+                ShUtils.ClearEventInvocations(typeof(ShUtils), "Dismissed");
                 ShUtils.Dismissed += delegate (object s, ShUtils.DialogEventArgs ee)
                 {
                     CargarTareas();
@@ -563,7 +563,7 @@ namespace MelmeVel.Pantallas
                                                  ShUtils.EnAccionAplicacion.ImprimirDocumentoControl);
                         }
 
-                        ShUtils.ClearEventInvocations(this, "Dismissed");
+                        ShUtils.ClearEventInvocations(typeof(ShUtils), "Dismissed");
                         ShUtils.Dismissed += delegate (object s, ShUtils.DialogEventArgs ee)
                         {
                             // After the other actions, the list reloads only when the dialog

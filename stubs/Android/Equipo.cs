@@ -126,9 +126,15 @@ namespace Android.Emulacion
             public override SynchronizationContext CreateCopy() => this;
         }
 
-        /// <summary>The phone's language (DISPOSITIVO_IDIOMA, else Spanish, as the app's users have it).</summary>
-        public static System.Globalization.CultureInfo Idioma { get; } =
-            System.Globalization.CultureInfo.GetCultureInfo(System.Environment.GetEnvironmentVariable("DISPOSITIVO_IDIOMA") ?? "es-ES");
+        /// <summary>The phone's language (DISPOSITIVO_IDIOMA, else Spanish, as the app's users have it). Spanish
+        /// dates are written dd/MM/yyyy, as on the phones the app was written for (the app compares such text).</summary>
+        public static System.Globalization.CultureInfo Idioma { get; } = CrearIdioma(System.Environment.GetEnvironmentVariable("DISPOSITIVO_IDIOMA") ?? "es-ES");
+        static System.Globalization.CultureInfo CrearIdioma(string nombre)
+        {
+            var idioma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.GetCultureInfo(nombre).Clone();
+            if (idioma.TwoLetterISOLanguageName == "es") idioma.DateTimeFormat.ShortDatePattern = "dd/MM/yyyy";
+            return idioma;
+        }
 
         /// <summary>Starts the main looper thread once; the process takes the phone's language.</summary>
         public static void Arrancar()
