@@ -603,19 +603,19 @@ namespace MelmeVel.Pantallas
         /// <summary>
         /// This handles request code 1001, the install result shown after an update.
         /// </summary>
-        protected void onActivityResult(int requestCode, int resultCode, Intent data)
+        protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
             if (requestCode == 1001)
             {
-                if (resultCode == (int)Result.Ok)
+                if (resultCode == Result.Ok)
                 {
                     ShUtils.MostrarMensaje(this, "Actualizar", "Aplicación instalada correctamente", ToastLength.Long);
                 }
-                if (resultCode == (int)Result.FirstUser)
+                if (resultCode == Result.FirstUser)
                 {
                     ShUtils.MostrarMensaje(this, "Actualizar", "Instalación cancelada por usuario", ToastLength.Long);
                 }
-                if (resultCode == (int)Result.Canceled)
+                if (resultCode == Result.Canceled)
                 {
                     ShUtils.MostrarMensaje(this, "Actualizar", "Aplicación no ha podido ser instalada", ToastLength.Long);
                 }

@@ -66,8 +66,24 @@ namespace Android.Emulacion
             {
                 if (red == value) return;
                 red = value;
+                Conectar(value);
                 Plugin.Connectivity.CrossConnectivity.Avisar(value);
             }
+        }
+        /// <summary>
+        /// Without network no request leaves the phone: HTTP (HttpClient, HttpWebRequest, so RestSharp) goes through a
+        /// proxy where nothing listens, not bypassed for loopback. The system's proxies are kept for the whole host
+        /// process, which may run several app processes.
+        /// </summary>
+        static void Conectar(bool conectada)
+        {
+            var dominio = AppDomain.CurrentDomain;
+            if (dominio.GetData("Equipo.proxies") == null)
+                dominio.SetData("Equipo.proxies", new[] { System.Net.Http.HttpClient.DefaultProxy, System.Net.WebRequest.DefaultWebProxy });
+            var sistema = (System.Net.IWebProxy[])dominio.GetData("Equipo.proxies");
+            var sinRed = new System.Net.WebProxy("http://127.0.0.1:9/", false);
+            System.Net.Http.HttpClient.DefaultProxy = conectada ? sistema[0] : sinRed;
+            System.Net.WebRequest.DefaultWebProxy = conectada ? sistema[1] : sinRed;
         }
         public static readonly List<string> Impresoras = new List<string>();
         /// <summary>The picture the camera / gallery returns next (null: the user cancels).</summary>
@@ -92,7 +108,7 @@ namespace Android.Emulacion
         public static void Reiniciar()
         {
             foreach (var a in Pila) a.Ventanas.Clear();
-            Pila.Clear(); MenuAbierto = null; Terminado = false; Foto = null; red = true;
+            Pila.Clear(); MenuAbierto = null; Terminado = false; Foto = null; red = true; Conectar(true);
             lock (Impresoras) Impresoras.Clear();
             lock (Notificaciones) Notificaciones.Clear();
             TomarAvisos();
