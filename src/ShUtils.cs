@@ -332,7 +332,7 @@ namespace MelmeVel
         {
             try
             {
-                string appDataDirectory = "/data/data/ags.melmevel.dravinix/databases/";
+                string appDataDirectory = Application.Context.GetDatabasePath("DocControl").Parent + "/";
                 // The file name carries the document number, for example Numero 15 gives
                 // ".../DocControl15.htm". Any earlier file with the same number is overwritten.
                 string archivo = appDataDirectory + "/DocControl" + documento.Numero.ToString() + ".htm";

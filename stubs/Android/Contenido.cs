@@ -30,6 +30,8 @@ namespace Android.Content
         public virtual string PackageName => PM.PackageManager.Manifiesto.paquete;
         public virtual Context ApplicationContext => Android.App.Application.Context;
         public virtual ContentResolver ContentResolver => ContentResolver.Instancia;
+        /// <summary>The app's private databases folder (data/&lt;package&gt;/databases in the device folder), created as Android does.</summary>
+        public Java.IO.File GetDatabasePath(string name) => new Java.IO.File(Equipo.Ruta("data", PackageName, "databases", name));
         public string GetString(int resId) => Recursos.Texto(resId);
         public virtual void StartActivity(Intent intent) => Android.App.Activity.Lanzar(intent, null, -1);
         /// <summary>The device grants the app every permission its manifest asks for.</summary>

@@ -136,6 +136,7 @@ namespace Java.IO
         public File(string parent, string child) : this(SIO.Path.Combine(parent, child)) { }
         public string Path { get; }
         public string AbsolutePath => SIO.Path.GetFullPath(Path);
+        public string Parent => SIO.Path.GetDirectoryName(Path);
         public bool Exists() => SIO.File.Exists(Path) || SIO.Directory.Exists(Path);
         public bool Mkdirs()
         {

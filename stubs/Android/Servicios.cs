@@ -149,9 +149,8 @@ namespace Android.Bluetooth
         {
             if (!IsConnected) return;
             IsConnected = false;
-            var n = salida.Length;
-            salida.Dispose();
-            Equipo.Aviso("bluetooth " + RemoteDevice.Name + ": " + n + " bytes en " + Path.GetRelativePath(Equipo.Carpeta, salida.Name));
+            salida.Dispose(); // closing the writer on OutputStream may have closed it already, as on Android
+            Equipo.Aviso("bluetooth " + RemoteDevice.Name + ": " + new FileInfo(salida.Name).Length + " bytes en " + Path.GetRelativePath(Equipo.Carpeta, salida.Name));
         }
     }
 }
