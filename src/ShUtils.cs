@@ -1304,7 +1304,8 @@ namespace MelmeVel
         {
             try
             {
-                UsuarioValidado = new Modelo.Salida.UsuarioWeb();
+                // A user already validated stays readable by the background loads until the stored one replaces it.
+                UsuarioValidado ??= new Modelo.Salida.UsuarioWeb();
                 var ultimoUsuario = new Modelo.Salida.UltimoUsuario();
                 if (!ultimoUsuario.ExistenUsuarios())
                     return false;

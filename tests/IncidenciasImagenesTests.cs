@@ -1,0 +1,130 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace MelmeVel.Tests
+{
+    /// <summary>J28-J31: incidents and images of a task, errors and app events.</summary>
+    public class IncidenciasImagenesTests
+    {
+        const int Tarea = 50021; // first task of service 1002
+
+        /// <summary>Signs in, accepts service 1002, opens its tasks and selects the first one.</summary>
+        static void AbrirTarea(Entorno entorno)
+        {
+            entorno.IniciarSesion();
+            entorno.Teclear("restart", "wait 1500", "item rejilla 1", "menu mnAceptarServicio", "item rejilla 1", "tap accionruta", "item listTareas 0");
+        }
+
+        /// <summary>A 1x1 PNG for the device's "photo" command.</summary>
+        static string Foto(Entorno entorno)
+        {
+            string fichero = entorno.Carpeta + ".png";
+            File.WriteAllBytes(fichero, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=="));
+            return fichero;
+        }
+
+        int[] Clases(Entorno entorno, params int[] clases) => entorno.Servidor.MensajesCola.Select(m => m.Clase).Where(clases.Contains).ToArray();
+
+        // J28: create, edit (button and long press) and delete after confirming; each reaches the backend.
+        [Fact]
+        public void IncidenciaSeCreaEditaYEliminaYLlegaAlServidor()
+        {
+            using var entorno = new Entorno();
+            AbrirTarea(entorno);
+
+            entorno.Teclear("tap imgIncidencia", "tap DetalleIncidenciasbtCrearIncidencia", "select DetalleIncidenciasSpinnerTiposIncidenciasa 2",
+                "type DetalleIncidenciaTxtImporte 12,5", "type DetalleIncidenciaTxtObservaciones Peaje AP-4", "tap Servicio_Izquierda");
+            Entorno.Esperar(() => entorno.Servidor.Incidencias(Tarea).Count == 1);
+            Assert.Equal("Peaje", (string)entorno.Servidor.Incidencias(Tarea)[0]["CONCEPTO"]);
+
+            entorno.Teclear("item listview 0", "tap DetalleIncidenciasbtEditarIncidencia", "type DetalleIncidenciaTxtImporte 14,75", "tap Servicio_Izquierda");
+            string pantalla = entorno.Teclear("longitem listview 0", "select DetalleIncidenciasSpinnerAsociadasA 2", "tap Servicio_Izquierda");
+            Assert.Contains("Peaje | Transportista | Peaje AP-4", pantalla);
+            Entorno.Esperar(() => Clases(entorno, 9).Length == 2);
+            var incidencia = entorno.Servidor.Incidencias(Tarea).Single();
+            Assert.Equal(14.75, (double)incidencia["IMPORTE"]);
+            Assert.Equal("Transportista", (string)incidencia["SOBRE"]);
+
+            Assert.Contains("¿Desea eliminar esta incidencia?", entorno.Teclear("item listview 0", "tap DetalleIncidenciasbtEliminarIncidencia"));
+            Assert.Contains("listview ListView (0 filas)", entorno.Teclear("tap Servicio_Izquierda"));
+            Entorno.Esperar(() => entorno.Servidor.Incidencias(Tarea).Count == 0);
+            Assert.Equal(new[] { 8, 9, 9, 10 }, Clases(entorno, 8, 9, 10));
+            Assert.Equal(0, entorno.Consultar<int>("SELECT COUNT(*) FROM Incidencias"));
+        }
+
+        // J29: a camera photo of the chosen document type is stored, queued, uploaded to the bucket and marked sent.
+        [Fact]
+        public void FotoDeLaCamaraSeGuardaSubeAS3YSeMarcaTransferida()
+        {
+            using var entorno = new Entorno();
+            AbrirTarea(entorno);
+
+            string foto = Foto(entorno);
+            Assert.Contains("Albarán firmado", entorno.Teclear("tap imgTareaImagenes", "photo " + foto, "tap btFotografiar"));
+            Assert.Contains("Albarán firmado | ", entorno.Teclear("select spinnerTiposGd 0", "tap buttonSaveAndClose"));
+            string clave = entorno.Consultar<string>("SELECT ClaveAmazon FROM GDTareas");
+            string objeto = "zalsateccloud/wapnew/MELMEVEL_TRANSUR/25/" + clave;
+
+            // The upload and the message of the transfer go with the next transmissions (a refresh of the services).
+            entorno.Teclear("back", "back", "tap imageMenuPrincipal", "menu menActualizarServicios");
+            Entorno.Esperar(() => entorno.Consultar<int>("SELECT SubidoWeb FROM GDTareas") == 1);
+            entorno.Teclear("tap imageMenuPrincipal", "menu menActualizarServicios");
+            System.Threading.Thread.Sleep(5000); File.WriteAllLines("/tmp/dbg.log", entorno.Servidor.Registro);
+            Entorno.Esperar(() => Clases(entorno, 11).Length > 0);
+
+            Assert.Equal(File.ReadAllBytes(foto), File.ReadAllBytes(entorno.Servidor.ObjetosS3[objeto]));
+            var imagen = entorno.Servidor.Imagenes(Tarea).Single();
+            Assert.Equal("1", (string)imagen["CLASE"]);
+            Assert.True((bool)imagen["Transferida"]);
+            Assert.Equal(objeto, (string)imagen["ObjetoS3"]);
+            Assert.Contains("Transferida: Si", entorno.Teclear("item rejilla 1", "tap accionruta", "item listTareas 0", "tap imgTareaImagenes"));
+        }
+
+        // J30: a gallery photo opens in Imagenes_zoom by long press or the edit button, and is deleted.
+        [Fact]
+        public void ImagenSeVeEnGrandeYSeElimina()
+        {
+            using var entorno = new Entorno();
+            AbrirTarea(entorno);
+            entorno.Teclear("tap imgTareaImagenes", "photo " + Foto(entorno), "tap btSeleccFoto", "tap buttonSaveAndClose");
+
+            string zoom = entorno.Teclear("longitem Imagenes_Lista_ListView01 0");
+            Assert.Contains("== Imagenes_zoom", zoom);
+            Assert.Contains("Imagenes_Zoom_Titulo TextView \"Ticket de gasto\"", zoom);
+            Assert.Contains("Imagenes_Zoom_Transferido TextView \"Transferida: No\"", zoom);
+            Assert.Contains("img=bitmap 1x1", zoom);
+            Assert.Contains("== Imagenes_zoom", entorno.Teclear("tap Imagenes_Zoom_btContinuar", "item Imagenes_Lista_ListView01 0", "tap imagenes_Lista_btEditar"));
+
+            string lista = entorno.Teclear("tap Imagenes_Zoom_btContinuar", "tap imagenes_Lista_btEliminar");
+            Assert.Contains("Imagenes_Lista_ListView01 ListView (0 filas)", lista);
+            Assert.Equal(0, entorno.Consultar<int>("SELECT COUNT(*) FROM GDTareas"));
+            Entorno.Esperar(() => Clases(entorno, 7).Length == 1);
+            Assert.Empty(entorno.Servidor.Imagenes(Tarea));
+        }
+
+        // J31: the app's start and close, and an error (the backend refuses the expired token), are stored, queued and sent.
+        [Fact]
+        public void ErroresYEventosDeLaAplicacionLleganAlServidor()
+        {
+            using var entorno = new Entorno();
+            entorno.IniciarSesion();
+            entorno.Teclear("restart");
+            Entorno.Esperar(() => entorno.Servidor.Eventos.Any(e => (int)e["Clase"] == 51));
+
+            Assert.Contains("CancelBtn", entorno.Teclear("back"));
+            entorno.Teclear("tap CancelBtn");
+
+            // The session ends on the backend (as a logout elsewhere does), so the next start is refused the document types.
+            using (var http = new System.Net.Http.HttpClient())
+                http.PostAsync(entorno.Servidor.UrlBase + "api/wap/logout", new System.Net.Http.StringContent(
+                    "{\"TOKEN\":\"" + entorno.Servidor.Tokens(25).Single() + "\"}")).Result.EnsureSuccessStatusCode();
+            entorno.Teclear("restart");
+            Entorno.Esperar(() => entorno.Servidor.Eventos.Any(e => (int)e["Clase"] == 53 && ((string)e["DETALLEERROR"]).Contains("ObtenerTiposGdDesdeWeb Unauthorized")));
+            Entorno.Esperar(() => entorno.Servidor.Eventos.Any(e => (int)e["Clase"] == 52)
+                && entorno.Servidor.Eventos.Where(e => (int)e["Clase"] == 51).Select(e => (string)e["FECHAHORA"]).Distinct().Count() == 2);
+            Assert.True(entorno.Consultar<int>("SELECT COUNT(*) FROM RegistroErrores WHERE DetalleError LIKE 'ObtenerTiposGdDesdeWeb Unauthorized%'") > 0);
+        }
+    }
+}
