@@ -207,7 +207,6 @@ namespace Android.OS
     public static class Environment
     {
         public const string DirectoryDocuments = "Documents", DirectoryPictures = "Pictures", DirectoryDownloads = "Download";
-        public static Java.IO.File ExternalStorageDirectory => new Java.IO.File(Equipo.Carpeta);
         public static Java.IO.File GetExternalStoragePublicDirectory(string type) => new Java.IO.File(Path.Combine(Equipo.Carpeta, type));
     }
 

@@ -163,7 +163,6 @@ namespace Android.Views
         public readonly HashSet<WindowFeatures> Caracteristicas = new HashSet<WindowFeatures>();
         public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) => Attributes = (Attributes & ~mask) | (flags & mask);
         public void AddFlags(WindowManagerFlags flags) => Attributes |= flags;
-        public void ClearFlags(WindowManagerFlags flags) => Attributes &= ~flags;
         public bool RequestFeature(WindowFeatures featureId)
         {
             if (ConContenido) throw new Android.App.AndroidRuntimeException("requestFeature() must be called before adding content");
@@ -286,9 +285,6 @@ namespace Android.Widget
         public abstract Java.Lang.Object GetItem(int position);
         public abstract long GetItemId(int position);
         public abstract View GetView(int position, View convertView, ViewGroup parent);
-        public virtual bool IsEmpty => Count == 0;
-        internal event Action Cambio;
-        public void NotifyDataSetChanged() => Cambio?.Invoke();
     }
     /// <summary>Holds a .NET value where Java expects an object.</summary>
     public sealed class ValorJava : Java.Lang.Object
@@ -426,9 +422,7 @@ namespace Android.Widget
             get => (ISpinnerAdapter)Adaptador;
             set
             {
-                if (Adaptador is BaseAdapter viejo) viejo.Cambio -= Revisar;
                 Adaptador = value;
-                if (value is BaseAdapter nuevo) nuevo.Cambio += Revisar;
                 avisada = -1;
                 SelectedItemPosition = Count > 0 ? 0 : -1;
                 Revisar();

@@ -38,7 +38,6 @@ namespace Servidor
             }, $"conductor {c.Codigo} ({c.Nombre}) sesión abierta, token {s.Token}");
         }
 
-        Resp LoginToken(JObject o) => Autenticar(o, out var s, out var no) ? Ok(new { Mensaje = "CORRECTO", Nombre = s.Conductor.Nombre }, $"token del conductor {s.Conductor.Codigo} válido") : no;
 
         Resp Logout(JObject o)
         {

@@ -110,8 +110,6 @@ namespace Servidor
         // ---------- changes a test (or the company's office) can make while running ----------
         /// <summary>Adds or replaces a service (JSON in the seed's service shape).</summary>
         public void AnadirServicio(string json) { lock (cerrojo) Incorporar(Json(json)); Log("oficina: servicio añadido/actualizado"); }
-        /// <summary>Marks a service deleted: it leaves serviciostransportista and appears in servicioseliminadosamovil.</summary>
-        public void EliminarServicio(int codigo) { lock (cerrojo) if (extras.TryGetValue(codigo, out var e)) e["_Eliminado"] = true; Log($"oficina: servicio {codigo} eliminado"); }
         /// <summary>Blocks the company with this message (null unblocks).</summary>
         public void BloquearEmpresa(string mensaje)
         {

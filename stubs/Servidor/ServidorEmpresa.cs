@@ -36,9 +36,6 @@ namespace Servidor
         /// <summary>Folder where S3 objects are stored as &lt;bucket&gt;/&lt;key&gt;.</summary>
         public string CarpetaBuzon { get; }
         public IReadOnlyList<string> Registro { get { lock (registro) return registro.ToArray(); } }
-        /// <summary>Raised with every log line (the start command prints them).</summary>
-        public event Action<string> LineaRegistro;
-
         /// <param name="semilla">Seed file path, or the seed JSON itself; null = semilla.json beside the assembly.</param>
         public ServidorEmpresa(string semilla = null, string carpetaBuzon = null, int puerto = 0)
         {
@@ -48,7 +45,6 @@ namespace Servidor
             rutas = new Dictionary<string, Func<JObject, Resp>>
             {
                 ["api/wap/logincodigosubempresa"] = Login,
-                ["api/wap/logintoken"] = LoginToken,
                 ["api/wap/logout"] = Logout,
                 ["api/conexion/validarempresa"] = ValidarEmpresa,
                 ["api/wap/estadoempresa"] = EstadoEmpresa,
@@ -81,7 +77,6 @@ namespace Servidor
             linea = DateTime.Now.ToString("HH:mm:ss.fff") + " " + linea;
             lock (registro) registro.Add(linea);
             Console.WriteLine(linea);
-            LineaRegistro?.Invoke(linea);
         }
 
         async Task Atender(HttpContext ctx)
