@@ -1050,8 +1050,8 @@ namespace MelmeVel
         {
            
 
-             // Each call adds another handler and none is ever removed, so calling it again shows
-             // messages and transmits once per registration.
+             // Only the last screen that asked is told, so each change shows one message and transmits once.
+             ShUtils.ClearEventInvocations(Plugin.Connectivity.CrossConnectivity.Current, "ConnectivityChanged");
              Plugin.Connectivity.CrossConnectivity.Current.ConnectivityChanged += async (sender, args) =>
             {
                 try

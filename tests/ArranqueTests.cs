@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using Servidor;
 using Xunit;
 
 namespace MelmeVel.Tests
@@ -62,6 +64,22 @@ namespace MelmeVel.Tests
             Assert.Contains("== MenuPrincipal", pantalla);
             Entorno.Esperar(() => entorno.Servidor.TokensFcm.ContainsKey(25));
             Assert.Equal(entorno.Servidor.TokensFcm[25], entorno.Consultar<string>("SELECT ValorCadena FROM ParametrosAplicacion WHERE idParametro = 3"));
+            Assert.Equal(File.ReadAllText(Path.Combine(entorno.Carpeta, "firebase", "token")), entorno.Servidor.TokensFcm[25]);
+        }
+
+        // J3 after the backend starts again: it keeps its sessions in a file, so the stored user's calls still pass.
+        [Fact]
+        public void UnNuevoArranqueDelBackendConservaLaSesion()
+        {
+            using var entorno = new Entorno();
+            entorno.IniciarSesion();
+            entorno.Servidor.Dispose();
+
+            using var otro = new ServidorEmpresa(null, entorno.Carpeta + ".s3", 0, entorno.Carpeta + ".sesiones.json");
+            Environment.SetEnvironmentVariable("MELMEVEL_SERVIDOR", otro.UrlBase);
+            entorno.Teclear("restart");
+
+            Entorno.Esperar(() => otro.Registro.Any(l => l.Contains("/api/wap/serviciostransportista -> 200")));
         }
 
         [Fact]

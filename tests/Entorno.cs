@@ -23,7 +23,7 @@ namespace MelmeVel.Tests
         /// <param name="semilla">The backend's seed as JSON text; null for stubs/Servidor/semilla.json.</param>
         public Entorno(string semilla = null)
         {
-            Servidor = new ServidorEmpresa(semilla, Carpeta + ".s3");
+            Servidor = new ServidorEmpresa(semilla, Carpeta + ".s3", 0, Carpeta + ".sesiones.json");
             Environment.SetEnvironmentVariable("MELMEVEL_SERVIDOR", Servidor.UrlBase);
             Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL_S3", Servidor.UrlBase.TrimEnd('/'));
             Telefono = new Telefono(Carpeta);

@@ -71,7 +71,6 @@ namespace MelmeVel.Tests
             entorno.Teclear("back", "back", "tap imageMenuPrincipal", "menu menActualizarServicios");
             Entorno.Esperar(() => entorno.Consultar<int>("SELECT SubidoWeb FROM GDTareas") == 1);
             entorno.Teclear("tap imageMenuPrincipal", "menu menActualizarServicios");
-            System.Threading.Thread.Sleep(5000); File.WriteAllLines("/tmp/dbg.log", entorno.Servidor.Registro);
             Entorno.Esperar(() => Clases(entorno, 11).Length > 0);
 
             Assert.Equal(File.ReadAllBytes(foto), File.ReadAllBytes(entorno.Servidor.ObjetosS3[objeto]));

@@ -104,20 +104,25 @@ namespace MelmeVel.Tests
             Assert.Equal(0, entorno.Consultar<int>("SELECT COUNT(*) FROM UltimoUsuario"));
         }
 
-        // J20: offline the icons switch and the queue waits; when the network returns the queue is sent.
+        // J20: offline the icons switch and the queue waits; when the network returns the queue is sent. After a visit
+        // to Tareas each change is still told and sent once.
         [Fact]
         public void SinRedLaColaEsperaYSeEnviaAlVolverLaRed()
         {
             using var entorno = EnMenuPrincipal();
+            entorno.Teclear("item rejilla 1", "menu mnAceptarServicio", "item rejilla 1", "tap accionruta", "back");
 
             Assert.Contains("imgRed ImageView img=Cancelar", entorno.Teclear("network off"));
             entorno.Teclear("item rejilla 0", "menu mnAceptarServicio", "wait 1000");
             Assert.Equal("N", entorno.Servidor.EstadoServicio(1001));
-            Assert.Equal(0, entorno.Consultar<int>("SELECT PROCESADO FROM ColasComunicaciones WHERE CLASEMENSAJE = 14"));
+            Assert.Equal(0, entorno.Consultar<int>("SELECT PROCESADO FROM ColasComunicaciones WHERE CLASEMENSAJE = 14 ORDER BY rowid DESC"));
 
-            Assert.Contains("imgRed ImageView img=Cancelado", entorno.Teclear("network on"));
+            string pantalla = entorno.Teclear("network on");
+            Assert.Contains("imgRed ImageView img=Cancelado", pantalla);
+            Assert.Single(pantalla.Split('\n'), l => l.Contains("Cambio de red detectado"));
             Entorno.Esperar(() => entorno.Servidor.EstadoServicio(1001) == "A");
-            Assert.Contains(entorno.Servidor.MensajesCola, m => m.Clase == 14);
+            entorno.Teclear("wait 1000");
+            Assert.Single(entorno.Servidor.MensajesCola, m => m.Clase == 14 && (int)m.Contenido["CODSERVICIO"] == 1001);
         }
     }
 }

@@ -92,7 +92,7 @@ namespace MelmeVel.Tests
 
             Assert.Contains("Furgoneta de ocasión", entorno.Teclear("tap accioncalendario"));
             Assert.Contains("listTareas ListView (2 filas)", entorno.Teclear("back", "tap accionruta"));
-            Assert.Contains("== Tareas", entorno.Teclear("restart", "longitem rejilla 1"));
+            Assert.Contains("== Tareas", entorno.Teclear("back", "longitem rejilla 1"));
         }
     }
 }

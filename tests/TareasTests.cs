@@ -8,7 +8,7 @@ namespace MelmeVel.Tests
     public class TareasTests
     {
         /// <summary>
-        /// Signs in, accepts the service in row <paramref name="fila"/> (1001 is row 0, 1002 row 1), starts it at
+        /// Signs in, accepts the service in row <paramref name="fila"/> (1001 is row 0, 1002 row 1, 1003 row 2), starts it at
         /// 185500 km unless told not to, and opens its tasks.
         /// </summary>
         static string AbrirTareas(Entorno entorno, int fila, bool iniciar = true)
@@ -67,6 +67,20 @@ namespace MelmeVel.Tests
             Assert.Equal("185700", (string)entorno.Servidor.Servicio(1002)["KMAUX"]);
             Assert.Equal(0, (int)entorno.Servidor.Tarea(50022)["ESTADOTAREA"]);
             Assert.DoesNotContain("[disabled]", Vista(entorno.Teclear("tap imgbTareaCambioEstado"), "MenuTareasIniciar"));
+        }
+
+        // J22 on 1003, whose stop added later has the highest code and the middle ORDEN: the rows follow ORDEN and a
+        // state change reaches the task shown in the tapped row.
+        [Fact]
+        public void ElCambioDeEstadoLlegaALaTareaDeLaFilaPulsada()
+        {
+            using var entorno = new Entorno();
+
+            Assert.Contains("[1] Parada de transbordo añadida", AbrirTareas(entorno, 2));
+            entorno.Teclear("item listTareas 1", "tap imgbTareaCambioEstado", "menu MenuTareasSetLLegada", "type Txtkm 185600", "tap btAceptar");
+
+            Entorno.Esperar(() => Clases(entorno, 24) > 0);
+            Assert.Equal(50033, (int)entorno.Servidor.MensajesCola.First(m => m.Clase == 24).Contenido["CODIGOTAREA"]);
         }
 
         // J23: going back removes the last state, so the arrival is offered again.

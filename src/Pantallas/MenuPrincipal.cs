@@ -135,8 +135,6 @@ namespace MelmeVel.Pantallas
                 // holds the local data loaded by CargarServicios before the wait starts.
                 ComprobarExistenciaNuevosServicios();
 
-
-                ShUtils.DelegadoCambioConexion(this);
             }
             catch (Exception ex)
             {
@@ -404,6 +402,7 @@ namespace MelmeVel.Pantallas
                     }
                     else
                     {
+                        listView.LongClickable = true;
                         if (aceptado)
                         {
                             ActivarDesactivarBotones(btInicio, true);
@@ -793,6 +792,7 @@ namespace MelmeVel.Pantallas
             // Location updates are re-registered on every resume to match the RemoveUpdates call
             // in OnPause.
             ComprobarGPS(null, ImgGps);
+            ShUtils.DelegadoCambioConexion(this);
         }
 
         protected override void OnPause()

@@ -33,34 +33,27 @@ namespace Firebase.Iid
                 }
             }
         }
-        /// <summary>The default token; a new one is made when missing and the app's INSTANCE_ID_EVENT service is told.</summary>
-        public string Token => Obtener("default", true);
-        /// <summary>Blocking: a token for the sender, made when missing.</summary>
-        public string GetToken(string authorizedEntity, string scope) => Obtener("token-" + authorizedEntity + "-" + scope, false);
-
-        string Obtener(string clave, bool avisar)
+        /// <summary>The app's token as GetToken made it; null before that.</summary>
+        public string Token => Leer("token");
+        /// <summary>Blocking: the app's token, made when missing; a new one is told to the app's INSTANCE_ID_EVENT service.</summary>
+        public string GetToken(string authorizedEntity, string scope)
         {
-            bool nuevo;
             string t;
             lock (unica)
             {
-                t = Leer(clave);
-                nuevo = t == null;
-                if (nuevo)
-                {
-                    var r = new byte[105]; Random.Shared.NextBytes(r);
-                    t = Id + ":APA91b" + Convert.ToBase64String(r).Replace('+', '-').Replace('/', '_').TrimEnd('=');
-                    File.WriteAllText(Archivo(clave), t);
-                }
+                t = Leer("token");
+                if (t != null) return t;
+                var r = new byte[105]; Random.Shared.NextBytes(r);
+                t = Id + ":APA91b" + Convert.ToBase64String(r).Replace('+', '-').Replace('/', '_').TrimEnd('=');
+                File.WriteAllText(Archivo("token"), t);
             }
-            if (nuevo && avisar)
-                Task.Run(() =>
-                {
-                    var tipo = Equipo.ServicioPara("com.google.firebase.INSTANCE_ID_EVENT");
-                    if (tipo == null) return;
-                    var s = (FirebaseInstanceIdService)Activator.CreateInstance(tipo, true);
-                    s.OnCreate(); s.OnTokenRefresh(); s.OnDestroy();
-                });
+            Task.Run(() =>
+            {
+                var tipo = Equipo.ServicioPara("com.google.firebase.INSTANCE_ID_EVENT");
+                if (tipo == null) return;
+                var s = (FirebaseInstanceIdService)Activator.CreateInstance(tipo, true);
+                s.OnCreate(); s.OnTokenRefresh(); s.OnDestroy();
+            });
             return t;
         }
         /// <summary>Blocking: forgets the instance id and every token.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the company's backend (MelmeVel): the wap API calls (JSON names as the app's request and response classes).
+// Stand-in for the company's backend: the wap API calls (JSON names as the app's request and response classes).
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -30,6 +30,7 @@ namespace Servidor
             if (Bloqueada) return No(403, (string)empresa["MensajeBloqueo"], "login rechazado: empresa bloqueada");
             var s = new Sesion { Token = Guid.NewGuid().ToString("N"), Conductor = c, Desde = DateTime.UtcNow };
             sesiones[s.Token] = s;
+            GuardarSesiones();
             var pars = parametros.Select(p => { var x = (JObject)p.DeepClone(); x["CodEmpresa"] = empresa["CodEmpresa"]; x["CodSubEmpresa"] = ClaveSubEmpresa; return x; });
             return Ok(new
             {
@@ -43,6 +44,7 @@ namespace Servidor
         {
             if (!Autenticar(o, out var s, out var no)) return no;
             sesiones.Remove(s.Token);
+            GuardarSesiones();
             return Ok(new { Mensaje = "" }, $"conductor {s.Conductor.Codigo} sesión cerrada, token {s.Token} anulado");
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for the company's backend (MelmeVel): api/wap/colamensajes, the queue envelope (ColaMensajes) and what each CLASECOLA changes.
+// Stand-in for the company's backend: api/wap/colamensajes, the queue envelope (ColaMensajes) and what each CLASECOLA changes.
 using System;
 using System.Collections.Generic;
 using System.Linq;

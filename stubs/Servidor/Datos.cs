@@ -1,6 +1,7 @@
-// Stand-in for the company's backend (MelmeVel): its in-memory state, loaded from the seed, and read access for tests.
+// Stand-in for the company's backend: its in-memory state, loaded from the seed, and read access for tests.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -37,6 +38,7 @@ namespace Servidor
         readonly List<JObject> servicios = new List<JObject>();            // app-shaped SERVICIO with TAREAS and MERCANCIAS
         readonly Dictionary<int, JObject> extras = new Dictionary<int, JObject>(); // server-only data per service ("_" keys)
         readonly Dictionary<string, Sesion> sesiones = new Dictionary<string, Sesion>();
+        string archivoSesiones;                                             // null: sessions last while the backend runs
         readonly List<MensajeCola> mensajes = new List<MensajeCola>();
         readonly Dictionary<int, List<JObject>> imagenes = new Dictionary<int, List<JObject>>();    // by task CODIGO
         readonly Dictionary<int, List<JObject>> incidencias = new Dictionary<int, List<JObject>>(); // by task CODIGO
@@ -79,6 +81,24 @@ namespace Servidor
             servicios.RemoveAll(x => (int)x["CODIGO"] == (int)sv["CODIGO"]);
             servicios.Add(sv);
             extras[(int)sv["CODIGO"]] = ex;
+        }
+
+        /// <summary>Sessions (token and driver) kept in a file until logout, so that a new start of the backend knows them.</summary>
+        void CargarSesiones(string archivo)
+        {
+            archivoSesiones = archivo == null ? null : Path.GetFullPath(archivo);
+            if (archivoSesiones == null || !File.Exists(archivoSesiones)) return;
+            foreach (JObject x in JArray.Parse(File.ReadAllText(archivoSesiones)))
+            {
+                var c = conductores.FirstOrDefault(c => c.Codigo == (int)x["Conductor"]);
+                if (c != null) sesiones[(string)x["Token"]] = new Sesion { Token = (string)x["Token"], Conductor = c, Desde = (DateTime)x["Desde"] };
+            }
+        }
+
+        void GuardarSesiones()
+        {
+            if (archivoSesiones != null)
+                File.WriteAllText(archivoSesiones, new JArray(sesiones.Values.Select(s => new JObject { ["Token"] = s.Token, ["Conductor"] = s.Conductor.Codigo, ["Desde"] = s.Desde })).ToString());
         }
 
         static JObject Svc(JObject tarea) => (JObject)tarea.Parent.Parent.Parent;

@@ -1,4 +1,4 @@
-// Stand-in for the company's backend (MelmeVel): an HTTP server on 127.0.0.1 that serves the wap API,
+// Stand-in for the company's backend: an HTTP server on 127.0.0.1 that serves the wap API,
 // the S3 bucket (PUT/GET /<bucket>/<key>) and the checking page, with its state in memory from one seed file.
 using System;
 using System.Collections.Generic;
@@ -37,10 +37,12 @@ namespace Servidor
         public string CarpetaBuzon { get; }
         public IReadOnlyList<string> Registro { get { lock (registro) return registro.ToArray(); } }
         /// <param name="semilla">Seed file path, or the seed JSON itself; null = semilla.json beside the assembly.</param>
-        public ServidorEmpresa(string semilla = null, string carpetaBuzon = null, int puerto = 0)
+        /// <param name="archivoSesiones">File that keeps the open sessions across starts; null = none.</param>
+        public ServidorEmpresa(string semilla = null, string carpetaBuzon = null, int puerto = 0, string archivoSesiones = null)
         {
             semilla ??= Path.Combine(AppContext.BaseDirectory, "semilla.json");
             CargarSemilla(Json(semilla.TrimStart().StartsWith("{") ? semilla : File.ReadAllText(semilla)));
+            CargarSesiones(archivoSesiones);
             CarpetaBuzon = Path.GetFullPath(carpetaBuzon ?? Path.Combine(AppContext.BaseDirectory, "buzon"));
             rutas = new Dictionary<string, Func<JObject, Resp>>
             {

@@ -20,8 +20,7 @@ namespace MelmeVel.Modelo.Salida
 			this.idServicio = itemA.idServicio;
 			this.EMPRESA = itemA.EMPRESA;
 			this.CODIGO = itemA.CODIGO; 
-			// ORDEN takes CODIGO, not the task's ORDEN.
-			this.ORDEN = itemA.CODIGO; 
+			this.ORDEN = itemA.ORDEN; 
 			this.TIPO = itemA.TIPO; 
 			this.CODLUG = itemA.CODLUG; 
 			this.FECHAINI = ShUtils.ConvertirDateTime(itemA.FECHAINI);
