@@ -17,6 +17,7 @@ namespace MelmeVel.Tests
 
             Assert.Contains("rejilla ListView (3 filas)", pantalla);
             Assert.Contains("Servicio: 1001", pantalla);
+            Assert.Contains("Motor Onubense -->  Puerto de Cádiz | Servicio: 1003", pantalla);
             Assert.Equal(3, entorno.Consultar<int>("SELECT COUNT(*) FROM SERVICIO WHERE ESTADO = 'N'"));
             Entorno.Esperar(() => entorno.Servidor.MensajesCola.Count(m => m.Clase == 0) >= 3);
             entorno.Teclear("gps 37.3891 -5.9845");
