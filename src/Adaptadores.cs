@@ -199,26 +199,26 @@ namespace MelmeVel
                     string personaContacto = "";
                     string telefonoContacto = "";
                     // CONTACTO holds name_phone or name_phone_mobile. Each number carries a
-                    // one-letter prefix that Substring(1) removes, so "Ana_T911_M600" gives
-                    // "Teléfono: 911 Móvil: 600". With two parts an M in the number marks it as a
-                    // mobile.
+                    // one-letter prefix that Skip(1) removes, so "Ana_T911_M600" gives
+                    // "Teléfono: 911 Móvil: 600" and an empty part stays empty. With two parts an M
+                    // in the number marks it as a mobile.
                     if (fila.CONTACTO.Contains("_"))
                     {
                         var arrContactosTotal = fila.CONTACTO.Split('_');
                         personaContacto = arrContactosTotal[0];
                         if (arrContactosTotal.Count() == 3)
                         {
-                            telefonoContacto = $"Teléfono: {arrContactosTotal[1].Substring(1)} Móvil: {arrContactosTotal[2].Substring(1)}";
+                            telefonoContacto = $"Teléfono: {string.Concat(arrContactosTotal[1].Skip(1))} Móvil: {string.Concat(arrContactosTotal[2].Skip(1))}";
                         }
                         else
                         {
                             if (arrContactosTotal[1].Contains("M"))
                             {
-                                telefonoContacto = $"Móvil: {arrContactosTotal[1].Substring(1)}";
+                                telefonoContacto = $"Móvil: {string.Concat(arrContactosTotal[1].Skip(1))}";
                             }
                             else
                             {
-                                telefonoContacto = $"Teléfono: {arrContactosTotal[1].Substring(1)}";
+                                telefonoContacto = $"Teléfono: {string.Concat(arrContactosTotal[1].Skip(1))}";
                             }
                             
                         }
@@ -418,7 +418,7 @@ namespace MelmeVel
             public override View GetView(int position, View convertView, ViewGroup parent)
             {
                 // The thumbnail is loaded from the item path at 50x50 on every call. If loading
-                // fails the image view keeps what it had, which can be a recycled row's picture.
+                // fails the image view is cleared, so a recycled row's picture does not stay.
                 TableItem item = items[position];
                 View view = convertView;
                 if (view == null)
@@ -453,6 +453,10 @@ namespace MelmeVel
                         view.FindViewById<ImageView>(Resource.Id.imageViewIconoEstadoServicio).SetImageBitmap(App.bitmap);
                         // The static bitmap is cleared after use so the next row cannot show it.
                         App.bitmap = null;
+                    }
+                    else
+                    {
+                        view.FindViewById<ImageView>(Resource.Id.imageViewIconoEstadoServicio).SetImageBitmap(null);
                     }
                 }
                 catch (Exception ex)

@@ -22,9 +22,8 @@ namespace MelmeVel
                 // in order to fit the requested dimensions.
                 int outHeight = options.OutHeight;
                 int outWidth = options.OutWidth;
-                // Images that already fit inside the requested size are still decoded at a quarter
-                // of their size.
-                int inSampleSize = 4;
+                // Images that already fit inside the requested size are decoded at full size.
+                int inSampleSize = 1;
 
                 if (outHeight > height || outWidth > width)
                 {

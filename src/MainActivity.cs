@@ -450,8 +450,8 @@ namespace MelmeVel
                 base.OnMessageReceived(message);
                 // Create notification
                 RemoteMessage.Notification notificacion = message.GetNotification();
-                // GetNotification returns null for data-only messages. Only exceptions thrown
-                // before the first await inside SendNotificaciont reach this catch.
+                // GetNotification returns null for data-only messages, which show nothing and
+                // only refresh the services.
                 SendNotificaciont(notificacion);
             }
             catch (Exception ex)
@@ -462,10 +462,10 @@ namespace MelmeVel
 
         private async void SendNotificaciont(RemoteMessage.Notification notificacion)
         {
-            ShUtils.GenerarInformacion(notificacion.Body, 1, "Notificación recibida:");
-            // A silent message skips the visible notification but still reaches the data refresh
-            // below.
-            if (notificacion.Body.Trim() != "203") //203 es una notificación silenciosa.
+            ShUtils.GenerarInformacion(notificacion?.Body, 1, "Notificación recibida:");
+            // A silent or data-only message skips the visible notification but still reaches the
+            // data refresh below.
+            if (notificacion != null && notificacion.Body.Trim() != "203") //203 es una notificación silenciosa.
             {
                 try
                 {

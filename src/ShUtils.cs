@@ -1174,9 +1174,8 @@ namespace MelmeVel
                 parametro.InsertarDatos(parametro);
 
             }
-            // The compression index is read from ValorEntero, so only whole values such as 0 or 1
-            // come through. The default row stores 1 in ValorReal, so a new parameter yields 0.
-            porcen = parametro.ValorEntero;
+            // The compression index is read from ValorReal, where the default row stores 1.
+            porcen = parametro.ValorReal;
 
             return Convert.ToSingle(porcen) * 1;
         }
@@ -1201,7 +1200,7 @@ namespace MelmeVel
                 tarea = tarea.ObtenerRegistrosDesdeWeb(UsuarioValidado.Token,
                                                     UsuarioValidado.Dominio,
                                                     FechaActualizacion);
-                bool fin1 = tarea == null;
+                bool fin1 = tarea != null;
 
 
 
@@ -1211,9 +1210,9 @@ namespace MelmeVel
                                                     FechaActualizacion);
 
 
-                // This is true only when the first download returned null. The incident-type
+                // This is true when the first download returned its types. The incident-type
                 // result is ignored.
-                return (fin1 && tarea == null);
+                return (fin1 && tarea != null);
             }
             catch (Exception ex)
             {
@@ -1582,9 +1581,9 @@ namespace MelmeVel
             {
                 var bundle = new Bundle();
                 var ft = actividad.FragmentManager.BeginTransaction();
-                // The task is resolved before the action is checked, so a negative index fails
-                // here and goes to the outer catch before any "select a task" message can appear.
-                int idTarea = ShUtils.ServiciosActualesLocalNuevo(idServicio).GetTareaPorIndice(IndiceTarea).idTarea;
+                // With no task selected (a negative index) idTarea stays 0, so each action below can
+                // show its "select a task" message.
+                int idTarea = IndiceTarea < 0 ? 0 : ShUtils.ServiciosActualesLocalNuevo(idServicio).GetTareaPorIndice(IndiceTarea).idTarea;
                 if (accion == EnAccionAplicacion.AbrirDetalleTarea)
                 {
                     if (IndiceTarea < 0)
@@ -1668,22 +1667,29 @@ namespace MelmeVel
                     // Handlers from earlier uses are removed first so that each dismissal triggers
                     // exactly one state change.
                     CambioEstadoMultipleSeguroDialogo.ClearEventInvocations("Dismissed");
-                    CambioEstadoMultipleSeguroDialogo.Dismissed += delegate (object sender, Tareas_EstadoMultiple.DialogEventArgs e)
+                    CambioEstadoMultipleSeguroDialogo.Dismissed += async delegate (object sender, Tareas_EstadoMultiple.DialogEventArgs e)
                     {
-                        // The state change runs on a pool thread, so Dismissed below can fire
-                        // before it has finished.
-                        Task.Run(() =>
+                        // The state change runs on a pool thread; Dismissed below waits for it, and
+                        // an error in it is logged.
+                        try
                         {
+                            await Task.Run(() =>
+                            {
 
-                            var unaTareaRetorno = new Modelo.Salida.TAREA();
+                                var unaTareaRetorno = new Modelo.Salida.TAREA();
 
-                            unaTareaRetorno.GetTarea(Convert.ToInt32(idTarea));
-                            Clases.Negocios.TareasCambioEstado(
-                                 idTarea,
-                                 CambioEstadoMultipleSeguroDialogo.getMyFecha() + " " + CambioEstadoMultipleSeguroDialogo.getMyHora(),
-                                 Convert.ToInt32(CambioEstadoMultipleSeguroDialogo.getMyKM()) ,
-                                 accion);
-                        });
+                                unaTareaRetorno.GetTarea(Convert.ToInt32(idTarea));
+                                Clases.Negocios.TareasCambioEstado(
+                                     idTarea,
+                                     CambioEstadoMultipleSeguroDialogo.getMyFecha() + " " + CambioEstadoMultipleSeguroDialogo.getMyHora(),
+                                     Convert.ToInt32(CambioEstadoMultipleSeguroDialogo.getMyKM()) ,
+                                     accion);
+                            });
+                        }
+                        catch (Exception ex)
+                        {
+                            ShUtils.GenerarError(ex, 1, "EjecutarAccionTarea");
+                        }
                         Dismissed(null, new DialogEventArgs { ValorRetorno = "OK" });
 
                     };

@@ -558,7 +558,7 @@ namespace MelmeVel
         }
 
         private static string mkeysubempresa = "";
-        private static string URLBASE = "http://203.0.113.10/";
+        private static string URLBASE = "https://203.0.113.10/";
         public static UsuarioWeb UsuarioValidado = null;
         public static MelmeVel.Modelo.Salida.Incidencias IncidenciasActuales = null;
 
@@ -579,10 +579,10 @@ namespace MelmeVel
             {
                 TiposGd tiposGd = new TiposGd();
                 tiposGd = tiposGd.ObtenerRegistrosDesdeWeb(UsuarioValidado.Token, UsuarioValidado.Dominio, FechaActualizacion);
-                bool tiposGDValido = (tiposGd == null);
+                bool tiposGDValido = (tiposGd != null);
                 TiposIncidencia tiposIncidencias = new TiposIncidencia();
                 tiposIncidencias.ObtenerRegistrosDesdeWeb(UsuarioValidado.Token, UsuarioValidado.Dominio, FechaActualizacion);
-                return (tiposGDValido && (tiposGd == null));
+                return (tiposGDValido && (tiposGd != null));
             }
             catch (Exception EX)
             {
@@ -924,7 +924,7 @@ namespace MelmeVel
             {
                 Bundle bundle = new Bundle();
                 FragmentTransaction fragmentTransaction = actividad.FragmentManager.BeginTransaction();
-                int idTarea = (int)ServiciosActualesLocalNuevo(idServicio).GetTareaPorIndice(IndiceTarea).idTarea;
+                int idTarea = IndiceTarea < 0 ? 0 : (int)ServiciosActualesLocalNuevo(idServicio).GetTareaPorIndice(IndiceTarea).idTarea;
                 if (accion == enAccionAplicacion.AbrirDetalleTarea)
                 {
                     if (IndiceTarea < 0)

@@ -110,7 +110,8 @@ namespace MelmeVel.Tests
             Assert.Contains("MODO TESTER", entorno.Teclear("restart"));
         }
 
-        // J6: a push shows its notification (not the silent "203"), refreshes the services, and opens MenuPrincipal.
+        // J6: a push shows its notification (not the silent "203" nor a data-only one), refreshes the services, and opens
+        // MenuPrincipal.
         [Fact]
         public void UnPushMuestraSuNotificacionYRefrescaLosServicios()
         {
@@ -122,8 +123,9 @@ namespace MelmeVel.Tests
             int antes = descargas();
 
             Assert.DoesNotContain("notificación:", entorno.Teclear("push Aviso|203"));
+            Assert.DoesNotContain("notificación:", entorno.Teclear("push"));
             Assert.Contains("notificación: Aviso | Nuevo servicio", entorno.Teclear("push Aviso|Nuevo servicio"));
-            Entorno.Esperar(() => descargas() >= antes + 2);
+            Entorno.Esperar(() => descargas() >= antes + 3);
             Assert.Contains("== MenuPrincipal", entorno.Teclear("notification"));
         }
     }

@@ -55,6 +55,26 @@ namespace MelmeVel.Tests
         }
 
         // J29: a camera photo of the chosen document type is stored, queued, uploaded to the bucket and marked sent.
+        // J28 on a phone whose language writes decimals with a dot: the amount typed keeps its value.
+        [Fact]
+        public void ElImporteDeUnaIncidenciaNoDependeDelIdiomaDelTelefono()
+        {
+            Environment.SetEnvironmentVariable("DISPOSITIVO_IDIOMA", "en-US");
+            try
+            {
+                using var entorno = new Entorno();
+                AbrirTarea(entorno);
+                entorno.Teclear("tap imgIncidencia", "tap DetalleIncidenciasbtCrearIncidencia", "select DetalleIncidenciasSpinnerTiposIncidenciasa 2",
+                    "type DetalleIncidenciaTxtImporte 12.5", "tap Servicio_Izquierda");
+                Entorno.Esperar(() => entorno.Servidor.Incidencias(Tarea).Count == 1);
+                Assert.Equal(12.5, (double)entorno.Servidor.Incidencias(Tarea)[0]["IMPORTE"]);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("DISPOSITIVO_IDIOMA", null);
+            }
+        }
+
         [Fact]
         public void FotoDeLaCamaraSeGuardaSubeAS3YSeMarcaTransferida()
         {

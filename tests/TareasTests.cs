@@ -30,15 +30,17 @@ namespace MelmeVel.Tests
 
         static int Clases(Entorno entorno, int clase) => entorno.Servidor.MensajesCola.Count(m => m.Clase == clase);
 
-        // J21: the service's tasks; a task picked on a service not yet started enables all but the state button.
+        // J21: the service's tasks (a contact whose number part is empty too); a task picked on a service not yet
+        // started enables all but the state button.
         [Fact]
         public void ListaLasTareasYAlElegirUnaActivaSusBotonesSegunElEstado()
         {
-            using var entorno = new Entorno();
+            using var entorno = new Entorno(File.ReadAllText("semilla.json").Replace("Lucía_T959333444", "Lucía_"));
 
             string pantalla = AbrirTareas(entorno, 1, iniciar: false);
             Assert.Contains("listTareas ListView (2 filas)", pantalla);
             Assert.Contains("Carga de furgoneta | Persona Contacto: Pedro", pantalla);
+            Assert.Contains("Entrega en taller | Persona Contacto: Lucía | Teléfono: |", pantalla);
             Assert.Contains("[disabled]", Vista(pantalla, "imgDetalleTarea"));
 
             pantalla = entorno.Teclear("item listTareas 0");
@@ -49,8 +51,8 @@ namespace MelmeVel.Tests
                 Assert.DoesNotContain("[disabled]", Vista(pantalla, boton));
         }
 
-        // J22: arrival on a load task and on an unload task; each sends the class its type gives, a km below the
-        // service's start is refused.
+        // J22: arrival on a load task and on an unload task; each sends the class its type gives and the list shows it
+        // when the dialog closes, a km below the service's start is refused.
         [Fact]
         public void LlegadaAZonaEnviaLaClaseQueDaElTipoDeTarea()
         {
@@ -59,7 +61,7 @@ namespace MelmeVel.Tests
 
             entorno.Teclear("item listTareas 0", "tap imgbTareaCambioEstado", "menu MenuTareasSetLLegada");
             Assert.Contains("Los kilómetros no pueden ser inferiores al inicio del servicio", entorno.Teclear("type Txtkm 185000", "tap btAceptar"));
-            entorno.Teclear("type Txtkm 185600", "tap btAceptar");
+            Assert.Matches(@"\[0\] Carga de furgoneta .*Fecha Real : \d\d/\d\d/\d{4}", entorno.Teclear("type Txtkm 185600", "tap btAceptar"));
             entorno.Teclear("item listTareas 1", "tap imgbTareaCambioEstado", "menu MenuTareasSetLLegada", "type Txtkm 185700", "tap btAceptar");
 
             Entorno.Esperar(() => Clases(entorno, 20) == 1 && Clases(entorno, 24) == 1);

@@ -535,9 +535,8 @@ namespace MelmeVel.Clases
             {
                 TxtImporte = "0";
             }
-			// The dot is replaced by a comma before parsing, so the amount parses correctly only
-			// under a culture whose decimal separator is a comma, for example "12.5" giving 12,5.
-			objIndicencia.IMPORTE = Convert.ToDouble(TxtImporte.Replace(".", ","));
+			// A comma is read as the decimal point, whatever the device's culture: "12,5" and "12.5" give 12.5.
+			objIndicencia.IMPORTE = Convert.ToDouble(TxtImporte.Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
 			objIndicencia.PROCESADO = false;
 			IncidenciasInsertar datosWaf = new IncidenciasInsertar
 			{
@@ -631,13 +630,11 @@ namespace MelmeVel.Clases
 		internal static void ImagenesEliminar(int iD)
 		{
 			GDTareas objGDTareas = new GDTareas();
-			// objGDTareas.CODTAR is read before the null check below, so a missing image record
-			// throws here and the check never protects anything.
 			objGDTareas = objGDTareas.GetGD(Convert.ToInt32(iD));
-			TAREA myTarea = new TAREA();
-			myTarea = myTarea.GetTareaPorCODIGO(objGDTareas.CODTAR, ShUtils.GetEmpresaActual("ImagenesEliminar"));
 			if (objGDTareas != null)
 			{
+				TAREA myTarea = new TAREA();
+				myTarea = myTarea.GetTareaPorCODIGO(objGDTareas.CODTAR, ShUtils.GetEmpresaActual("ImagenesEliminar"));
 				ColasComunicaciones datos = new ColasComunicaciones();
 				ImagenesEliminar objEliminar = new ImagenesEliminar
 				{
@@ -703,8 +700,8 @@ namespace MelmeVel.Clases
 					datos.TIPO = Convert.ToInt32(ShUtils.EnTipoCola.Insertar);
 					datos.CLASEMENSAJE = 5;
 				}
-				// When the task is not found, or an existing image is missing, the method still
-				// continues with an empty message.
+				// When the task is not found, or an existing image is missing, no message is built
+				// and nothing is queued or stored.
 				if (Nuevo==false && tarea != null)
 				{
 					datosGDTarea = datosGDTarea.GetGD(Convert.ToInt32(NumeroID));
@@ -735,7 +732,7 @@ namespace MelmeVel.Clases
 				datos.PROCESADO = false;
 				// For an existing image the local row is updated only when the queue insert
 				// succeeds.
-				if (datos.InsertarDatos(datos) && datosGDTarea != null)
+				if (datos.MENSAJEJSON != null && datos.InsertarDatos(datos) && datosGDTarea != null)
 				{
 					if (Nuevo)
 					{

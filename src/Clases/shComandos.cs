@@ -45,7 +45,8 @@ namespace MelmeVel.Clases
                     db.DropTable<RegistroErrores>();
                     db.DropTable<GDTareas>();
 
-                    BaseDatosCreada = true;
+                    db.Close();
+                    BaseDatosCreada = false;
                 }
                 return true;
             }

@@ -75,9 +75,10 @@ namespace Firebase.Messaging
     public class RemoteMessage : Java.Lang.Object
     {
         readonly Notification notificacion;
+        /// <param name="titulo">null for a data-only message, which has no notification.</param>
         public RemoteMessage(string titulo, string cuerpo)
         {
-            notificacion = new Notification(titulo, cuerpo);
+            notificacion = titulo == null ? null : new Notification(titulo, cuerpo);
         }
         public Notification GetNotification() => notificacion;
 

@@ -98,7 +98,7 @@ namespace Dispositivo
                     return null;
                 case "push":
                     var tc = resto.Split('|', 2);
-                    return Firebase.Messaging.FirebaseMessagingService.Entregar(tc[0].Trim(), tc.Length > 1 ? tc[1].Trim() : "")
+                    return Firebase.Messaging.FirebaseMessagingService.Entregar(resto == "" ? null : tc[0].Trim(), tc.Length > 1 ? tc[1].Trim() : "")
                         ? null : "?? la aplicación no tiene servicio de mensajes";
                 case "notification": return EnUi(Notificacion);
                 case "photo":
