@@ -40,7 +40,7 @@ namespace MelmeVel.Modelo.Salida
             ColasComunicaciones gDatos = new ColasComunicaciones();
 
             // Opened read-only; Get throws when no row has this id.
-            var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true) { BusyTimeout = TimeSpan.FromSeconds(3) };
+            using var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true) { BusyTimeout = TimeSpan.FromSeconds(3) };
             gDatos = db.Get<ColasComunicaciones>(idGD);
             db.Close();
             return gDatos;
@@ -50,7 +50,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                var db = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = TimeSpan.FromSeconds(3) };
+                using var db = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = TimeSpan.FromSeconds(3) };
                 int indentificador = db.Insert(Datos);
 
                 db.Close();
@@ -75,7 +75,7 @@ namespace MelmeVel.Modelo.Salida
 
         public bool Delete(int idGD)
         {
-            var db = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = TimeSpan.FromSeconds(3) };
+            using var db = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = TimeSpan.FromSeconds(3) };
             int borrados = db.Delete<ColasComunicaciones>(idGD);
             db.Close();
             if (borrados > 0)
@@ -86,7 +86,7 @@ namespace MelmeVel.Modelo.Salida
 
         public bool Update(ColasComunicaciones Datos)
         {
-            var db = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = TimeSpan.FromSeconds(3) };
+            using var db = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = TimeSpan.FromSeconds(3) };
             int actualizados = db.Update(Datos);
             db.Close();
 
@@ -102,15 +102,13 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public async Task<bool> ExisteGD(string Empresa)
         {
+            var db = new SQLiteAsyncConnection(ShComandos.GetRuta(), true);
             try
             {
-                var db = new SQLiteAsyncConnection(ShComandos.GetRuta(), true);
-
                 string sql = @"SELECT Count(*) FROM ColasComunicaciones WHERE EMPRESA=?";
 
                 var numero = await db.ExecuteScalarAsync<int>(sql, Empresa);
 
-                await db.CloseAsync();
                 if (numero == 1)
                 {
                     return true;
@@ -128,11 +126,15 @@ namespace MelmeVel.Modelo.Salida
             {
                 return false;
             }
+            finally
+            {
+                await db.CloseAsync();
+            }
         }
 
         /// <summary>
-        /// Every row is loaded and filtered in memory by company; null is returned on any error,
-        /// not an empty list.
+        /// Every row is loaded and filtered in memory by company; an empty list is returned on any
+        /// error.
         /// </summary>
         public async Task<List<ColasComunicaciones>> GetAll(string Empresa)
         {
@@ -140,7 +142,7 @@ namespace MelmeVel.Modelo.Salida
 
             try
             {
-                var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true) { BusyTimeout = TimeSpan.FromSeconds(3) };
+                using var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true) { BusyTimeout = TimeSpan.FromSeconds(3) };
                 var list = db.Table<ColasComunicaciones>();
                 List<ColasComunicaciones> lReunion = new List<ColasComunicaciones>();
 
@@ -157,7 +159,7 @@ namespace MelmeVel.Modelo.Salida
             }
             catch (Exception e)
             {
-                return null;
+                return new List<ColasComunicaciones>();
             }
 
         }
@@ -172,7 +174,7 @@ namespace MelmeVel.Modelo.Salida
 
             try
             {
-                var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true) { BusyTimeout = TimeSpan.FromSeconds(3) };
+                using var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true) { BusyTimeout = TimeSpan.FromSeconds(3) };
                 var list = db.Table<ColasComunicaciones>();
 
                 string[] lReunion = new string[list.Count()];
@@ -209,7 +211,7 @@ namespace MelmeVel.Modelo.Salida
             ColaMensajes objColaEnviar = new ColaMensajes();
 
 
-            // GetAllSinTransmitir returns null on a read error, and the foreach then throws.
+            // GetAllSinTransmitir returns an empty list on a read error, so nothing is sent in this run.
             List<ColasComunicaciones> lData = await objLista.GetAllSinTransmitir(ShUtils.GetEmpresaActual("TransmitirDatosPendientes"));
             foreach (var item in lData)
             {
@@ -256,7 +258,7 @@ namespace MelmeVel.Modelo.Salida
         }
 
         /// <summary>
-        /// Unsent rows of one company, read in table order; null on any error.
+        /// Unsent rows of one company, read in table order; an empty list on any error.
         /// </summary>
         public async Task<List<ColasComunicaciones>> GetAllSinTransmitir(string Empresa)
         {
@@ -264,7 +266,7 @@ namespace MelmeVel.Modelo.Salida
 
             try
             {
-                var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true) { BusyTimeout = TimeSpan.FromSeconds(3) };
+                using var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true) { BusyTimeout = TimeSpan.FromSeconds(3) };
                 var list = db.Table<ColasComunicaciones>();
                 List<ColasComunicaciones> lReunion = new List<ColasComunicaciones>();
 
@@ -282,7 +284,7 @@ namespace MelmeVel.Modelo.Salida
             }
             catch (Exception e)
             {
-                return null;
+                return new List<ColasComunicaciones>();
             }
 
         }

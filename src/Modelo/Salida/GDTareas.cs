@@ -33,7 +33,7 @@ namespace MelmeVel.Modelo.Salida
         {
             var _usuario = new GDTareas();
 
-            var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
+            using var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
             {
                 BusyTimeout = new TimeSpan(0, 0, 3)
             };
@@ -48,7 +48,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                var db = new SQLiteConnection(@ShComandos.GetRuta(), true)
+                using var db = new SQLiteConnection(@ShComandos.GetRuta(), true)
                 {
                     BusyTimeout = new TimeSpan(0, 0, 3)
                 };
@@ -93,7 +93,7 @@ namespace MelmeVel.Modelo.Salida
 
         public bool Delete(int idGD)
         {
-            var db = new SQLiteConnection(@ShComandos.GetRuta(), true)
+            using var db = new SQLiteConnection(@ShComandos.GetRuta(), true)
             {
                 BusyTimeout = new TimeSpan(0, 0, 3)
             };
@@ -104,7 +104,7 @@ namespace MelmeVel.Modelo.Salida
 
         public bool Update(GDTareas Datos)
         {
-            var db = new SQLiteConnection(@ShComandos.GetRuta(), true)
+            using var db = new SQLiteConnection(@ShComandos.GetRuta(), true)
             {
                 BusyTimeout = new TimeSpan(0, 0, 3)
             };
@@ -115,16 +115,19 @@ namespace MelmeVel.Modelo.Salida
 
         public async Task<bool> ExisteGD(string Empresa)
         {
+            var db = new SQLiteAsyncConnection(@ShComandos.GetRuta(), true);
             try
             {
-                var db = new SQLiteAsyncConnection(@ShComandos.GetRuta(), true);
                 int aux = await db.ExecuteScalarAsync<int>("SELECT Count(*) FROM GDTareas WHERE EMPRESA=?", Empresa);
-                db.CloseAsync();
                 return aux > 0;
             }
             catch (SQLiteException)
             {
                 return false;
+            }
+            finally
+            {
+                await db.CloseAsync();
             }
         }
 
@@ -134,7 +137,7 @@ namespace MelmeVel.Modelo.Salida
 
             try
             {
-                var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
+                using var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
                 {
                     BusyTimeout = new TimeSpan(0, 0, 3)
                 };
@@ -165,7 +168,7 @@ namespace MelmeVel.Modelo.Salida
 
             try
             {
-                var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
+                using var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
                 {
                     BusyTimeout = new TimeSpan(0, 0, 3)
                 };
@@ -195,7 +198,7 @@ namespace MelmeVel.Modelo.Salida
         {
             var _usuario = new GDTareas();
 
-            var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
+            using var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
             {
                 BusyTimeout = new TimeSpan(0, 0, 3)
             };
@@ -212,7 +215,7 @@ namespace MelmeVel.Modelo.Salida
 
             try
             {
-                var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
+                using var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
                 {
                     BusyTimeout = new TimeSpan(0, 0, 3)
                 };

@@ -75,7 +75,7 @@ namespace MelmeVel.Modelo.Salida
             {
                 // BusyTimeout makes SQLite wait up to 3 seconds for a lock held by another
                 // connection before failing.
-                SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
                 IND = db.Get<Incidencias>(idIncidencia);
 
@@ -98,7 +98,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
                 int nInsertados = db.Insert(Datos);
                 db.Close();
@@ -127,7 +127,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
                 int rows = db.Delete<Incidencias>(idIncidencia);
                 db.Close();
@@ -152,7 +152,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
                 int rows = db.Update(Datos);
                 db.Close();
@@ -174,16 +174,19 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public async System.Threading.Tasks.Task<bool> ExisteINCIDENCIA(string Empresa)
         {
+            SQLiteAsyncConnection db = new SQLiteAsyncConnection(ShComandos.GetRuta());
             try
             {
-                SQLiteAsyncConnection db = new SQLiteAsyncConnection(ShComandos.GetRuta());
                 int numero = await db.ExecuteScalarAsync<int>("SELECT Count(*) FROM Incidencias WHERE EMPRESA=?", Empresa);
-                await db.CloseAsync();
                 return (numero > 0);
             }
             catch (SQLiteException)
             {
                 return false;
+            }
+            finally
+            {
+                await db.CloseAsync();
             }
         }
 
@@ -199,7 +202,7 @@ namespace MelmeVel.Modelo.Salida
 
             try
             {
-                SQLiteConnection conn = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection conn = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
                 var table = conn.Table<Incidencias>();
 
                 var tabnew = new List<Incidencias>();
@@ -232,7 +235,7 @@ namespace MelmeVel.Modelo.Salida
 
             try
             {
-                SQLiteConnection conn = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection conn = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
                 var table = conn.Table<Incidencias>();
 
                 // The array is sized to the whole table, so slots beyond this company's matches
@@ -268,7 +271,7 @@ namespace MelmeVel.Modelo.Salida
             try
             {
                 Incidencias Datos = new Incidencias();
-                SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
                 List<Incidencias> lista = db.Query<Incidencias>("SELECT * FROM Incidencias where CODTAR=" + codigotarea.ToString() + " AND EMPRESA=?", Empresa);
 

@@ -36,7 +36,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
                 var ExistePedido = database.Query<TAREA>("SELECT * FROM MERCANCIAS where idTarea=" + item.idTarea);
                 database.Close();
@@ -57,7 +57,7 @@ namespace MelmeVel.Modelo.Salida
             try
             {
                 MERCANCIAS Item = new MERCANCIAS();
-                SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
                 Item = database.Get<MERCANCIAS>(idMercancia);
                 database.Close();
                 return Item;
@@ -74,7 +74,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = new TimeSpan(0, 0, 3) };
                 int Retorno = database.Insert(Datos);
                 database.Close();
 
@@ -103,7 +103,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = new TimeSpan(0, 0, 3) };
                 int Retorno = database.Update(Datos);
                 database.Close();
 
@@ -130,7 +130,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = new TimeSpan(0, 0, 3) };
                 int Retorno = database.Delete<MERCANCIAS>(idMercancia);
                 database.Close();
                 return (Retorno != 0);
@@ -147,17 +147,19 @@ namespace MelmeVel.Modelo.Salida
         public async Task<bool> ExistenRegistros()
         {
 
+            SQLiteAsyncConnection db = new SQLiteAsyncConnection(ShComandos.GetRuta(), true);
             try
             {
-                SQLiteAsyncConnection db = new SQLiteAsyncConnection(ShComandos.GetRuta(), true);
-
                 var numero = await db.ExecuteScalarAsync<int>("SELECT Count(*) FROM MERCANCIAS");
-                await db.CloseAsync();
                 return (numero > 0);
             }
             catch (SQLiteException)
             {
                 return false;
+            }
+            finally
+            {
+                await db.CloseAsync();
             }
 
         }
@@ -168,7 +170,7 @@ namespace MelmeVel.Modelo.Salida
             MERCANCIAS Item = new MERCANCIAS();
             try
             {
-                SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
                 TableQuery<MERCANCIAS> TABLADB = db.Table<MERCANCIAS>();
                 var Tabla = new List<MERCANCIAS>();
@@ -195,7 +197,7 @@ namespace MelmeVel.Modelo.Salida
             MERCANCIAS Item = new MERCANCIAS();
             try
             {
-                SQLiteConnection Nuevadb = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection Nuevadb = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
                 TableQuery<MERCANCIAS> TABLADB = Nuevadb.Table<MERCANCIAS>();
                 string[] Tabla = new string[TABLADB.Count()];
@@ -223,7 +225,7 @@ namespace MelmeVel.Modelo.Salida
             {
                 MERCANCIAS Item = new MERCANCIAS();
 
-                SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
                 var ListaMErcancias = database.Query<MERCANCIAS>("SELECT * FROM MERCANCIAS where idTarea=" + idTarea.ToString());
                 database.Close();

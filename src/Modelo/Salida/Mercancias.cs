@@ -51,7 +51,7 @@ namespace MelmeVel.Modelo.Salida
         {
             Mercancias m = new Mercancias();
 
-            SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+            using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
             m = db.Get<Mercancias>(IDMERCANCIA);
 
@@ -72,7 +72,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
                 int nInsertados = db.Insert(Datos);
                 db.Close();
@@ -99,7 +99,7 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public bool Delete(int iderror)
         {
-            SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+            using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
             int rows = db.Delete<Mercancias>(iderror);
             db.Close();
@@ -114,9 +114,9 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public async System.Threading.Tasks.Task<bool> ExistenErroresAsync()
         {
+            SQLiteAsyncConnection db = new SQLiteAsyncConnection(ShComandos.GetRuta());
             try
             {
-                SQLiteAsyncConnection db = new SQLiteAsyncConnection(ShComandos.GetRuta());
                 int numeroregistros = await db.ExecuteScalarAsync<int>("SELECT Count(*) FROM Mercancias");
                 if (numeroregistros == 0)
                 {
@@ -124,13 +124,16 @@ namespace MelmeVel.Modelo.Salida
                     Datos.IDMERCANCIA = 1;
                     Datos.InsertarDatos(Datos);
                 }
-                await db.CloseAsync();
                 return (numeroregistros > 0);
             }
             catch (SQLiteException)
             {
 
                 return false;
+            }
+            finally
+            {
+                await db.CloseAsync();
             }
 
         }
@@ -139,7 +142,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
                 int numero = db.ExecuteScalar<int>("SELECT Count(*) FROM Mercancias");
                 db.Close();
                 return (numero > 0);
@@ -160,7 +163,7 @@ namespace MelmeVel.Modelo.Salida
         internal void DeleteAll()
         {
 
-            SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+            using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
             int numero = db.ExecuteScalar<int>("DELETE FROM Mercancias ");
             db.Close();
 

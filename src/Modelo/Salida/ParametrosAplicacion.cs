@@ -31,7 +31,7 @@ namespace MelmeVel.Modelo.Salida
             ParametrosAplicacion Datos = new ParametrosAplicacion();
 
             // Opened read-only; Get throws when the id is absent, and nothing here catches it.
-            SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
+            using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
             Datos = db.Get<ParametrosAplicacion>(idparametro);
             db.Close();
             return Datos;
@@ -46,7 +46,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
                 int nInsertados = db.Insert(Datos);
                 db.Close();
@@ -73,7 +73,7 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public bool Delete(int idParametro)
         {
-            SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+            using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
             int rows = db.Delete<ParametrosAplicacion>(idParametro);
             db.Close();
@@ -94,7 +94,7 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public bool Update(ParametrosAplicacion Datos)
         {
-            SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+            using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
             int rows = db.Update(Datos);
             db.Close();
@@ -104,7 +104,7 @@ namespace MelmeVel.Modelo.Salida
 
         internal void DeleteAll()
         {
-            SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+            using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
             int numero = db.ExecuteScalar<int>("DELETE FROM ParametrosAplicacion ");
             db.Close();
         }

@@ -39,7 +39,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
                 int nInsertados = db.Insert(Datos);
                 db.Close();
@@ -63,7 +63,7 @@ namespace MelmeVel.Modelo.Salida
 
         public bool Delete(int iderror)
         {
-            SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+            using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
             int rows = db.Delete<ParametrosWap>(iderror);
             db.Close();
@@ -77,7 +77,7 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         internal void DeleteAll()
         {
-            SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+            using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
             int numero = db.ExecuteScalar<int>("DELETE FROM ParametrosWap ");
             db.Close();
         }
@@ -89,7 +89,7 @@ namespace MelmeVel.Modelo.Salida
             try
             {
                 List<ParametrosWap> lista = new List<ParametrosWap>();
-                SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
                 var table = db.Table<ParametrosWap>();
                 foreach (var tab in table)
                 {

@@ -36,7 +36,7 @@ namespace MelmeVel.Modelo.Salida
         {
             // Each method opens and closes its own connection; the 3-second busy timeout lets a
             // read wait briefly for a writer instead of failing at once.
-            var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true)
+            using var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true)
             { BusyTimeout = System.TimeSpan.FromSeconds(3) };
 
             // A null company is turned into an empty string on the passed item itself, so the
@@ -53,7 +53,7 @@ namespace MelmeVel.Modelo.Salida
 
         internal List<TareaCambioEstado> GetTareasEstadoPorTarea(int idTarea, string idempresa)
         {
-            var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true)
+            using var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true)
             { BusyTimeout = System.TimeSpan.FromSeconds(3) };
 
             // Rows come newest first (highest id first), which GetEstadoActualTarea relies on to
@@ -72,7 +72,7 @@ namespace MelmeVel.Modelo.Salida
         internal TareaCambioEstado GetEstadoActualTarea(int idTarea , string idempresa)
         {
 
-            var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true)
+            using var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true)
             { BusyTimeout = System.TimeSpan.FromSeconds(3) };
             List<TareaCambioEstado> tareas = db.Query<TareaCambioEstado>("SELECT * FROM TareaCambioEstado where EMPRESA=? AND CODTAR=? ORDER BY id DESC", idempresa ?? "", idTarea);
             db.Close();
@@ -94,7 +94,7 @@ namespace MelmeVel.Modelo.Salida
 
         public TareaCambioEstado GetTarea(int idTarea)
         {
-            var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true)
+            using var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true)
             { BusyTimeout = System.TimeSpan.FromSeconds(3) };
 
             // Get throws if no row has this id, and nothing here catches it.
@@ -111,7 +111,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                var db = new SQLiteConnection(ShComandos.GetRuta(), true)
+                using var db = new SQLiteConnection(ShComandos.GetRuta(), true)
                 { BusyTimeout = System.TimeSpan.FromSeconds(3) };
                 // On success Insert fills Datos.id with the new key, which is then also copied
                 // onto this instance.
@@ -139,7 +139,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                var db = new SQLiteConnection(ShComandos.GetRuta(), true)
+                using var db = new SQLiteConnection(ShComandos.GetRuta(), true)
                 { BusyTimeout = System.TimeSpan.FromSeconds(3) };
 
                 // Update matches on id, so Datos must already have been inserted; a row that is
@@ -162,7 +162,7 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public bool Delete(int idTarea)
         {
-            var db = new SQLiteConnection(ShComandos.GetRuta(), true)
+            using var db = new SQLiteConnection(ShComandos.GetRuta(), true)
             { BusyTimeout = System.TimeSpan.FromSeconds(3) };
             // Returns true only if a row with this id was removed; a missing id gives false, not
             // an error.
@@ -184,7 +184,7 @@ namespace MelmeVel.Modelo.Salida
             {
                 // Rows are read into a list before Close so they stay usable after the connection
                 // ends; any error returns null rather than an empty list.
-                var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true)
+                using var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true)
                 { BusyTimeout = System.TimeSpan.FromSeconds(3) };
                 var query = db.Table<TareaCambioEstado>();
 
@@ -204,17 +204,14 @@ namespace MelmeVel.Modelo.Salida
         }
 
         /// <summary>
-        /// Uses its own async connection; CloseAsync is not awaited, so the method may return
-        /// before the connection is closed.
+        /// Uses its own async connection, closed in the finally.
         /// </summary>
         public async Task<bool> ExistenTareas()
         {
+            var db = new SQLiteAsyncConnection(ShComandos.GetRuta(), true);
             try
             {
-                var db = new SQLiteAsyncConnection(ShComandos.GetRuta(), true);
-
                 var query = await db.ExecuteScalarAsync<int>("SELECT Count(*) FROM TareaCambioEstado");
-                db.CloseAsync();
                 return (query > 0);
                 
 
@@ -222,6 +219,10 @@ namespace MelmeVel.Modelo.Salida
             catch (SQLiteException)
             {
                 return false;
+            }
+            finally
+            {
+                await db.CloseAsync();
             }
 
         }
@@ -235,7 +236,7 @@ namespace MelmeVel.Modelo.Salida
             try
             {
 
-                var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true)
+                using var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true)
                 { BusyTimeout = System.TimeSpan.FromSeconds(3) };
                 var query = db.Table<TareaCambioEstado>();
 
