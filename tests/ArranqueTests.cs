@@ -49,6 +49,7 @@ namespace MelmeVel.Tests
             Assert.Contains("Registro aplicación incorrecto", pantalla);
             Assert.Contains("TxtEmpresa", pantalla);
             Assert.Equal(entorno.Servidor.Tokens(25).Single(), entorno.Consultar<string>("SELECT Token FROM UsuarioWeb"));
+            Assert.DoesNotContain("clave1", File.ReadAllText(entorno.BaseDatos));
             Assert.True(entorno.Consultar<int>("SELECT COUNT(*) FROM ParametrosWap") > 0);
         }
 

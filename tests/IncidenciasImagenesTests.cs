@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Servidor;
 using Xunit;
 
 namespace MelmeVel.Tests
@@ -52,6 +53,25 @@ namespace MelmeVel.Tests
             Entorno.Esperar(() => entorno.Servidor.Incidencias(Tarea).Count == 0);
             Assert.Equal(new[] { 8, 9, 9, 10 }, Clases(entorno, 8, 9, 10));
             Assert.Equal(0, entorno.Consultar<int>("SELECT COUNT(*) FROM Incidencias"));
+        }
+
+        // J28: a concept renamed on the backend is renamed on the device at the next start.
+        [Fact]
+        public void UnConceptoRenombradoEnElServidorSeRenombraEnElMovil()
+        {
+            using var entorno = new Entorno();
+            entorno.IniciarSesion();
+            entorno.Teclear("restart");
+            Entorno.Esperar(() => entorno.Consultar<int>("SELECT COUNT(*) FROM TipoIncidencia") == 4);
+            entorno.Servidor.Dispose();
+
+            using var otro = new ServidorEmpresa(File.ReadAllText("semilla.json").Replace("\"Peaje\"", "\"Peaje de autopista\""),
+                entorno.Carpeta + ".s3", 0, entorno.Carpeta + ".sesiones.json");
+            Environment.SetEnvironmentVariable("MELMEVEL_SERVIDOR", otro.UrlBase);
+            entorno.Teclear("restart");
+
+            Entorno.Esperar(() => entorno.Consultar<string>("SELECT NOMBRE FROM TipoIncidencia WHERE CODIGO = 3") == "Peaje de autopista");
+            Assert.Equal(4, entorno.Consultar<int>("SELECT COUNT(*) FROM TipoIncidencia"));
         }
 
         // J29: a camera photo of the chosen document type is stored, queued, uploaded to the bucket and marked sent.

@@ -66,7 +66,7 @@ namespace MelmeVel.Modelo.Impresion
         {
             DocumentoControl docControl = new DocumentoControl();
 
-            var connection = new SQLiteConnection(ShComandos.GetRuta(), true)
+            using var connection = new SQLiteConnection(ShComandos.GetRuta(), true)
             {
                 BusyTimeout = TimeSpan.FromSeconds(3)
             };
@@ -117,7 +117,7 @@ namespace MelmeVel.Modelo.Impresion
 
             try
             {
-                    var connection = new SQLiteConnection(ShComandos.GetRuta(), true)
+                    using var connection = new SQLiteConnection(ShComandos.GetRuta(), true)
                     {
                         BusyTimeout = TimeSpan.FromSeconds(3)
                     };
@@ -140,19 +140,19 @@ namespace MelmeVel.Modelo.Impresion
             }
         }
         /// <summary>
-        /// Removes the documents of one service for one company. The result comes from
-        /// ExecuteScalar on a DELETE, not from a row count.
+        /// Removes the documents of one service for one company. The result is true when
+        /// some row was removed.
         /// </summary>
         public Boolean DeletePorServicio(int idservicio, string Empresa)
         {
             try
             {
-                var connection = new SQLiteConnection(ShComandos.GetRuta(), true)
+                using var connection = new SQLiteConnection(ShComandos.GetRuta(), true)
                 {
                     BusyTimeout = TimeSpan.FromSeconds(3)
                 };
 
-                int borrado = connection.ExecuteScalar<int>("DELETE FROM DocumentoControl where idServicio=" + idservicio  + " AND codEmpresa=?", Empresa);
+                int borrado = connection.Execute("DELETE FROM DocumentoControl where idServicio=" + idservicio  + " AND codEmpresa=?", Empresa);
                 connection.Close();
                 return borrado != 0;
             }

@@ -108,8 +108,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                SQLiteConnection conn;
-                conn = new SQLiteConnection(ShComandos.GetRuta(), true);
+                using SQLiteConnection conn = new SQLiteConnection(ShComandos.GetRuta(), true);
                 conn.BusyTimeout = new TimeSpan(0, 0, 3);
                 // Update matches on idServicio, so Datos must carry the key of an existing row;
                 // zero affected rows returns false.
@@ -192,7 +191,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                var conn = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true);
+                using var conn = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true);
                 conn.BusyTimeout = new TimeSpan(0, 0, 3);
                 var Rs = conn.Table<SERVICIO>();
 
@@ -219,8 +218,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                SQLiteConnection conn;
-                conn = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true);
+                using SQLiteConnection conn = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true);
                 conn.BusyTimeout = new TimeSpan(0, 0, 3);
 
                 var Rs = conn.Table<SERVICIO>();
@@ -250,6 +248,7 @@ namespace MelmeVel.Modelo.Salida
             }
             catch (Exception ex)
             {
+                ShUtils.GenerarError(ex, 1, "GetAll");
                 return null; 
             }
         }

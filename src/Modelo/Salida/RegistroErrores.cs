@@ -58,7 +58,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
                 int nInsertados = db.Insert(Datos);
                 db.Close();
@@ -92,8 +92,7 @@ namespace MelmeVel.Modelo.Salida
         }
 
         /// <summary>
-        /// If the log is empty it inserts one blank row with key 1, yet still returns false for
-        /// that call because the count was read before the insert.
+        /// True when the log holds some error; it writes nothing.
         /// </summary>
         public async System.Threading.Tasks.Task<bool> ExistenErroresAsync()
         {
@@ -104,12 +103,6 @@ namespace MelmeVel.Modelo.Salida
                     // CloseAsync is not awaited, so the returned value does not wait for the close
                     // to finish.
                     db.CloseAsync();
-                if (numero == 0)
-                {
-                    RegistroErrores Datos= new RegistroErrores();
-                    Datos.IdError = 1;
-                    Datos.InsertarDatos(Datos);
-                }
                 return (numero > 0);
             }
             catch (SQLiteException)

@@ -235,9 +235,9 @@ namespace MelmeVel.Modelo.Salida
 
             try
             {
-                // The connection opens with a 3 second busy timeout. It is closed only on the
-                // success path, so an exception leaves it to the garbage collector.
-                SQLite.SQLiteConnection db = new SQLite.SQLiteConnection(MelmeVel.Clases.ShComandos.GetRuta(), true)
+                // The connection opens with a 3 second busy timeout. It is closed on every path,
+                // before the catch below runs.
+                using SQLite.SQLiteConnection db = new SQLite.SQLiteConnection(MelmeVel.Clases.ShComandos.GetRuta(), true)
                 {
                     BusyTimeout = TimeSpan.FromSeconds(3) // Ajusta el valor según tus necesidades
                 };

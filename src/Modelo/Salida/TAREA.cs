@@ -182,7 +182,7 @@ namespace MelmeVel.Modelo.Salida
             try
             {
                 TAREA Item = new TAREA();
-                SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
                 // Get throws when the key is missing; that goes to the catch, which returns null.
                 Item = database.Get<TAREA>(idTarea);
                 database.Close();
@@ -208,7 +208,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = new TimeSpan(0, 0, 3) };
                 int Retorno = database.Insert(Datos);
 
                 database.Close();
@@ -253,7 +253,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = new TimeSpan(0, 0, 3) };
+                using SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = new TimeSpan(0, 0, 3) };
                 int Retorno = database.Update(Datos);
                 database.Close();
 
@@ -270,6 +270,7 @@ namespace MelmeVel.Modelo.Salida
             }
             catch (SQLiteException ex)
             {
+                ShUtils.GenerarError(ex, 1, "UpdateDatosTarea Serv." + Datos.idServicio + " idTarea " + Datos.idTarea);
                 return false;
             }
 

@@ -51,16 +51,17 @@ namespace MelmeVel.Modelo.Salida
 
 
                     Respuesta = deserial.Deserialize<TiposGd>(RespuestaServidor);
-                    // The local table is emptied before the new rows are stored, so a failure
-                    // after this point leaves fewer or no document types on the device.
-                    Respuesta.DeleteAll();
+                    // The local table is emptied only when the reply holds a list to store in its
+                    // place; a failed insert still leaves that type off the device.
+                    if (Respuesta.TipoGD != null)
+                        Respuesta.DeleteAll();
                     nerror = 6;
 
 
                     nerror = 7;
 
                     // A reply without a TipoGD list throws here; the catch logs it and returns the
-                    // partly filled reply.
+                    // reply, and the stored types stay.
                     foreach (TipoGd tipoGD in Respuesta.TipoGD)
                     {
 
@@ -71,9 +72,9 @@ namespace MelmeVel.Modelo.Salida
                         else
                         {
 
-                            // An existing row is removed by the ID the server sent and then the
+                            // The local row with this code and company is removed and then the
                             // item is inserted again as a new row.
-                            tipoGD.Delete(tipoGD.ID);
+                            tipoGD.Delete(tipoGD.GetPorCodigo(tipoGD.CODIGO, tipoGD.EMPRESA).ID);
                             tipoGD.InsertarDatos(tipoGD);
                         }
                     }
@@ -98,12 +99,10 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                var db = new SQLiteConnection(ShComandos.GetRuta(), true)
+                using var db = new SQLiteConnection(ShComandos.GetRuta(), true)
                 { BusyTimeout = System.TimeSpan.FromSeconds(3) };
 
-                // DELETE returns no row, so the scalar read gives 0 and this result is usually
-                // false even after rows were removed.
-                int i = db.ExecuteScalar<int>("DELETE FROM TipoGd");
+                int i = db.Execute("DELETE FROM TipoGd");
                 db.Close();
                 return (i > 0);
             }
@@ -133,7 +132,7 @@ namespace MelmeVel.Modelo.Salida
         public TipoGd GetElemento(int idclave)
         {
             TipoGd item = new TipoGd();
-            var db = new SQLiteConnection(ShComandos.GetRuta(), true)
+            using var db = new SQLiteConnection(ShComandos.GetRuta(), true)
             { BusyTimeout = System.TimeSpan.FromSeconds(3) };
 
             // Get throws when no row has this key.
@@ -150,7 +149,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                var db = new SQLiteConnection(ShComandos.GetRuta(), true)
+                using var db = new SQLiteConnection(ShComandos.GetRuta(), true)
                 { BusyTimeout = System.TimeSpan.FromSeconds(3) };
                 int i = db.Insert(Datos);
                 db.Close();
@@ -172,7 +171,7 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public bool Delete(int idclave)
         {
-            var db = new SQLiteConnection(ShComandos.GetRuta(), true)
+            using var db = new SQLiteConnection(ShComandos.GetRuta(), true)
             { BusyTimeout = System.TimeSpan.FromSeconds(3) };
             int i = db.Delete<TipoGd>(idclave);
             db.Close();
@@ -190,7 +189,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                var db = new SQLiteConnection(ShComandos.GetRuta(), true)
+                using var db = new SQLiteConnection(ShComandos.GetRuta(), true)
                 { BusyTimeout = System.TimeSpan.FromSeconds(3) };
 
                 int i = db.ExecuteScalar<int>("SELECT Count(*) FROM TipoGd");
@@ -212,7 +211,7 @@ namespace MelmeVel.Modelo.Salida
             try
             {
 
-                var db = new SQLiteConnection(ShComandos.GetRuta(), true)
+                using var db = new SQLiteConnection(ShComandos.GetRuta(), true)
                 { BusyTimeout = System.TimeSpan.FromSeconds(3) };
                 var query = db.Table<TipoGd>();
 
@@ -243,7 +242,7 @@ namespace MelmeVel.Modelo.Salida
             try
             {
 
-                var db = new SQLiteConnection(ShComandos.GetRuta(), true)
+                using var db = new SQLiteConnection(ShComandos.GetRuta(), true)
                 { BusyTimeout = System.TimeSpan.FromSeconds(3) };
                 var query = db.Table<TipoGd>();
 
@@ -273,7 +272,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                var db = new SQLiteConnection(ShComandos.GetRuta(), true)
+                using var db = new SQLiteConnection(ShComandos.GetRuta(), true)
                 { BusyTimeout = System.TimeSpan.FromSeconds(3) };
 
                 // ExecuteScalar reads the first column of the first row, the ID, so a row with ID
@@ -298,7 +297,7 @@ namespace MelmeVel.Modelo.Salida
             TipoGd item = new TipoGd();
             try
             {
-                var db = new SQLiteConnection(ShComandos.GetRuta(), true)
+                using var db = new SQLiteConnection(ShComandos.GetRuta(), true)
                 { BusyTimeout = System.TimeSpan.FromSeconds(3) };
                 var query = db.Table<TipoGd>();
 

@@ -57,9 +57,7 @@ namespace MelmeVel.Modelo.Salida
                             }
                             else
                             {
-                                // Update matches on the primary key id taken from the reply, not
-                                // on CODIGO and EMPRESA, so it changes no row unless that id is
-                                // the local one.
+                                // Update finds the local row by CODIGO and EMPRESA and keeps its id.
                                 TipoIndicencia.Update(TipoIndicencia);
                             }
                         }
@@ -124,7 +122,7 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                var db = new SQLiteConnection(ShComandos.GetRuta(), true)
+                using var db = new SQLiteConnection(ShComandos.GetRuta(), true)
                 { BusyTimeout = System.TimeSpan.FromSeconds(3) };
                 int i = db.Insert(Datos);
                 db.Close();
@@ -160,12 +158,14 @@ namespace MelmeVel.Modelo.Salida
         }
 
         /// <summary>
-        /// SQLite exceptions are not caught here, unlike InsertarDatos.
+        /// Updates the local row with the same CODIGO and EMPRESA. SQLite exceptions are not
+        /// caught here, unlike InsertarDatos.
         /// </summary>
         public bool Update(TipoIncidencia Datos)
         {
             var db = new SQLiteConnection(ShComandos.GetRuta(), true)
             { BusyTimeout = System.TimeSpan.FromSeconds(3) };
+            Datos.id = db.ExecuteScalar<int>("SELECT id FROM TipoIncidencia WHERE CODIGO=? AND EMPRESA=?", Datos.CODIGO, Datos.EMPRESA ?? "");
             int i = db.Update(Datos);
             db.Close();
 
@@ -293,9 +293,7 @@ namespace MelmeVel.Modelo.Salida
                 var db = new SQLiteConnection(ShComandos.GetRuta(), true)
                 { BusyTimeout = System.TimeSpan.FromSeconds(3) };
 
-                // As with any DELETE read as a scalar, the result is usually 0, so the returned
-                // bool does not show whether rows were removed.
-                int i = db.ExecuteScalar<int>("DELETE FROM TipoIncidencia");
+                int i = db.Execute("DELETE FROM TipoIncidencia");
                 db.Close();
                 return (i > 0);
             }
@@ -311,8 +309,8 @@ namespace MelmeVel.Modelo.Salida
         }
 
         /// <summary>
-        /// Despite the name it deletes the rows matching the code and company; the result comes
-        /// from a scalar read and is usually false.
+        /// Despite the name it deletes the rows matching the code and company; the result is
+        /// true when some row was removed.
         /// </summary>
         internal bool UPDATEFROM(string Empresa, int Codigo)
         {
@@ -321,7 +319,7 @@ namespace MelmeVel.Modelo.Salida
                 var db = new SQLiteConnection(ShComandos.GetRuta(), true)
                 { BusyTimeout = System.TimeSpan.FromSeconds(3) };
 
-                int i = db.ExecuteScalar<int>("DELETE FROM TipoIncidencia WHERE CODIGO=? AND EMPRESA=?", Codigo, Empresa ?? "");
+                int i = db.Execute("DELETE FROM TipoIncidencia WHERE CODIGO=? AND EMPRESA=?", Codigo, Empresa ?? "");
                 db.Close();
                 return (i > 0);
             }

@@ -28,6 +28,8 @@ namespace MelmeVel.Modelo.Salida
         public string Tipo { get; set; }
         public string Telefono { get; set; }
         public string Dominio { get; set; }
+        // La clave solo vive en memoria: no se guarda en la base de datos local.
+        [Ignore]
         public string Password { get; set; }
         public string Codigo { get; set; }
 
@@ -271,7 +273,7 @@ namespace MelmeVel.Modelo.Salida
 
             if (objLogin != null)
             {
-                respuesta = objLogin.Mensaje.ToUpper().Trim() == "CORRECTO";
+                respuesta = objLogin.Mensaje?.ToUpper().Trim() == "CORRECTO";
             }
 
 
