@@ -92,7 +92,8 @@ namespace MelmeVel.Modelo.Salida
         }
 
         /// <summary>
-        /// True when the log holds some error; it writes nothing.
+        /// If the log is empty it inserts one blank row with key 1, yet still returns false for
+        /// that call because the count was read before the insert.
         /// </summary>
         public async System.Threading.Tasks.Task<bool> ExistenErroresAsync()
         {
@@ -103,6 +104,12 @@ namespace MelmeVel.Modelo.Salida
                     // CloseAsync is not awaited, so the returned value does not wait for the close
                     // to finish.
                     db.CloseAsync();
+                if (numero == 0)
+                {
+                    RegistroErrores Datos= new RegistroErrores();
+                    Datos.IdError = 1;
+                    Datos.InsertarDatos(Datos);
+                }
                 return (numero > 0);
             }
             catch (SQLiteException)
