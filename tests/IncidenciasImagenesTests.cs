@@ -17,11 +17,14 @@ namespace MelmeVel.Tests
             entorno.Teclear("restart", "wait 1500", "item rejilla 1", "menu mnAceptarServicio", "item rejilla 1", "tap accionruta", "item listTareas 0");
         }
 
-        /// <summary>A 1x1 PNG for the device's "photo" command.</summary>
-        static string Foto(Entorno entorno)
+        /// <summary>A PNG for the device's "photo" command: 1x1, or a camera photo's size in its header (all the stand-in reads).</summary>
+        static string Foto(Entorno entorno, int ancho = 1, int alto = 1)
         {
-            string fichero = entorno.Carpeta + ".png";
-            File.WriteAllBytes(fichero, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=="));
+            string fichero = entorno.Carpeta + $"-{ancho}x{alto}.png";
+            byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==");
+            System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(png.AsSpan(16), ancho);
+            System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(png.AsSpan(20), alto);
+            File.WriteAllBytes(fichero, png);
             return fichero;
         }
 
@@ -54,15 +57,17 @@ namespace MelmeVel.Tests
             Assert.Equal(0, entorno.Consultar<int>("SELECT COUNT(*) FROM Incidencias"));
         }
 
-        // J29: a camera photo of the chosen document type is stored, queued, uploaded to the bucket and marked sent.
+        // J29: after a cancelled camera, a camera photo of the chosen document type is stored, queued, uploaded to the
+        // bucket and marked sent.
         [Fact]
         public void FotoDeLaCamaraSeGuardaSubeAS3YSeMarcaTransferida()
         {
             using var entorno = new Entorno();
             AbrirTarea(entorno);
+            Assert.Contains("cámara: cancelada", entorno.Teclear("tap imgTareaImagenes", "tap btFotografiar", "tap buttonSaveAndClose"));
 
             string foto = Foto(entorno);
-            Assert.Contains("Albarán firmado", entorno.Teclear("tap imgTareaImagenes", "photo " + foto, "tap btFotografiar"));
+            Assert.Contains("Albarán firmado", entorno.Teclear("photo " + foto, "tap btFotografiar"));
             Assert.Contains("Albarán firmado | ", entorno.Teclear("select spinnerTiposGd 0", "tap buttonSaveAndClose"));
             string clave = entorno.Consultar<string>("SELECT ClaveAmazon FROM GDTareas");
             string objeto = "zalsateccloud/wapnew/MELMEVEL_TRANSUR/25/" + clave;
@@ -81,26 +86,41 @@ namespace MelmeVel.Tests
             Assert.Contains("Transferida: Si", entorno.Teclear("item rejilla 1", "tap accionruta", "item listTareas 0", "tap imgTareaImagenes"));
         }
 
-        // J30: a gallery photo opens in Imagenes_zoom by long press or the edit button, and is deleted.
+        // J30: a 4000x3000 gallery photo opens in Imagenes_zoom by long press, sampled down to the screen; the edit
+        // button changes its type; it is deleted.
         [Fact]
-        public void ImagenSeVeEnGrandeYSeElimina()
+        public void ImagenSeVeEnGrandeSeReclasificaYSeElimina()
         {
             using var entorno = new Entorno();
             AbrirTarea(entorno);
-            entorno.Teclear("tap imgTareaImagenes", "photo " + Foto(entorno), "tap btSeleccFoto", "tap buttonSaveAndClose");
+            entorno.Teclear("tap imgTareaImagenes", "photo " + Foto(entorno, 4000, 3000), "tap btSeleccFoto", "tap buttonSaveAndClose");
 
             string zoom = entorno.Teclear("longitem Imagenes_Lista_ListView01 0");
             Assert.Contains("== Imagenes_zoom", zoom);
             Assert.Contains("Imagenes_Zoom_Titulo TextView \"Ticket de gasto\"", zoom);
             Assert.Contains("Imagenes_Zoom_Transferido TextView \"Transferida: No\"", zoom);
-            Assert.Contains("img=bitmap 1x1", zoom);
-            Assert.Contains("== Imagenes_zoom", entorno.Teclear("tap Imagenes_Zoom_btContinuar", "item Imagenes_Lista_ListView01 0", "tap imagenes_Lista_btEditar"));
+            Assert.Contains("img=bitmap 2000x1500", zoom);
+            entorno.Teclear("tap Imagenes_Zoom_btContinuar", "item Imagenes_Lista_ListView01 0", "tap imagenes_Lista_btEditar", "select spinnerTiposGd 1", "tap buttonSaveAndClose");
+            Assert.Equal("2", entorno.Consultar<string>("SELECT CLASE FROM GDTareas"));
 
-            string lista = entorno.Teclear("tap Imagenes_Zoom_btContinuar", "tap imagenes_Lista_btEliminar");
+            string lista = entorno.Teclear("item Imagenes_Lista_ListView01 0", "tap imagenes_Lista_btEliminar");
             Assert.Contains("Imagenes_Lista_ListView01 ListView (0 filas)", lista);
             Assert.Equal(0, entorno.Consultar<int>("SELECT COUNT(*) FROM GDTareas"));
             Entorno.Esperar(() => Clases(entorno, 7).Length == 1);
             Assert.Empty(entorno.Servidor.Imagenes(Tarea));
+        }
+
+        // J29 for a company without document types: picking a photo twice stores nothing and the app goes on.
+        [Fact]
+        public void SinTiposDeDocumentoElegirFotoNoDetieneLaApp()
+        {
+            using var entorno = new Entorno(System.Text.RegularExpressions.Regex.Replace(File.ReadAllText("semilla.json"), "\"TiposGd\": \\[[^\\]]*\\]", "\"TiposGd\": []"));
+            AbrirTarea(entorno);
+
+            string pantalla = entorno.Teclear("tap imgTareaImagenes", "photo " + Foto(entorno), "tap btSeleccFoto", "tap buttonSaveAndClose", "tap btSeleccFoto", "tap buttonSaveAndClose");
+
+            Assert.Contains("Imagenes_Lista_ListView01 ListView (0 filas)", pantalla);
+            Assert.Equal(0, entorno.Consultar<int>("SELECT COUNT(*) FROM GDTareas"));
         }
 
         // J31: the app's start and close, and an error (the backend refuses the expired token), are stored, queued and sent.

@@ -99,7 +99,7 @@ namespace MelmeVel.Tests
             Assert.Contains("[disabled]", Vista(menu, "MenuTareasIniciar"));
         }
 
-        // J24: the route goes from the last fix to the task's coordinates.
+        // J24: the route goes from the last fix to the task's coordinates, on a phone in Spanish and in English.
         [Fact]
         public void RutaAbreElMapaDesdeLaUltimaPosicionHastaLaTarea()
         {
@@ -109,6 +109,17 @@ namespace MelmeVel.Tests
             string pantalla = entorno.Teclear("gps 37.3891 -5.9845", "item listTareas 1", "tap imbTRuta");
 
             Assert.Contains("android.intent.action.VIEW https://www.google.com/maps/dir/37.3891,-5.9845/36.69,-4.46", pantalla);
+
+            System.Environment.SetEnvironmentVariable("DISPOSITIVO_IDIOMA", "en-US");
+            try
+            {
+                pantalla = entorno.Teclear("restart", "item rejilla 1", "tap accionruta", "item listTareas 1", "tap imbTRuta");
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("DISPOSITIVO_IDIOMA", null);
+            }
+            Assert.Contains("https://www.google.com/maps/dir/37.3891,-5.9845/36.69,-4.46", pantalla);
         }
 
         // J25: the details show the task on General and its goods on Mercancias.
@@ -144,18 +155,21 @@ namespace MelmeVel.Tests
             Assert.Equal(5001, entorno.Consultar<int>("SELECT IDCHECKING FROM TAREA WHERE CODIGO = 50011"));
         }
 
-        // J27: the control document is shown, printed as text to the paired printer and through the print manager.
+        // J27: the control document (its carrier without an address) is shown, printed as text to the paired printer
+        // without holding the screen, and through the print manager.
         [Fact]
         public void DocumentoDeControlSeMuestraYSeImprimePorBluetoothYPorElGestorDeImpresion()
         {
-            using var entorno = new Entorno();
+            using var entorno = new Entorno(File.ReadAllText("semilla.json").Replace("\"Direccion\": \"Pol. Ind. La Isla, nave 12\",", ""));
             AbrirTareas(entorno, 1);
 
             string pantalla = entorno.Teclear("printer Zebra MZ320", "item listTareas 0", "tap imgbTareaCambioEstado", "menu MenuTareasDocControl");
             Assert.Contains("DOCUMENTO DE CONTROL: 1002", pantalla);
+            Assert.Contains("Direccion: \\nPoblacion: Dos Hermanas", pantalla);
             Assert.Contains("Chasis/Matricula: WF0XXXTTGXKA54321", pantalla);
 
-            entorno.Teclear("tap btnImprimirTxt");
+            Assert.DoesNotContain("bluetooth Zebra MZ320:", entorno.Teclear("tap btnImprimirTxt"));
+            Entorno.Esperar(() => entorno.Teclear("wait 100").Contains("bluetooth Zebra MZ320:"));
             Assert.Contains("Nombre: Vehículos Califa S.L.", File.ReadAllText(Path.Combine(entorno.Carpeta, "Bluetooth", "Zebra_MZ320.txt")));
 
             entorno.Teclear("tap btnImprimir");

@@ -37,8 +37,8 @@ namespace MelmeVel.Pantallas
         #region Métodos
 
         /// <summary>
-        /// Everything runs inside one try whose catch discards the exception, so a failure at any
-        /// step leaves the screen half built with no message. If the failure happens before
+        /// Everything runs inside one try whose catch logs the exception and shows its message, so
+        /// a failure at any step leaves the screen half built. If the failure happens before
         /// CargarSpinner, the printer list stays empty.
         /// </summary>
         protected override void OnCreate(Bundle savedInstanceState)
@@ -100,12 +100,11 @@ namespace MelmeVel.Pantallas
                 _Datos.AppendLine("");
                 _Datos.AppendLine("TRANSPORTISTA EFECTIVO");
                 _Datos.AppendLine("----------------------");
-                // Only the carrier fields are trimmed; TrimEnd throws on a null value, which
-                // aborts the rest of OnCreate.
-                _Datos.AppendLine($"Nombre: {documento.NombreTransportista.TrimEnd()}");
+                // Only the carrier fields are trimmed; a null one prints empty.
+                _Datos.AppendLine($"Nombre: {documento.NombreTransportista?.TrimEnd()}");
                 _Datos.AppendLine($"Nif: {documento.NifTransportista}");
-                _Datos.AppendLine($"Direccion: {documento.DireccionTransportista.TrimEnd()}");
-                _Datos.AppendLine($"Poblacion: {documento.PoblacionTransportista.TrimEnd()}");
+                _Datos.AppendLine($"Direccion: {documento.DireccionTransportista?.TrimEnd()}");
+                _Datos.AppendLine($"Poblacion: {documento.PoblacionTransportista?.TrimEnd()}");
 
                 _Datos.AppendLine("");
                 _Datos.AppendLine("CARGADOR CONTRACTUAL");
@@ -145,7 +144,8 @@ namespace MelmeVel.Pantallas
             }
             catch (Exception e)
             {
-                e.ToString();
+                ShUtils.GenerarError(e, 1, "DocumentoControl");
+                ShUtils.MostrarMensaje(this, "Documento de Control", e.Message, ToastLength.Long);
             }
         }
 
@@ -191,12 +191,14 @@ namespace MelmeVel.Pantallas
                 _Datos.AppendLine("__________________________");
             }
 
-            ImprimirBluetooth(txtNombreImpresora.Text, _Datos);
+            string impresora = txtNombreImpresora.Text;
+            System.Threading.Tasks.Task.Run(() => ImprimirBluetooth(impresora, _Datos));
         }
         /// <summary>
         /// Sends the text to the first paired device whose name exactly matches sDeviceName, over
         /// an RFCOMM socket using the standard Serial Port Profile UUID. Returns false when the
-        /// adapter is off, unnamed, no device matches, or any step throws.
+        /// adapter is off, unnamed, no device matches, or any step throws. It connects, writes and
+        /// waits, so the print button runs it on a worker thread.
         /// </summary>
         private bool ImprimirBluetooth(string sDeviceName, StringBuilder lineasAimprimir)
         {
@@ -227,9 +229,10 @@ namespace MelmeVel.Pantallas
                                 // first.
                                 if (dev.Name == sDeviceName)
                                 {
+                                    BluetoothSocket can = null;
                                     try
                                     {
-                                        BluetoothSocket can = dev.CreateRfcommSocketToServiceRecord(UUIDPrinter);
+                                        can = dev.CreateRfcommSocketToServiceRecord(UUIDPrinter);
                                         // A new socket from CreateRfcommSocketToServiceRecord
                                         // starts unconnected, so this branch is the normal path.
                                         if (!can.IsConnected)
@@ -241,7 +244,7 @@ namespace MelmeVel.Pantallas
                                             BufferedWriter outBW = new BufferedWriter(new OutputStreamWriter(can.OutputStream));
                                             outBW.Write(lineasAimprimir.ToString());
                                             outBW.Flush();
-                                            // Blocks the calling thread, here the UI thread, for
+                                            // Blocks the calling thread, a worker thread, for
                                             // one second after flushing, before the streams and
                                             // socket are closed. Closing right away could cut off
                                             // data still in transit.
@@ -253,16 +256,22 @@ namespace MelmeVel.Pantallas
 
                                             outBW.Close();
                                             can.Close();
+                                            return true;
                                         }
-                                        // The socket has just been closed, so this reports its
-                                        // state after Close rather than whether the write
-                                        // succeeded.
+                                        // Reached only when the socket was already connected and
+                                        // nothing was written.
                                         return can.IsConnected;
                                     }
                                     catch (System.Exception ex)
                                     {
                                         ShUtils.GenerarError(ex, 1, "NombreDispositivosBluetooth ex3");
                                         return false;
+                                    }
+                                    finally
+                                    {
+                                        // Closing the socket also closes its streams, after a
+                                        // failed connect or write too.
+                                        can?.Close();
                                     }
                                 }
                             }

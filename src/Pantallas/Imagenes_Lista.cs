@@ -101,7 +101,7 @@ namespace MelmeVel.Pantallas
 
                 listView.ItemLongClick += ListView_ItemLongClick;
 
-                btEditar.Click += btzoom_click;
+                btEditar.Click += btEditar_Click;
 
                 btEliminar.Click += btEliminar_Click;
 
@@ -148,14 +148,13 @@ namespace MelmeVel.Pantallas
             {
                 if (IndiceSeleccionado != -1)
                 {
-                    // IndiceSeleccionado indexes the adapter that was current when the item was
-                    // clicked. After a refresh, that position may now point to another image.
+                    // IndiceSeleccionado indexes the current adapter: each refresh clears it and
+                    // disables the buttons until another item is clicked.
                     Clases.Negocios.ImagenesEliminar(ListAdapterRejilla[IndiceSeleccionado].ID);
                     ShUtils.MostrarMensaje(this, "Imagen eliminada");
                     RefrescarImagenes();
                     ShUtils.ActivarDesactivarBotones(btEditar, false);
-                    // Both buttons are disabled again but IndiceSeleccionado is not reset, so it
-                    // still holds the old position.
+                    // RefrescarImagenes has already reset IndiceSeleccionado and both buttons.
                     ShUtils.ActivarDesactivarBotones(btEliminar, false);
                 }
             }
@@ -166,8 +165,8 @@ namespace MelmeVel.Pantallas
         }
 
         /// <summary>
-        /// Attached to the edit button, so that button opens the zoom screen rather than
-        /// reclassifying.
+        /// Opens the selected image in the zoom screen, as the long press does; the edit button
+        /// reclassifies it instead (btEditar_Click).
         /// </summary>
         private void btzoom_click(object sender, EventArgs e)
         {
@@ -206,8 +205,9 @@ namespace MelmeVel.Pantallas
                 SeleccionGD.Dismissed += delegate (object s, Imagenes_SeleccionGD.DialogEventArgs ee)
                 {
                     // Convert.ToInt32 turns a null ValorRetorno into 0, so a dialog closed with no
-                    // choice looks up type code 0.
-                    objTiposGd =  objTiposGd.GetPorCodigo(Convert.ToInt32(ee.ValorRetorno), ShUtils.GetEmpresaActual("btEditar_Click"));
+                    // choice looks up type code 0; a code with no type changes nothing.
+                    objTiposGd = new Modelo.Salida.TipoGd().GetPorCodigo(Convert.ToInt32(ee.ValorRetorno), ShUtils.GetEmpresaActual("btEditar_Click"));
+                    if (objTiposGd == null) return;
                     Clases.Negocios.ImagenesGDCrearoModificar(false, Convert.ToString(elemento.ID), "", ShUtils.GetEmpresaActual("btEditar_Click"),CodigoTarea, objTiposGd);
                     ShUtils.MostrarMensaje(this, "cambios realizados");
                     RefrescarImagenes();
@@ -230,8 +230,7 @@ namespace MelmeVel.Pantallas
             SeleccionGD.Show(transaction, "Clase GD");
 
             // Camera capture starts only after the type dialog closes. The button stays disabled
-            // until RefrescarImagenes enables it again, which happens only after a successful
-            // save.
+            // while the capture runs and is enabled again when it ends, saved or not.
             SeleccionGD.Dismissed += async delegate (object s, Imagenes_SeleccionGD.DialogEventArgs ee) {
                 var btHacerFoto = FindViewById<Android.Widget.ImageButton>(Resource.Id.btFotografiar);
                 
@@ -241,6 +240,8 @@ namespace MelmeVel.Pantallas
                 }
 
                 await RealizarFotografia(ee);
+
+                if (btHacerFoto != null) btHacerFoto.Enabled = true;
             };
 
         }
@@ -251,7 +252,7 @@ namespace MelmeVel.Pantallas
             {
                 
                 var Ruta = "";
-                // An empty dialog result cancels the capture and leaves the button disabled.
+                // An empty dialog result cancels the capture.
                 if (!string.IsNullOrWhiteSpace(ee?.ValorRetorno))
                 {
                     IndiceGD = Convert.ToInt32(ee.ValorRetorno);
@@ -297,9 +298,9 @@ namespace MelmeVel.Pantallas
 
             SeleccionGD.Dismissed += async delegate (object s, Imagenes_SeleccionGD.DialogEventArgs ee) {
                 // Unlike RealizarFotografia, an empty result here is not ignored: it becomes 0,
-                // and an unparsable one throws inside the async handler.
+                // and an unparsable one throws inside the async handler. Picking needs no camera.
                 IndiceGD = Convert.ToInt32(ee.ValorRetorno);
-                if (!CrossMedia.Current.IsCameraAvailable || !CrossMedia.Current.IsPickPhotoSupported) return;
+                if (!CrossMedia.Current.IsPickPhotoSupported) return;
                 var file = await CrossMedia.Current.PickPhotoAsync();
                 if (file == null) return;
                     file.GetStream();
@@ -318,7 +319,7 @@ namespace MelmeVel.Pantallas
         {
             if (!string.IsNullOrWhiteSpace(Ruta))
             {
-                objTiposGd = objTiposGd.GetPorCodigo(IndiceGD, ShUtils.GetEmpresaActual("GuardarFoto"));
+                objTiposGd = new Modelo.Salida.TipoGd().GetPorCodigo(IndiceGD, ShUtils.GetEmpresaActual("GuardarFoto"));
                 var codigoEmpresa = ShUtils.GetEmpresaActual("GuardarFoto");
                 if (objTiposGd != null && !string.IsNullOrWhiteSpace(codigoEmpresa))
                 {
@@ -381,7 +382,9 @@ namespace MelmeVel.Pantallas
         }
 
         /// <summary>
-        /// Replaces the adapter with a fresh query for the task and enables the photo button again.
+        /// Replaces the adapter with a fresh query for the task, clears the selection with its edit
+        /// and delete buttons, since its position may name another image now, and enables the
+        /// photo button again.
         /// The forced GC.Collect runs even on failure, to release bitmaps held by the old adapter.
         /// </summary>
         private void RefrescarImagenes()
@@ -391,6 +394,9 @@ namespace MelmeVel.Pantallas
                 ListAdapterRejilla = Adaptadores.GetAdaptadorDocumentosPorTarea(this, CodigoTarea);
 
                 listView.Adapter = ListAdapterRejilla;
+                IndiceSeleccionado = -1;
+                ShUtils.ActivarDesactivarBotones(btEditar, false);
+                ShUtils.ActivarDesactivarBotones(btEliminar, false);
                 var btHacerFoto = FindViewById<Android.Widget.ImageButton>(Resource.Id.btFotografiar);
                 if (btHacerFoto != null)
                 {

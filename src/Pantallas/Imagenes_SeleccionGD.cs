@@ -45,7 +45,7 @@ namespace MelmeVel.Pantallas
                 Modelo.Salida.TipoGd objTiposGd = new Modelo.Salida.TipoGd();
 
                 // Loads synchronously on the UI thread; if the load throws, the list stays empty
-                // and the message is only appended to texto.
+                // and the error is logged.
                 listaElementos = objTiposGd.GetAllSincrono(ShUtils.GetEmpresaActual("OnCreateView"));
 
                 var adapter = new ArrayAdapter<Modelo.Salida.TipoGd>(view.Context,Android.Resource.Layout.SimpleSpinnerItem, listaElementos.ToArray());
@@ -68,6 +68,7 @@ namespace MelmeVel.Pantallas
             {
 
                 texto += ex1.Message;
+                ShUtils.GenerarError(ex1, 1, "Imagenes_SeleccionGD");
             }
 
 

@@ -35,9 +35,14 @@ namespace MelmeVel.Pantallas
 
             var file = new Java.IO.File(Path);
 
-             // Decodes at full resolution with no downsampling; DecodeFile returns null when the
-             // path is missing or unreadable, and that leaves the image view empty.
-             bitmap = Android.Graphics.BitmapFactory.DecodeFile(Path);
+             // Reads the size first and decodes sampled down so the longer side fits the screen's
+             // height; DecodeFile returns null when the path is missing or unreadable, and that
+             // leaves the image view empty.
+             var opciones = new Android.Graphics.BitmapFactory.Options { InJustDecodeBounds = true };
+             Android.Graphics.BitmapFactory.DecodeFile(Path, opciones);
+             opciones.InSampleSize = Math.Max(opciones.OutWidth, opciones.OutHeight) / Resources.DisplayMetrics.HeightPixels;
+             opciones.InJustDecodeBounds = false;
+             bitmap = Android.Graphics.BitmapFactory.DecodeFile(Path, opciones);
 
             var btSalirzz = FindViewById<ImageView>(Resource.Id.Imagenes_Zoom_Imagen);
 

@@ -161,9 +161,9 @@ namespace MelmeVel.Pantallas {
                     ShUtils.MostrarMensaje(Activity, "Información", "No existen conceptos de incidencias. Por favor, actualice los conceptos desde el Panel de Envíos", ToastLength.Long);
                 }
 
-                // Dismissed is raised with null arguments, even when nothing was saved. A handler
-                // must be attached before Accept is pressed, or this call throws.
-                Dismissed(null, null);
+                // Dismissed is raised with null arguments, even when nothing was saved. With no
+                // handler attached, Accept only closes the dialog.
+                Dismissed?.Invoke(null, null);
                 Dismiss();
             };
 

@@ -102,9 +102,8 @@ namespace MelmeVel.Pantallas {
                     MessageBox dialog = new MessageBox("Eliminar", "¿Desea eliminar esta incidencia?");
                     dialog.SetStyle(DialogFragmentStyle.NoTitle, 0);
                     dialog.Show(transaction, "Incidencia.");
-                    // Only the DismissedOK handler attached below runs. MessageBox invokes
-                    // DismissedOK without a null check, so confirming with no handler attached
-                    // would throw.
+                    // Only the DismissedOK handler attached below runs. Confirming with no handler
+                    // attached only closes the dialog.
                     ShUtils.ClearEventInvocations(dialog, "DismissedOK");
 
                     dialog.DismissedOK += delegate (object s, MessageBox.DialogEventArgs ee)

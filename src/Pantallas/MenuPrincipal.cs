@@ -492,13 +492,13 @@ namespace MelmeVel.Pantallas
         }
 
         /// <summary>
-        /// Inflates the popup menu resource into the options menu and puts the validated user's
-        /// name on item 0.
+        /// Inflates the popup menu resource into the emptied options menu and puts the validated
+        /// user's name on item 0.
         /// </summary>
         public override bool OnPrepareOptionsMenu(IMenu menu)
         {
+            menu.Clear();
             MenuInflater.Inflate(Resource.Menu.menu_popup, menu);
-            InvalidateOptionsMenu();
             menu.FindItem(0).SetTitle(ShUtils.UsuarioValidado.Nombre);
             return base.OnPrepareOptionsMenu(menu);
         }

@@ -27,15 +27,19 @@ namespace MelmeVel.Pantallas {
         {
             base.OnCreate(savedInstanceState);
         }
-        readonly string mCaption = "";
-        readonly string mTexto = "";
         /// <summary>
-        /// Caption and text are kept in fields, not in Arguments, so they are only applied to the
-        /// view created from this instance.
+        /// The system uses this constructor when it re-creates the dialog (rotation, restored
+        /// process); the caption and text come back in Arguments.
+        /// </summary>
+        public MessageBox() { }
+        /// <summary>
+        /// Caption and text are kept in Arguments, which the system keeps when it re-creates the
+        /// dialog.
         /// </summary>
         public MessageBox(string Caption, string Texto) {
-            mTexto = Texto;
-            mCaption = Caption;
+            Arguments = new Android.OS.Bundle();
+            Arguments.PutString("Caption", Caption);
+            Arguments.PutString("Texto", Texto);
         }
 
         //Apartado obligatorio que enlaza con la pantalla 
@@ -45,16 +49,16 @@ namespace MelmeVel.Pantallas {
             TextView Caption = view.FindViewById<TextView>(Resource.Id.txtCaption);
             TextView Texto = view.FindViewById<TextView>(Resource.Id.txtTexto);
 
-            Caption.Text = mCaption;
+            Caption.Text = Arguments?.GetString("Caption");
 
-            Texto.Text = mTexto;
+            Texto.Text = Arguments?.GetString("Texto");
                 
                
             view.FindViewById<Button>(Resource.Id.Servicio_Izquierda).Click += delegate
             {
-                // Called without a null check, so the caller must subscribe to DismissedOK before
-                // the user can press Accept.
-                DismissedOK(null, null);
+                // A dialog re-created by the system has lost its caller's handler, so Accept then
+                // only closes it.
+                DismissedOK?.Invoke(null, null);
                 Dismiss();
             };
 

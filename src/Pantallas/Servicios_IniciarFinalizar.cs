@@ -271,11 +271,17 @@ namespace MelmeVel.Pantallas {
         /// <summary>
         /// Returns the error messages for the entered values. An empty list means the start or
         /// finish may be saved. Start compares against the stored end values and finish against the
-        /// start values.
+        /// start values. A service that could not be loaded gives a message and nothing else.
         /// </summary>
         private List<Mensajes> ValidacionesCorrectas(SERVICIO objServicio, string Inicio, string km, string fecha, string hora)
         {
             List<Mensajes> mensajes = new List<Mensajes>();
+
+            if (objServicio == null)
+            {
+                mensajes.Add(new Mensajes("- Servicio no encontrado", Mensajes.enTipoMensaje.Error));
+                return mensajes;
+            }
 
             if (string.IsNullOrEmpty(km)) km = "0";
 
@@ -294,10 +300,9 @@ namespace MelmeVel.Pantallas {
                 //Compruebo que la fecha inicial sea inferior que la final:
                 if (ShUtils.IsDate(objServicio.FECDES))
                 {                 
-                    // The text comparison depends on the current culture's short date format.
-                    // Under other formats a default end date is still compared and does not count
-                    // as unset.
-                    if (Convert.ToDateTime(objServicio.FECDES).ToShortDateString() != "01/01/0001") {
+                    // A default end date (01/01/0001) counts as unset, whatever the culture's
+                    // short date format.
+                    if (Convert.ToDateTime(objServicio.FECDES).Date != DateTime.MinValue) {
                         if (fechaHora > Convert.ToDateTime(objServicio.FECDES))
                         {
                             ShUtils.GenerarInformacion(Convert.ToDateTime(objServicio.FECDES).ToShortDateString(), 1, "ComprobarFechaInicialSuperior");

@@ -412,7 +412,9 @@ namespace MelmeVel.Pantallas
                 }
 
                 string MAPS2 = "https://www.google.com/maps/dir/@latitudOrigen,@longitudOrigen/@latitudDestino,@longitudDestino";
-                // Origin order: a cached GPS fix, then the last stored history entry.
+                // Origin order: the last GPS fix, then the last stored history entry, looked up
+                // again for each route.
+                latitudeText = longitudeText = 0;
                 if (latitudeText == 0 && longitudeText == 0)
                 {
                     Criteria crit = new Criteria();
@@ -437,9 +439,9 @@ namespace MelmeVel.Pantallas
                 double longitudeDestino = 0;
                 try
                 {
-                    // Coordinates are stored with "." and converted assuming a culture with "," as
-                    // decimal separator; a failure leaves 0 and is logged.
-                    latitudeDestino = Convert.ToDouble(ShUtils.ServiciosActualesLocalNuevo(idServicio).TAREAS[IndiceSeleccionado].LATITUD.Replace(".", ","));
+                    // Coordinates are stored with "." and converted with the invariant culture,
+                    // whatever the device's; a failure leaves 0 and is logged.
+                    latitudeDestino = Convert.ToDouble(ShUtils.ServiciosActualesLocalNuevo(idServicio).TAREAS[IndiceSeleccionado].LATITUD, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch (Exception ex)
                 {
@@ -448,7 +450,7 @@ namespace MelmeVel.Pantallas
                 }
                 try
                 {
-                    longitudeDestino = Convert.ToDouble(ShUtils.ServiciosActualesLocalNuevo(idServicio).TAREAS[IndiceSeleccionado].LONGITUD.Replace(".", ","));
+                    longitudeDestino = Convert.ToDouble(ShUtils.ServiciosActualesLocalNuevo(idServicio).TAREAS[IndiceSeleccionado].LONGITUD, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch (Exception ex)
                 {
