@@ -30,6 +30,11 @@ namespace MelmeVel.Pantallas {
         readonly string mCaption = "";
         readonly string mTexto = "";
         /// <summary>
+        /// The system uses this constructor when it re-creates the dialog (rotation, restored
+        /// process); caption and text are then empty.
+        /// </summary>
+        public MessageBox() { }
+        /// <summary>
         /// Caption and text are kept in fields, not in Arguments, so they are only applied to the
         /// view created from this instance.
         /// </summary>
@@ -52,9 +57,9 @@ namespace MelmeVel.Pantallas {
                
             view.FindViewById<Button>(Resource.Id.Servicio_Izquierda).Click += delegate
             {
-                // Called without a null check, so the caller must subscribe to DismissedOK before
-                // the user can press Accept.
-                DismissedOK(null, null);
+                // A dialog re-created by the system has lost its caller's handler, so Accept then
+                // only closes it.
+                DismissedOK?.Invoke(null, null);
                 Dismiss();
             };
 
