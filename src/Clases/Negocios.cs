@@ -139,7 +139,7 @@ namespace MelmeVel.Clases
 				{
 					myServ.KMAUX = kilometros.ToString();
 				}
-				datos.CLASEMENSAJE = 1;
+				datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.ServicioIniciado;
 				datosComunicacionesWaf.TIPOACCION = ColaMensajes.enTipoMensaje.ServicioIniciado;
 				// A start with zero kilometres sets state "N" instead of "I", while the start date
 				// and KMINI of 0 are still recorded and sent.
@@ -153,7 +153,7 @@ namespace MelmeVel.Clases
 				myServ.ESTADO = "F";
 				myServ.KMFIN = kilometros.ToString();
 				myServ.FECDES = ShUtils.NormalizarFechaHora(Fecha.ToString());
-				datos.CLASEMENSAJE = 2;
+				datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.ServicioFinalizado;
 				// A finish with zero kilometres keeps the service in state "I"; the finish date
 				// and KMFIN of 0 are still sent.
 				if (kilometros == 0)
@@ -171,7 +171,7 @@ namespace MelmeVel.Clases
 				myServ.FECENG = null;
 				myServ.KMFIN = "0";
 				myServ.FECDES = null;
-				datos.CLASEMENSAJE = 12;
+				datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.ServicioReiniciado;
 				datosComunicacionesWaf.TIPOACCION = ColaMensajes.enTipoMensaje.ServicioReiniciado;
 			}
 			// Fields are copied after the branches so the message always carries the stored
@@ -217,7 +217,7 @@ namespace MelmeVel.Clases
 			datos.MENSAJEJSON = json;
 			datos.RESPUESTAJSON = "";
 			datos.PROCESADO = false;
-			datos.CLASEMENSAJE = 0;
+			datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.ServicioRecibido;
 			datos.TIPO = Convert.ToInt32(ShUtils.EnTipoCola.Modificar);
 			if (datos.InsertarDatos(datos))
 			{
@@ -243,7 +243,7 @@ namespace MelmeVel.Clases
 			datos.MENSAJEJSON = json;
 			datos.RESPUESTAJSON = "";
 			datos.PROCESADO = false;
-			datos.CLASEMENSAJE = 14;
+			datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.ServicioAceptado;
 			datos.TIPO = Convert.ToInt32(ShUtils.EnTipoCola.Modificar);
 			if (datos.InsertarDatos(datos))
 			{
@@ -278,7 +278,7 @@ namespace MelmeVel.Clases
                 datos.MENSAJEJSON = json;
                 datos.RESPUESTAJSON = "";
                 datos.PROCESADO = false;
-                datos.CLASEMENSAJE = 15;
+                datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.ServicioRechazado;
                 // State "R" is set before the insert but stored only when the rejection message is
                 // queued.
                 objServicio.ESTADO = "R";
@@ -294,7 +294,7 @@ namespace MelmeVel.Clases
                 datos.MENSAJEJSON = json1;
                 datos.RESPUESTAJSON = "";
                 datos.PROCESADO = false;
-                datos.CLASEMENSAJE = 28;
+                datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.ServicioDELETEPlanning;
                 datos.TIPO = Convert.ToInt32(ShUtils.EnTipoCola.Modificar);
                 datos.InsertarDatos(datos);
                 ForzarEnviar();
@@ -341,22 +341,22 @@ namespace MelmeVel.Clases
 				myTareaEnCurso.FINALIZADO = "N";
 				if (myTareaEnCurso.TIPO == "C")
 				{
-					datos.CLASEMENSAJE = 20;
+					datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.LlegadaAzonaCarga;
 					datosTareasCambioEstado.TIPOACCION = ColaMensajes.enTipoMensaje.LlegadaAzonaCarga;
 				}
 				if (myTareaEnCurso.TIPO == "D")
 				{
-					datos.CLASEMENSAJE = 24;
+					datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.LlegadaAzonaDEScarga;
 					datosTareasCambioEstado.TIPOACCION = ColaMensajes.enTipoMensaje.LlegadaAzonaDEScarga;
 				}
 				if (myTareaEnCurso.TIPO == "E")
 				{
-					datos.CLASEMENSAJE = 33;
+					datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.LlegadaAzonaEnganche;
 					datosTareasCambioEstado.TIPOACCION = ColaMensajes.enTipoMensaje.LlegadaAzonaEnganche;
 				}
 				if (myTareaEnCurso.TIPO == "S")
 				{
-					datos.CLASEMENSAJE = 29;
+					datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.LlegadaAzonaDESEnganche;
 					datosTareasCambioEstado.TIPOACCION = ColaMensajes.enTipoMensaje.LlegadaAzonaDESEnganche;
 				}
 			}
@@ -366,22 +366,22 @@ namespace MelmeVel.Clases
 				myTareaEnCurso.FINALIZADO = "N";
 				if (myTareaEnCurso.TIPO == "C")
 				{
-					datos.CLASEMENSAJE = 21;
+					datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.InicioCarga;
 					datosTareasCambioEstado.TIPOACCION = ColaMensajes.enTipoMensaje.InicioCarga;
 				}
 				if (myTareaEnCurso.TIPO == "D")
 				{
-					datos.CLASEMENSAJE = 25;
+					datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.InicioDEScarga;
 					datosTareasCambioEstado.TIPOACCION = ColaMensajes.enTipoMensaje.InicioDEScarga;
 				}
 				if (myTareaEnCurso.TIPO == "E")
 				{
-					datos.CLASEMENSAJE = 34;
+					datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.InicioEnganche;
 					datosTareasCambioEstado.TIPOACCION = ColaMensajes.enTipoMensaje.InicioEnganche;
 				}
 				if (myTareaEnCurso.TIPO == "S")
 				{
-					datos.CLASEMENSAJE = 30;
+					datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.InicioDESEnganche;
 					datosTareasCambioEstado.TIPOACCION = ColaMensajes.enTipoMensaje.InicioDESEnganche;
 				}
 			}
@@ -392,22 +392,22 @@ namespace MelmeVel.Clases
 				myTareaEnCurso.FINALIZADO = "N";
 				if (myTareaEnCurso.TIPO == "C")
 				{
-					datos.CLASEMENSAJE = 22;
+					datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.FinCarga;
 					datosTareasCambioEstado.TIPOACCION = ColaMensajes.enTipoMensaje.FinCarga;
 				}
 				if (myTareaEnCurso.TIPO == "D")
 				{
-					datos.CLASEMENSAJE = 26;
+					datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.FinDEScarga;
 					datosTareasCambioEstado.TIPOACCION = ColaMensajes.enTipoMensaje.FinDEScarga;
 				}
 				if (myTareaEnCurso.TIPO == "E")
 				{
-					datos.CLASEMENSAJE = 35;
+					datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.FinEnganche;
 					datosTareasCambioEstado.TIPOACCION = ColaMensajes.enTipoMensaje.FinEnganche;
 				}
 				if (myTareaEnCurso.TIPO == "S")
 				{
-					datos.CLASEMENSAJE = 31;
+					datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.FinDESEnganche;
 					datosTareasCambioEstado.TIPOACCION = ColaMensajes.enTipoMensaje.FinDESEnganche;
 				}
 			}
@@ -417,22 +417,22 @@ namespace MelmeVel.Clases
 				myTareaEnCurso.FINALIZADO = "S";
 				if (myTareaEnCurso.TIPO == "C")
 				{
-					datos.CLASEMENSAJE = 23;
+					datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.SalidaZonaCarga;
 					datosTareasCambioEstado.TIPOACCION = ColaMensajes.enTipoMensaje.SalidaZonaCarga;
 				}
 				if (myTareaEnCurso.TIPO == "D")
 				{
-					datos.CLASEMENSAJE = 27;
+					datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.SalidaZonaDEScarga;
 					datosTareasCambioEstado.TIPOACCION = ColaMensajes.enTipoMensaje.SalidaZonaDEScarga;
 				}
 				if (myTareaEnCurso.TIPO == "E")
 				{
-					datos.CLASEMENSAJE = 36;
+					datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.SalidaZonaEnganche;
 					datosTareasCambioEstado.TIPOACCION = ColaMensajes.enTipoMensaje.SalidaZonaEnganche;
 				}
 				if (myTareaEnCurso.TIPO == "S")
 				{
-					datos.CLASEMENSAJE = 32;
+					datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.SalidaZonaDESEnganche;
 					datosTareasCambioEstado.TIPOACCION = ColaMensajes.enTipoMensaje.SalidaZonaDESEnganche;
 				}
 			}
@@ -477,14 +477,14 @@ namespace MelmeVel.Clases
 			{
 				myTarea.FINALIZADO = "N";
 				myTarea.FECHAREAL = ShUtils.NormalizarFechaHora(Fecha.ToString());
-				datos.CLASEMENSAJE = 3;
+				datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.TareaIniciada;
 				datosTareasActualizar.TIPOACCION = ColaMensajes.enTipoMensaje.TareaIniciada;
 			}
 			if (AccionTarea == ShUtils.AccionTarea.FinalizarTarea)
 			{
 				myTarea.FINALIZADO = "S";
 				myTarea.FECHAREAL = ShUtils.NormalizarFechaHora(Fecha.ToString());
-				datos.CLASEMENSAJE = 4;
+				datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.TareaFinalizada;
 				datosTareasActualizar.TIPOACCION = ColaMensajes.enTipoMensaje.TareaFinalizada;
 			}
 			datosTareasActualizar.KEYSUBEMPRESA = ShUtils.GetKeySubEmpresa();
@@ -568,7 +568,7 @@ namespace MelmeVel.Clases
 			datos.PROCESADO = false;
 			if (NuevoSN == "S")
 			{
-				datos.CLASEMENSAJE = 8;
+				datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.IncidenciaNueva;
 				datos.TIPO = Convert.ToInt32(ShUtils.EnTipoCola.Insertar);
 				// For a new incident the local row is inserted first so its generated IDINCIDENCIA
 				// can go into the JSON, which is then serialised again. The message is queued only
@@ -584,7 +584,7 @@ namespace MelmeVel.Clases
             else
 			{
 				datos.TIPO = Convert.ToInt32(ShUtils.EnTipoCola.Modificar);
-				datos.CLASEMENSAJE = 9;
+				datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.IncidenciaModificada;
 				if (datos.InsertarDatos(datos))
 				{
 					objIndicencia.Update(objIndicencia);
@@ -619,7 +619,7 @@ namespace MelmeVel.Clases
 			datos.MENSAJEJSON = json;
 			datos.RESPUESTAJSON = "";
 			datos.PROCESADO = false;
-			datos.CLASEMENSAJE = 10;
+			datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.IncidenciaEliminada;
 			if (datos.InsertarDatos(datos))
 			{
 				objIndicencia.Delete(objIndicencia.IDINCIDENCIA);
@@ -653,7 +653,7 @@ namespace MelmeVel.Clases
 				datos.MENSAJEJSON = json;
 				datos.RESPUESTAJSON = "";
 				datos.PROCESADO = false;
-				datos.CLASEMENSAJE = 7;
+				datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.ImagenEliminada;
 				if (datos.InsertarDatos(datos))
 				{
 					objGDTareas.Delete(objGDTareas.idGD);
@@ -698,7 +698,7 @@ namespace MelmeVel.Clases
 					string json = JsonConvert.SerializeObject(objImagen);
 					datos.MENSAJEJSON = json;
 					datos.TIPO = Convert.ToInt32(ShUtils.EnTipoCola.Insertar);
-					datos.CLASEMENSAJE = 5;
+					datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.ImagenNueva;
 				}
 				// When the task is not found, or an existing image is missing, no message is built
 				// and nothing is queued or stored.
@@ -723,7 +723,7 @@ namespace MelmeVel.Clases
 						string json = JsonConvert.SerializeObject(objActualizarImagen);
 						datos.MENSAJEJSON = json;
 						datos.TIPO = Convert.ToInt32(ShUtils.EnTipoCola.Modificar);
-						datos.CLASEMENSAJE = 6;
+						datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.ImagenModificada;
 					}
 				}
 				datos.EMPRESA = Empresa;
@@ -780,7 +780,7 @@ namespace MelmeVel.Clases
 			datos.TIPO = Convert.ToInt32(ShUtils.EnTipoCola.Modificar);
 			datos.EMPRESA = ShUtils.GetEmpresaActual("ImagenesGDImagenTransferida");
 			datos.ENTIDAD = Convert.ToInt32(ShUtils.Entidades.Gd);
-			datos.CLASEMENSAJE = 11;
+			datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.ImagenTransferida;
 			datos.PROCESADO = false;
 			if (datos.InsertarDatos(datos))
 			{
@@ -812,7 +812,7 @@ namespace MelmeVel.Clases
 					datos.TIPO = Convert.ToInt32(ShUtils.EnTipoCola.Modificar);
 					datos.EMPRESA = ShUtils.GetEmpresaActual("SistemaErrorInsertar");
 					datos.ENTIDAD = Convert.ToInt32(ShUtils.Entidades.Sistema);
-					datos.CLASEMENSAJE = 53;
+					datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.ErrorInterno;
 					datos.PROCESADO = false;
 					datos.InsertarDatos(datos);
 					ForzarEnviar();
