@@ -618,7 +618,7 @@ namespace MelmeVel
             string serialiado = Newtonsoft.Json.JsonConvert.SerializeObject(objColaEnviar);
             // The message is serialized after encoding, so the server receives the JSON envelope
             // with a Base64 payload field.
-            RestSharp.IRestResponse respuesta = GetResponse("api/wap/colamensajes", serialiado, RestSharp.Method.POST);
+            RestSharp.IRestResponse respuesta = GetResponse(Keys.ApiURL_ColaMensajes, serialiado, RestSharp.Method.POST);
             if (respuesta.StatusCode == System.Net.HttpStatusCode.OK)
             {
 
@@ -645,7 +645,7 @@ namespace MelmeVel
             // ePlanningDeleteDRAVINIX are sent.
             objPlanningSap = Newtonsoft.Json.JsonConvert.DeserializeObject<Modelo.Entrada.ePlanningDeleteDRAVINIX>(mensaje);
             string serialiado = Newtonsoft.Json.JsonConvert.SerializeObject(objPlanningSap);
-            RestSharp.IRestResponse respuesta = GetResponse("api/wap/eliminarservicio", serialiado, RestSharp.Method.POST);
+            RestSharp.IRestResponse respuesta = GetResponse(Keys.ApiURL_DeletePlanning, serialiado, RestSharp.Method.POST);
             if (respuesta.StatusCode == System.Net.HttpStatusCode.OK)
             {
 
@@ -994,7 +994,7 @@ namespace MelmeVel
         {
             string serialiado = Newtonsoft.Json.JsonConvert.SerializeObject(parametros);
             RestSharp.IRestResponse respuesta = null;
-            respuesta = GetResponse("api/wap/solicitudchecking", serialiado, RestSharp.Method.POST);
+            respuesta = GetResponse(Keys.ApiURL_SolicitudChecking, serialiado, RestSharp.Method.POST);
             // The raw response is kept so that callers can inspect the status of the last check
             // request.
             ultimoResponseChecking = respuesta;
@@ -2168,12 +2168,12 @@ namespace MelmeVel
             Modelo.Entrada.Versiones unaVersion = new Modelo.Entrada.Versiones();
             Modelo.Entrada.VersionesRespuesta unaRespuesta = new Modelo.Entrada.VersionesRespuesta();
             unaVersion.apiKey = "YOUR_API_KEY";
-            unaVersion.codigoAplicacion = 5;
+            unaVersion.codigoAplicacion = Keys.VersionescodigoAplicacion;
             string serialiado = Newtonsoft.Json.JsonConvert.SerializeObject(unaVersion);
             RestSharp.IRestResponse respuesta = null;
             try
             {
-                respuesta = GetResponse("api/wap/versiones", serialiado, RestSharp.Method.POST);
+                respuesta = GetResponse(Keys.ApiURL_Versiones, serialiado, RestSharp.Method.POST);
                 if (String.IsNullOrEmpty(respuesta.Content))
                 {
                     return false;

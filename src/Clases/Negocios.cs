@@ -971,7 +971,7 @@ namespace MelmeVel.Clases
 						{
 						    // The entry is marked as sent whatever the response; only an exception
 						    // leaves it pending for a retry.
-						    ShUtils.GetResponse("api/wap/registrarfcm", ItemArrayClass.MENSAJEJSON, Method.POST);
+						    ShUtils.GetResponse(Keys.ApiURL_RegistrarFCM, ItemArrayClass.MENSAJEJSON, Method.POST);
 							ItemArrayClass.PROCESADO = true;
 							ItemArrayClass.ULTIMOENVIO = ShUtils.fechaHoraActual();
 							ItemArrayClass.Update(ItemArrayClass);
