@@ -873,13 +873,13 @@ namespace MelmeVel
                     return imagen;
                 // States 0 to 3 map to red, orange, green and blue. Any other value, or a missing
                 // row, keeps the large red icon.
-                if (cambioestado.ESTADOACTUAL == 0)
+                if (cambioestado.ESTADOACTUAL == (int)EstadoTarea.LlegadaAZona)
                     imagen = Resource.Drawable.rojo_small;
-                if (cambioestado.ESTADOACTUAL == 1)
+                if (cambioestado.ESTADOACTUAL == (int)EstadoTarea.IniciadaCargaDescarga)
                     imagen = Resource.Drawable.naranja_small;
-                if (cambioestado.ESTADOACTUAL == 2)
+                if (cambioestado.ESTADOACTUAL == (int)EstadoTarea.FinalizadaCargaDescarga)
                     imagen = Resource.Drawable.verde_small;
-                if (cambioestado.ESTADOACTUAL == 3)
+                if (cambioestado.ESTADOACTUAL == (int)EstadoTarea.SalidaDeZona)
                     imagen = Resource.Drawable.azul_small;
 
             }
