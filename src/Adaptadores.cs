@@ -64,7 +64,7 @@ namespace MelmeVel
 
                     // The parameter decides between showing the load number or the service code
                     // with its reference.
-                    if (ShUtils.GetParametroBooleano(ShUtils.EnParametrosWap.OcultarRefereciaYMostrarCargaEnServicios))
+                    if (ShUtils.GetParametroBooleano(ShUtils.EnParametrosWap.OcultarReferenciaYMostrarCargaEnServicios))
                     {
                         Item.Subtitulo = "Nº Carga: " + fila.CODIGOCARGA + "\n" + ShUtils.GetTipoPedido(fila.TIPO);
                     }

@@ -452,7 +452,7 @@ namespace MelmeVel
                 RemoteMessage.Notification notificacion = message.GetNotification();
                 // GetNotification returns null for data-only messages, which show nothing and
                 // only refresh the services.
-                SendNotificaciont(notificacion);
+                SendNotificacion(notificacion);
             }
             catch (Exception ex)
             {
@@ -460,7 +460,7 @@ namespace MelmeVel
             }
         }
 
-        private async void SendNotificaciont(RemoteMessage.Notification notificacion)
+        private async void SendNotificacion(RemoteMessage.Notification notificacion)
         {
             ShUtils.GenerarInformacion(notificacion?.Body, 1, "Notificación recibida:");
             // A silent or data-only message skips the visible notification but still reaches the

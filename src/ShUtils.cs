@@ -55,10 +55,10 @@ namespace MelmeVel
 
         public enum EnParametrosWap
         {
-            ChekingActivo=1
+            CheckingActivo=1
             , MovilDataActivo=2
             ,CartaPorteGruas=3
-            , OcultarRefereciaYMostrarCargaEnServicios=4
+            , OcultarReferenciaYMostrarCargaEnServicios=4
         }
         public enum AccionTarea
         {
@@ -611,7 +611,7 @@ namespace MelmeVel
             string resultado = "";
             // MENSAJEJSON is replaced in place with its Base64 form. If sending fails, the queued
             // object the caller holds is left encoded, and a second call would encode it again.
-            resultado = ShUtils.Base64ECodificar(objColaEnviar.MENSAJEJSON);
+            resultado = ShUtils.Base64Codificar(objColaEnviar.MENSAJEJSON);
 
             objColaEnviar.MENSAJEJSON = resultado;
 
@@ -655,7 +655,7 @@ namespace MelmeVel
 
         }
 
-        public static string Base64ECodificar(string texto)
+        public static string Base64Codificar(string texto)
         {
             // This array is never used. The bytes are taken from UTF8.GetBytes below.
             byte[] textoEnBytes = new byte[texto.Length];
@@ -671,7 +671,7 @@ namespace MelmeVel
             System.Text.Decoder decoder = encodinginstance.GetDecoder();
 
             // The input must be valid Base64, or FormatException is thrown. The bytes are decoded
-            // as UTF-8, the same encoding Base64ECodificar uses.
+            // as UTF-8, the same encoding Base64Codificar uses.
             byte[] bt = Convert.FromBase64String(texto);
             int charCount = decoder.GetCharCount(bt, 0, bt.Length);
             char[] chars = new char[charCount];
@@ -719,7 +719,7 @@ namespace MelmeVel
 
         }
 
-        internal static int CargarIncideCodIncidencia(int cODINDICENCIA, List<Modelo.Salida.TipoIncidencia> listaTiposIncidencias)
+        internal static int CargarIndiceCodIncidencia(int cODINDICENCIA, List<Modelo.Salida.TipoIncidencia> listaTiposIncidencias)
         {
             for (int i = 0; i < listaTiposIncidencias.Count; i++)
             {

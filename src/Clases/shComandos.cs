@@ -264,7 +264,7 @@ namespace MelmeVel.Clases
         /// <summary>
         /// Copia la base de datos a la carpeta pública de descargas para poder enviarla.
         /// </summary>
-        internal static bool CopiarRutaPRivadaAPublica(Activity actividad)
+        internal static bool CopiarRutaPrivadaAPublica(Activity actividad)
         {
             try
             {
@@ -273,7 +273,7 @@ namespace MelmeVel.Clases
             }
             catch (Exception e)
             {
-                ShUtils.GenerarError(e, 1, "CopiarRutaPRivadaAPublica");
+                ShUtils.GenerarError(e, 1, "CopiarRutaPrivadaAPublica");
                 return false;
             }
         }

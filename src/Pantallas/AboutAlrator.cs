@@ -68,7 +68,7 @@ namespace MelmeVel.Pantallas
             mensaje=mensaje+"SubEmpresa = " + ShUtils.GetCodigoSubEmpresa() + "\n";
             mensaje = mensaje + "Usuario validado = " + ShUtils.GetDatosUsuarioValidado() + "\n";
 
-            mensaje = mensaje + "Checking = " + ShUtils.GetParametroBooleano(ShUtils.EnParametrosWap.ChekingActivo).ToString() + "\n";
+            mensaje = mensaje + "Checking = " + ShUtils.GetParametroBooleano(ShUtils.EnParametrosWap.CheckingActivo).ToString() + "\n";
 
             mensaje = mensaje + "MovilData Activo = " + ShUtils.GetParametroBooleano(ShUtils.EnParametrosWap.MovilDataActivo).ToString() + "\n"; 
             mensaje = mensaje + "Carta Porte Activo = " + ShUtils.GetParametroBooleano(ShUtils.EnParametrosWap.CartaPorteGruas).ToString() + "\n";

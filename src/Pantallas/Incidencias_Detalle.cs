@@ -207,8 +207,8 @@ namespace MelmeVel.Pantallas {
 
                 try
                 {
-                    spinner2Tipo.SetSelection(ShUtils.CargarIncideCodIncidencia(objIndicencia.CODINDICENCIA, ListaTiposIncidencias));
-                    spinner2Tipo.SetSelection(ShUtils.CargarIncideCodIncidencia(objIndicencia.CODINDICENCIA, ListaTiposIncidencias));
+                    spinner2Tipo.SetSelection(ShUtils.CargarIndiceCodIncidencia(objIndicencia.CODINDICENCIA, ListaTiposIncidencias));
+                    spinner2Tipo.SetSelection(ShUtils.CargarIndiceCodIncidencia(objIndicencia.CODINDICENCIA, ListaTiposIncidencias));
                 }
                 catch (Exception ex)
                 {

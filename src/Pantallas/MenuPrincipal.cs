@@ -574,7 +574,7 @@ namespace MelmeVel.Pantallas
                               }
                               // The email is sent only if copying the private path to the public
                               // one succeeded.
-                              if (arg1?.Item?.ItemId == Resource.Id.mnCopiarRutaPublica && ShComandos.CopiarRutaPRivadaAPublica(this))
+                              if (arg1?.Item?.ItemId == Resource.Id.mnCopiarRutaPublica && ShComandos.CopiarRutaPrivadaAPublica(this))
                               {
                                   ShComandos.EnviarEmail(this);
                               }

@@ -602,7 +602,7 @@ namespace MelmeVel.Pantallas
             int idTarea = objTarea.idTarea;
 
             // Items 6 and 7 need both a task template and the checking setting.
-            if (string.IsNullOrEmpty(objTarea.GuidPlantilla) || ! ShUtils.GetParametroBooleano(ShUtils.EnParametrosWap.ChekingActivo))
+            if (string.IsNullOrEmpty(objTarea.GuidPlantilla) || ! ShUtils.GetParametroBooleano(ShUtils.EnParametrosWap.CheckingActivo))
             {
                 menuAceptarRechazar.Menu.GetItem(6).SetVisible(false);
                 menuAceptarRechazar.Menu.GetItem(7).SetVisible(false);                
