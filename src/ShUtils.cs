@@ -387,9 +387,9 @@ namespace MelmeVel
             int idParametroInt = (int)idParametro;
             // SingleOrDefault throws if two loaded rows share the same IdParametro. A parameter
             // that is missing reads as false.
-            var parametroSolictado = ParametrosWap.Values.SingleOrDefault(p => p.IdParametro == idParametroInt);
-            if (parametroSolictado != null)
-                return parametroSolictado.ValorBooleano;
+            var parametroSolicitado = ParametrosWap.Values.SingleOrDefault(p => p.IdParametro == idParametroInt);
+            if (parametroSolicitado != null)
+                return parametroSolicitado.ValorBooleano;
             else return false;
         }
 
@@ -401,10 +401,10 @@ namespace MelmeVel
         internal static string GetParametroCadena(ShUtils.EnParametrosWap idParametro)
         {
             int idParametroInt = (int)idParametro;
-            var parametroSolictado = ParametrosWap.Values.SingleOrDefault(p => p.IdParametro == idParametroInt);
+            var parametroSolicitado = ParametrosWap.Values.SingleOrDefault(p => p.IdParametro == idParametroInt);
             // A missing parameter reads as an empty string.
-            if(parametroSolictado!=null)
-                return parametroSolictado.ValorCadena;
+            if(parametroSolicitado!=null)
+                return parametroSolicitado.ValorCadena;
             else return "";
         }
 
@@ -519,7 +519,7 @@ namespace MelmeVel
             return UsuarioValidado.Token;
         }
 
-        public static ServicioWebPlus staticServiciosActualesLocal(int idServicio)
+        public static ServicioWebPlus ServiciosActualesLocal(int idServicio)
         {
             return new ServicioWebPlus();
         }
@@ -1139,7 +1139,7 @@ namespace MelmeVel
 
         internal static float ObtenerMetrosGPS()
         {
-            double tiempo = 50;
+            double distancia = 50;
             var parametro = new Modelo.Salida.ParametrosAplicacion();
             try
             {
@@ -1147,17 +1147,17 @@ namespace MelmeVel
             }
             catch (Exception ex)
             {
-                parametro = new Modelo.Salida.ParametrosAplicacion { idParametro = 5, Detalle = "Distancia mínimo GSP (Km)", ValorEntero = 0, ValorBooleano = false, ValorCadena = "", ValorReal = tiempo };
+                parametro = new Modelo.Salida.ParametrosAplicacion { idParametro = 5, Detalle = "Distancia mínimo GSP (Km)", ValorEntero = 0, ValorBooleano = false, ValorCadena = "", ValorReal = distancia };
                 parametro.InsertarDatos(parametro);
 
             }
             // The distance is taken from ValorEntero. The default row stores 50 in ValorReal with
             // ValorEntero 0, so a freshly created parameter yields 0 m.
-            tiempo = parametro.ValorEntero;
+            distancia = parametro.ValorEntero;
 
             // The value is treated as kilometres and multiplied by 1000. For example, a stored 2
             // gives 2000 m.
-            return (Convert.ToSingle(tiempo) * 1000) ;
+            return (Convert.ToSingle(distancia) * 1000) ;
         }
 
         internal static float ObtenerPorcenFotos()
@@ -1780,9 +1780,9 @@ namespace MelmeVel
                             Intent ImagenesCamara = new Intent(actividad, typeof(Imagenes_Lista));
                             paso = 2;
 
-                            int VIAJ = ShUtils.ServiciosActualesLocalNuevo(idServicio).GetTareaPorIndice(IndiceTarea).CODIGO;
+                            int codigoTarea = ShUtils.ServiciosActualesLocalNuevo(idServicio).GetTareaPorIndice(IndiceTarea).CODIGO;
                             paso = 3;
-                            ImagenesCamara.PutExtra("CodigoTarea", VIAJ.ToString());
+                            ImagenesCamara.PutExtra("CodigoTarea", codigoTarea.ToString());
                             paso = 4;
                             int numeroOrigenLlamadaActividad = 1;
                             actividad.StartActivityForResult(ImagenesCamara, numeroOrigenLlamadaActividad);
@@ -2109,10 +2109,10 @@ namespace MelmeVel
 
         internal static bool ComprobarModoTester(Activity actividad)
         {
-            var tokenInstance = new Modelo.Salida.ParametrosAplicacion();
+            var parametroTester = new Modelo.Salida.ParametrosAplicacion();
             try
             {
-                tokenInstance = tokenInstance.GetParametro(IDPARAMETROTESTER);
+                parametroTester = parametroTester.GetParametro(IDPARAMETROTESTER);
             }
             catch (Exception ex)
             {
@@ -2121,29 +2121,29 @@ namespace MelmeVel
                 FijarModoTester(actividad, false);
                 return false;
             }
-            return tokenInstance.ValorBooleano;
+            return parametroTester.ValorBooleano;
         }
 
         internal static void FijarModoTester(Activity actividad, bool modoTester)
         {
-            var tokenInstance = new Modelo.Salida.ParametrosAplicacion();
+            var parametroTester = new Modelo.Salida.ParametrosAplicacion();
             try
             {
                 //ModoTester 6
-                tokenInstance = tokenInstance.GetParametro(IDPARAMETROTESTER);
-                tokenInstance.ValorBooleano = modoTester;
+                parametroTester = parametroTester.GetParametro(IDPARAMETROTESTER);
+                parametroTester.ValorBooleano = modoTester;
 
             }
             catch (Exception ex)
             {
-                tokenInstance = new Modelo.Salida.ParametrosAplicacion { idParametro = IDPARAMETROTESTER, Detalle = "Modo Tester", ValorFecha = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second), ValorBooleano = modoTester, ValorCadena = "", ValorEntero = 0, ValorReal = 0 };
-                tokenInstance.InsertarDatos(tokenInstance);
+                parametroTester = new Modelo.Salida.ParametrosAplicacion { idParametro = IDPARAMETROTESTER, Detalle = "Modo Tester", ValorFecha = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second), ValorBooleano = modoTester, ValorCadena = "", ValorEntero = 0, ValorReal = 0 };
+                parametroTester.InsertarDatos(parametroTester);
             }
             // Update also runs after a fresh insert, so the row is written twice on first use.
-            tokenInstance.Update(tokenInstance);
+            parametroTester.Update(parametroTester);
             // The base URL used by GetResponse switches with the tester flag. Every later request
             // goes to the URL chosen here.
-            if (tokenInstance.ValorBooleano)
+            if (parametroTester.ValorBooleano)
                 Keys.FijarURLTester();
             else
                 Keys.FijarURLRelease();

@@ -17,14 +17,14 @@ namespace MelmeVel.Clases
             {
                 AmazonS3Client cliente = new AmazonS3Client("YOUR_AWS_ACCESS_KEY_ID", "YOUR_AWS_SECRET_ACCESS_KEY", RegionEndpoint.EUCentral1);
 
-                PutObjectRequest putRequest1 = new PutObjectRequest();
-                putRequest1.BucketName = Keys.S3_BUZON;
+                PutObjectRequest putRequest = new PutObjectRequest();
+                putRequest.BucketName = Keys.S3_BUZON;
                 // The key is wapnew/<subempresa key>/<user code>/<claveAmazon>; for example, key
                 // K1, user 25 and a.jpg give wapnew/K1/25/a.jpg. UsuarioValidado must be set.
-                putRequest1.Key = Keys.S3_CARPETARAIZ + "/" + ShUtils.GetKeySubEmpresa() + "/"  +  ShUtils.UsuarioValidado.Codigo.ToString()     + "/"  +  claveAmazon;
-                putRequest1.FilePath = fichero;
+                putRequest.Key = Keys.S3_CARPETARAIZ + "/" + ShUtils.GetKeySubEmpresa() + "/"  +  ShUtils.UsuarioValidado.Codigo.ToString()     + "/"  +  claveAmazon;
+                putRequest.FilePath = fichero;
 
-                var response2 = await cliente.PutObjectAsync(putRequest1);
+                await cliente.PutObjectAsync(putRequest);
                 GDTareas g = new GDTareas();
                 // The GD row is marked only after the upload succeeds, so a failed upload leaves
                 // it unprocessed.

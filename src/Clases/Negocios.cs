@@ -330,9 +330,9 @@ namespace MelmeVel.Clases
 			myDatosEnvioTarea.ORDEN = 0;
 			// The service's KMAUX is updated before and independently of the queue insert, so it
 			// changes even if the message is not queued.
-			var myServcav = myServ.GetServicio(myTareaEnCurso.idServicio);
-			myServcav.KMAUX = Convert.ToString(KM);
-			myServcav.UpdateDatos(myServcav);
+			var servicioTarea = myServ.GetServicio(myTareaEnCurso.idServicio);
+			servicioTarea.KMAUX = Convert.ToString(KM);
+			servicioTarea.UpdateDatos(servicioTarea);
 
 			myTareaEnCurso.FECHAREAL = myDatosEnvioTarea.FECHAREAL;
 			if (EstadoTarea == ShUtils.EnAccionAplicacion.TareaLlegada)
@@ -830,7 +830,7 @@ namespace MelmeVel.Clases
 		internal static void SistemaEventosAplicacion(ColaMensajes.enTipoMensaje tipoevento)
 		{
 			ColasComunicaciones datos = new ColasComunicaciones();
-			SistemaEventosAplicacion datosErrores = new SistemaEventosAplicacion()
+			SistemaEventosAplicacion datosEvento = new SistemaEventosAplicacion()
 			{
 				EVENTO = (int)tipoevento,
 				DESCRIPCION = tipoevento.ToString(),
@@ -840,7 +840,7 @@ namespace MelmeVel.Clases
 				LONGITUD = ShUtils.ULTIMALONGITUD,
 				TIPOACCION = tipoevento
 			};
-			string json = JsonConvert.SerializeObject(datosErrores);
+			string json = JsonConvert.SerializeObject(datosEvento);
 			datos.MENSAJEJSON = json;
 			datos.TIPO = Convert.ToInt32(ShUtils.EnTipoCola.Insertar);
 			datos.EMPRESA = ShUtils.GetEmpresaActual("SistemaEventosAplicacion");
