@@ -34,10 +34,7 @@ namespace MelmeVel
             // failing in the loop.
             if (TablaServiciosTemporal == null)
             {
-                if (TablaServiciosTemporal == null)
-                {
-                    TablaServiciosTemporal = new List<SERVICIO>();
-                }
+                TablaServiciosTemporal = new List<SERVICIO>();
             }
 
             Tabla = new List<TableItem>() { };
@@ -102,10 +99,7 @@ namespace MelmeVel
 
                     if (TablaTareasTemporal == null)
                     {
-                        if (TablaTareasTemporal == null)
-                        {
-                            TablaTareasTemporal = new List<TAREA>();
-                        }
+                        TablaTareasTemporal = new List<TAREA>();
                     }
                     // Both task types S and E set the same up arrow, so the second icon only tells
                     // whether an S or E task exists.

@@ -528,8 +528,7 @@ namespace MelmeVel
             {
                 // The refresh runs for every message received, silent or visible, starting from
                 // the last recorded reception date.
-                var webs =
-                    await ShUtils.ObtenerServiciosDesdeWeb(ShUtils.ObtenerFechaUltimaRecepcionDatos(true),
+                await ShUtils.ObtenerServiciosDesdeWeb(ShUtils.ObtenerFechaUltimaRecepcionDatos(true),
                         ShUtils.UsuarioValidado);
             }
             catch (Exception ex)

@@ -187,8 +187,7 @@ namespace MelmeVel
             // "Error: ". A successful payload that happens to contain that word is rejected too.
             if (!string.IsNullOrWhiteSpace(contenido) && !contenido.Contains("Error"))
             {
-                var objeto= (T)Newtonsoft.Json.JsonConvert.DeserializeObject<T>(contenido);
-                return (T)objeto;
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(contenido);
             }
             else if (contenido.Contains("Error"))
             {
@@ -602,8 +601,7 @@ namespace MelmeVel
 
         internal static DateTime fechaHoraActual()
         {
-            DateTime ret = DateTime.UtcNow;
-            return ret;
+            return DateTime.UtcNow;
         }
 
         internal static bool TransmitirMensajeCola(Modelo.Salida.ColaMensajes objColaEnviar)
@@ -810,7 +808,7 @@ namespace MelmeVel
             string fecha = "";
             try
             {
-                DateTime feDate =  Convert.ToDateTime(fECHAREAL);
+                DateTime feDate = fECHAREAL;
                 feDate = feDate.ToLocalTime();
                 fecha = feDate.ToShortDateString() + " " + feDate.ToShortTimeString();
 
@@ -1678,7 +1676,7 @@ namespace MelmeVel
 
                                 var unaTareaRetorno = new Modelo.Salida.TAREA();
 
-                                unaTareaRetorno.GetTarea(Convert.ToInt32(idTarea));
+                                unaTareaRetorno.GetTarea(idTarea);
                                 Clases.Negocios.TareasCambioEstado(
                                      idTarea,
                                      CambioEstadoMultipleSeguroDialogo.getMyFecha() + " " + CambioEstadoMultipleSeguroDialogo.getMyHora(),
@@ -1981,7 +1979,7 @@ namespace MelmeVel
             string salida = "";
             try
             {
-                salida = Convert.ToDateTime(fecha).ToShortDateString();
+                salida = fecha.ToShortDateString();
             }
             catch (Exception ex)
             {
@@ -2029,7 +2027,7 @@ namespace MelmeVel
             string salida = "";
             try
             {
-                salida = Convert.ToDateTime(fecha).ToShortTimeString();
+                salida = fecha.ToShortTimeString();
             }
             catch (Exception ex)
             {

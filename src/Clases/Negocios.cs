@@ -17,10 +17,9 @@ namespace MelmeVel.Clases
 			// Returns false only when there is no connection; otherwise true once both background
 			// jobs are started, not when they finish, so a true result does not mean anything was
 			// sent.
-			bool TransmitirDatosPendientes;
 			if (!ShUtils.ExisteConexion()) 
 			{
-				TransmitirDatosPendientes = false;
+				return false;
 			}
 			else
 			{
@@ -67,9 +66,8 @@ namespace MelmeVel.Clases
 				{
 					ShUtils.GenerarError(ex, 2, "TransmitirDatosPendientes");
 				}
-				TransmitirDatosPendientes = true;
+				return true;
 			}
-			return TransmitirDatosPendientes;
 		}
 
 		/// <summary>
@@ -630,7 +628,7 @@ namespace MelmeVel.Clases
 		internal static void ImagenesEliminar(int iD)
 		{
 			GDTareas objGDTareas = new GDTareas();
-			objGDTareas = objGDTareas.GetGD(Convert.ToInt32(iD));
+			objGDTareas = objGDTareas.GetGD(iD);
 			if (objGDTareas != null)
 			{
 				TAREA myTarea = new TAREA();
