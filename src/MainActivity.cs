@@ -76,7 +76,7 @@ namespace MelmeVel
             raw.SetProvider(new SQLite3Provider_e_sqlite3());
             // sqlite3_config only takes effect before the SQLite library is initialised, so it
             // must run before any connection is opened.
-            raw.sqlite3_config(3);
+            raw.sqlite3_config(raw.SQLITE_CONFIG_SERIALIZED);
             // Shared cache is turned off before any connection exists, so every connection opened
             // later gets its own cache.
             raw.sqlite3_enable_shared_cache(0);
@@ -489,7 +489,7 @@ namespace MelmeVel
                     // From API 26 a channel is required. Creating an existing channel again leaves
                     // it unchanged, and on these versions the sound comes from the channel, so
                     // SetSound is only used below.
-                    if ((int) Build.VERSION.SdkInt >= 26)
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
                     {
                         var notificationChannel = new NotificationChannel(channelId, title, importance);
                         notificationManager.CreateNotificationChannel(notificationChannel);
