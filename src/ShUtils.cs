@@ -717,11 +717,11 @@ namespace MelmeVel
 
         }
 
-        internal static int CargarIndiceCodIncidencia(int cODINDICENCIA, List<Modelo.Salida.TipoIncidencia> listaTiposIncidencias)
+        internal static int CargarIndiceCodIncidencia(int codIncidencia, List<Modelo.Salida.TipoIncidencia> listaTiposIncidencias)
         {
             for (int i = 0; i < listaTiposIncidencias.Count; i++)
             {
-                if (cODINDICENCIA == listaTiposIncidencias[i].id)
+                if (codIncidencia == listaTiposIncidencias[i].id)
                     return i;
             }
             // An unknown code falls back to position 0, which selects the first incident type.
@@ -764,12 +764,12 @@ namespace MelmeVel
             return todoFinalizado;
         }
 
-        internal static DateTime ConvertirDateTime(string fECHAREAL)
+        internal static DateTime ConvertirDateTime(string fechaReal)
         {
             DateTime fecha;
             try
             {
-                fecha = Convert.ToDateTime(fECHAREAL);
+                fecha = Convert.ToDateTime(fechaReal);
             }
             catch (Exception ex)
             {
@@ -779,16 +779,16 @@ namespace MelmeVel
            return fecha;
         }
 
-        internal static string ConvertirFechaUtc(string fECHAREAL)
+        internal static string ConvertirFechaUtc(string fechaReal)
         {
             string fecha = "";
             try
             {
-                if (fECHAREAL != "")
+                if (fechaReal != "")
                 {
 
                 
-                    DateTime feDate = Convert.ToDateTime(fECHAREAL) ;
+                    DateTime feDate = Convert.ToDateTime(fechaReal) ;
                     // The stored string is treated as UTC and shown in local time with the short
                     // date and time formats of the current culture.
                     feDate = feDate.ToLocalTime();
@@ -803,12 +803,12 @@ namespace MelmeVel
             return fecha;
         }
 
-        internal static string ConvertirFechaUtc(DateTime fECHAREAL)
+        internal static string ConvertirFechaUtc(DateTime fechaReal)
         {
             string fecha = "";
             try
             {
-                DateTime feDate = fECHAREAL;
+                DateTime feDate = fechaReal;
                 feDate = feDate.ToLocalTime();
                 fecha = feDate.ToShortDateString() + " " + feDate.ToShortTimeString();
 

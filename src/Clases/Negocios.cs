@@ -625,10 +625,10 @@ namespace MelmeVel.Clases
 			ForzarEnviar();
 		}
 
-		internal static void ImagenesEliminar(int iD)
+		internal static void ImagenesEliminar(int id)
 		{
 			GDTareas objGDTareas = new GDTareas();
-			objGDTareas = objGDTareas.GetGD(iD);
+			objGDTareas = objGDTareas.GetGD(id);
 			if (objGDTareas != null)
 			{
 				TAREA myTarea = new TAREA();
