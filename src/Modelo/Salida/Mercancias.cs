@@ -23,13 +23,13 @@ namespace MelmeVel.Modelo.Salida
         public string EMPRESA
         { get { return mEmpresa; } set { mEmpresa = value; } }
 
-        private int mCOdigo;
+        private int mCodigo;
         public int CODIGO
-        { get { return mCOdigo; } set { mCOdigo = value; } }
+        { get { return mCodigo; } set { mCodigo = value; } }
 
-        private string mDescipcion;
+        private string mDescripcion;
         public string DESCRIPCION
-        { get { return mDescipcion; } set { mDescipcion = value; } }
+        { get { return mDescripcion; } set { mDescripcion = value; } }
 
 
 
@@ -97,11 +97,11 @@ namespace MelmeVel.Modelo.Salida
         /// <summary>
         /// No exception handling, so database errors reach the caller.
         /// </summary>
-        public bool Delete(int iderror)
+        public bool Delete(int idMercancia)
         {
             using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
-            int rows = db.Delete<Mercancias>(iderror);
+            int rows = db.Delete<Mercancias>(idMercancia);
             db.Close();
 
             return (rows != 0);
@@ -112,7 +112,7 @@ namespace MelmeVel.Modelo.Salida
         /// synchronous connection, yet still returns false for that call because the count was
         /// taken first.
         /// </summary>
-        public async System.Threading.Tasks.Task<bool> ExistenErroresAsync()
+        public async System.Threading.Tasks.Task<bool> ExistenRegistrosAsync()
         {
             SQLiteAsyncConnection db = new SQLiteAsyncConnection(ShComandos.GetRuta());
             try
@@ -138,7 +138,7 @@ namespace MelmeVel.Modelo.Salida
 
         }
 
-        public bool ExistenErrores()
+        public bool ExistenRegistros()
         {
             try
             {
