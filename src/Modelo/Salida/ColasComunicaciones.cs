@@ -35,13 +35,13 @@ namespace MelmeVel.Modelo.Salida
         public bool PROCESADO { get; set; }
 
 
-        public ColasComunicaciones GetGD(int idGD)
+        public ColasComunicaciones GetRegistro(int id)
         {
             ColasComunicaciones gDatos = new ColasComunicaciones();
 
             // Opened read-only; Get throws when no row has this id.
             using var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true) { BusyTimeout = TimeSpan.FromSeconds(3) };
-            gDatos = db.Get<ColasComunicaciones>(idGD);
+            gDatos = db.Get<ColasComunicaciones>(id);
             db.Close();
             return gDatos;
         }
@@ -51,11 +51,11 @@ namespace MelmeVel.Modelo.Salida
             try
             {
                 using var db = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = TimeSpan.FromSeconds(3) };
-                int indentificador = db.Insert(Datos);
+                int insertados = db.Insert(Datos);
 
                 db.Close();
 
-                if (indentificador > 0)
+                if (insertados > 0)
                 {
                     // After Insert, SQLite-net has written the new autoincrement key into Datos,
                     // which is copied onto this instance.
@@ -73,10 +73,10 @@ namespace MelmeVel.Modelo.Salida
             }
         }
 
-        public bool Delete(int idGD)
+        public bool Delete(int id)
         {
             using var db = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = TimeSpan.FromSeconds(3) };
-            int borrados = db.Delete<ColasComunicaciones>(idGD);
+            int borrados = db.Delete<ColasComunicaciones>(id);
             db.Close();
             if (borrados > 0)
                 return true;
@@ -100,7 +100,7 @@ namespace MelmeVel.Modelo.Salida
         /// <summary>
         /// True when at least one queued row belongs to the given company.
         /// </summary>
-        public async Task<bool> ExisteGD(string Empresa)
+        public async Task<bool> ExistenMensajes(string Empresa)
         {
             var db = new SQLiteAsyncConnection(ShComandos.GetRuta(), true);
             try
@@ -138,8 +138,6 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public async Task<List<ColasComunicaciones>> GetAll(string Empresa)
         {
-            ColasComunicaciones gDatos = new ColasComunicaciones();
-
             try
             {
                 using var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true) { BusyTimeout = TimeSpan.FromSeconds(3) };
@@ -150,7 +148,6 @@ namespace MelmeVel.Modelo.Salida
                 {
                     if (item.EMPRESA == Empresa)
                     {
-                        ColasComunicaciones itemLinea = new ColasComunicaciones();
                         lReunion.Add(item);
                     }
                 }
@@ -170,8 +167,6 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public string[] GetAllTable(string Empresa)
         {
-            ColasComunicaciones gDatos = new ColasComunicaciones();
-
             try
             {
                 using var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true) { BusyTimeout = TimeSpan.FromSeconds(3) };
@@ -201,8 +196,8 @@ namespace MelmeVel.Modelo.Salida
         }
 
         /// <summary>
-        /// Sends every unsent row of the current company; entity 4 is skipped, and entity 9 goes
-        /// through the delete-planning call.
+        /// Sends every unsent row of the current company; FCM rows are skipped, and
+        /// ServicioDeletePlanning rows go through the delete-planning call.
         /// </summary>
         public async Task<bool> TransmitirDatosPendientes()
         {
@@ -215,7 +210,7 @@ namespace MelmeVel.Modelo.Salida
             List<ColasComunicaciones> lData = await objLista.GetAllSinTransmitir(ShUtils.GetEmpresaActual("TransmitirDatosPendientes"));
             foreach (var item in lData)
             {
-                if (item.ENTIDAD != 4 && item.ENTIDAD != 9)
+                if (item.ENTIDAD != (int)ShUtils.Entidades.FCM && item.ENTIDAD != (int)ShUtils.Entidades.ServicioDeletePlanning)
                 {
                     objColaEnviar.APIKEYSUBEMPRESA = ShUtils.GetKeySubEmpresa();
                     objColaEnviar.FECHAENVIO = ShUtils.fechaHoraActual();
@@ -234,7 +229,7 @@ namespace MelmeVel.Modelo.Salida
                         item.Update(item);
                     }
                 }
-                if (item.ENTIDAD == 9)
+                if (item.ENTIDAD == (int)ShUtils.Entidades.ServicioDeletePlanning)
                 {
                     objColaEnviar.APIKEYSUBEMPRESA = ShUtils.GetKeySubEmpresa();
                     objColaEnviar.FECHAENVIO = ShUtils.fechaHoraActual();
@@ -262,8 +257,6 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public async Task<List<ColasComunicaciones>> GetAllSinTransmitir(string Empresa)
         {
-            ColasComunicaciones gDatos = new ColasComunicaciones();
-
             try
             {
                 using var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true) { BusyTimeout = TimeSpan.FromSeconds(3) };
@@ -275,7 +268,6 @@ namespace MelmeVel.Modelo.Salida
                     if (item.EMPRESA == Empresa)
                         if (item.PROCESADO == false)
                         {
-                            ColasComunicaciones itemLinea = new ColasComunicaciones();
                             lReunion.Add(item);
                         }
                 }
