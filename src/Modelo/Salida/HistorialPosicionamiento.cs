@@ -31,11 +31,11 @@ namespace MelmeVel.Modelo.Salida
         {
         }
 
-        public HistorialPosicionamiento GetGD(int idGD)
+        public HistorialPosicionamiento GetRegistro(int id)
         {
             HistorialPosicionamiento gDatos = new HistorialPosicionamiento();
             var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = TimeSpan.FromSeconds(3) };
-            gDatos = db.Get<HistorialPosicionamiento>(idGD);
+            gDatos = db.Get<HistorialPosicionamiento>(id);
             db.Close();
             return gDatos;
         }
@@ -66,10 +66,10 @@ namespace MelmeVel.Modelo.Salida
             try
             {
                 var db = new SQLiteAsyncConnection(ShComandos.GetRuta(), true);
-                int indentificador = await db.InsertAsync(Datos);
+                int insertados = await db.InsertAsync(Datos);
                 // Close is not awaited, so it may still be running when the result is returned.
                 db.CloseAsync();
-                if (indentificador > 0)
+                if (insertados > 0)
                 {
                     this.ID = Datos.ID;
                     return true;
@@ -90,11 +90,11 @@ namespace MelmeVel.Modelo.Salida
             try
             {
                 var db = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = TimeSpan.FromSeconds(3) };
-                int indentificador = db.Insert(Datos);
+                int insertados = db.Insert(Datos);
 
                 db.Close();
 
-                if (indentificador > 0)
+                if (insertados > 0)
                 {
                     this.ID = Datos.ID;
                     return true;
@@ -110,10 +110,10 @@ namespace MelmeVel.Modelo.Salida
             }
         }
 
-        public bool Delete(int idGD)
+        public bool Delete(int id)
         {
             var db = new SQLiteConnection(ShComandos.GetRuta(), true) { BusyTimeout = TimeSpan.FromSeconds(3) };
-            int borrados = db.Delete<HistorialPosicionamiento>(idGD);
+            int borrados = db.Delete<HistorialPosicionamiento>(id);
             db.Close();
             if (borrados > 0)
                 return true;
@@ -172,8 +172,6 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public async Task<List<HistorialPosicionamiento>> GetAll(string Empresa)
         {
-            HistorialPosicionamiento gDatos = new HistorialPosicionamiento();
-
             try
             {
                 var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true) { BusyTimeout = TimeSpan.FromSeconds(3) };
