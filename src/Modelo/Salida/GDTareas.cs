@@ -31,17 +31,17 @@ namespace MelmeVel.Modelo.Salida
 
         public GDTareas GetGD(int idGD)
         {
-            var _usuario = new GDTareas();
+            var gd = new GDTareas();
 
             using var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
             {
                 BusyTimeout = new TimeSpan(0, 0, 3)
             };
 
-            _usuario = db.Get<GDTareas>(idGD);
+            gd = db.Get<GDTareas>(idGD);
             db.Close();
 
-            return _usuario;
+            return gd;
         }
 
         public  async Task<bool> InsertarDatos(GDTareas Datos)
@@ -133,8 +133,6 @@ namespace MelmeVel.Modelo.Salida
 
         public async Task<List<GDTareas>> GetAll(string Empresa)
         {
-            var _usuario = new GDTareas();
-
             try
             {
                 using var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
@@ -149,7 +147,6 @@ namespace MelmeVel.Modelo.Salida
                 {
                     if (x.EMPRESA == Empresa)
                     {
-                        var _auxGd = new GDTareas();
                         aux2.Add(x);
                     }
                 }
@@ -164,8 +161,6 @@ namespace MelmeVel.Modelo.Salida
 
         public string[] GetAllTable(string Empresa)
         {
-            var _usuario = new GDTareas();
-
             try
             {
                 using var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
@@ -174,19 +169,19 @@ namespace MelmeVel.Modelo.Salida
                 };
 
                 TableQuery<GDTareas> aux = db.Table<GDTareas>();
-                string[] auxUsuarios = new string[aux.Count()];
+                string[] tabla = new string[aux.Count()];
 
                 int i = 0;
                 foreach (var x in aux)
                 {
                     if (x.EMPRESA == Empresa)
                     {
-                        auxUsuarios[i] = x.idGD.ToString() + "-" + x.URI;
+                        tabla[i] = x.idGD.ToString() + "-" + x.URI;
                         i++;
                     }
                 }
                 db.Close();
-                return auxUsuarios;
+                return tabla;
             }
             catch (Exception)
             {
@@ -196,23 +191,19 @@ namespace MelmeVel.Modelo.Salida
 
         public List<GDTareas> GetGDAsociados(int codigotarea, string Empresa)
         {
-            var _usuario = new GDTareas();
-
             using var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
             {
                 BusyTimeout = new TimeSpan(0, 0, 3)
             };
 
-            List<GDTareas> maa = db.Query<GDTareas>("SELECT * FROM GDTareas where CODTAR=" + codigotarea.ToString() + " AND EMPRESA=?", Empresa);
+            List<GDTareas> lista = db.Query<GDTareas>("SELECT * FROM GDTareas where CODTAR=" + codigotarea.ToString() + " AND EMPRESA=?", Empresa);
             db.Close();
 
-            return maa;
+            return lista;
         }
 
         internal async Task<List<GDTareas>> GetAllSinSubir(string Empresa)
         {
-            var _usuario = new GDTareas();
-
             try
             {
                 using var db = new SQLiteConnection(@ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly)
@@ -227,7 +218,6 @@ namespace MelmeVel.Modelo.Salida
                 {
                     if (x.EMPRESA == Empresa && x.SubidoWeb == false)
                     {
-                        var _auxGd = new GDTareas();
                         aux2.Add(x);
                     }
                 }
