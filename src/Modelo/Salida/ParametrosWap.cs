@@ -61,11 +61,11 @@ namespace MelmeVel.Modelo.Salida
             }
         }
 
-        public bool Delete(int iderror)
+        public bool Delete(int id)
         {
             using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
-            int rows = db.Delete<ParametrosWap>(iderror);
+            int rows = db.Delete<ParametrosWap>(id);
             db.Close();
 
 
