@@ -114,8 +114,6 @@ namespace MelmeVel.Modelo.Salida
 
         public async Task<List<UsuarioWeb>> GetAll()
         {
-            var _usuario = new UsuarioWeb();
-
             try
             {
                 var db = new SQLiteConnection(@ShComandos.GetRuta(), true)
@@ -128,7 +126,6 @@ namespace MelmeVel.Modelo.Salida
 
                 foreach (var x in aux)
                 {
-                    var _auxuWeb = new UsuarioWeb();
                     aux2.Add(x);
                 }
                 db.Close();
@@ -142,8 +139,6 @@ namespace MelmeVel.Modelo.Salida
 
         public string[] GetAllTable()
         {
-            var _usuario = new UsuarioWeb();
-
             try
             {
                 var db = new SQLiteConnection(@ShComandos.GetRuta(), true)
@@ -171,17 +166,15 @@ namespace MelmeVel.Modelo.Salida
 
         public List<UsuarioWeb> GetUsuarios(string token)
         {
-            var _usuario = new UsuarioWeb();
-
             var db = new SQLiteConnection(@ShComandos.GetRuta(), true)
             {
                 BusyTimeout = new TimeSpan(0, 0, 3)
             };
 
-            List<UsuarioWeb>  maa = db.Query<UsuarioWeb>("SELECT * FROM UsuarioWeb where Token=?", token);
+            List<UsuarioWeb>  lista = db.Query<UsuarioWeb>("SELECT * FROM UsuarioWeb where Token=?", token);
             db.Close();
 
-            return maa;
+            return lista;
         }
 
         public UsuarioWeb ValidarNuevoTokenUsuarioDesdeLaWeb(Activity actividad, string dominio, string telefono, string password)
@@ -223,7 +216,7 @@ namespace MelmeVel.Modelo.Salida
                 AlertDialog alert = new AlertDialog.Builder(actividad).Create();
                 alert.SetTitle("Inicio de sesión");
                 alert.SetMessage("Los datos introducidos no son válidos.");
-                alert.SetIcon(2130837581);
+                alert.SetIcon(Resource.Drawable.mIncidencias);
 
                 alert.SetButton("OK", (c, ev) =>
                 {
@@ -307,10 +300,10 @@ namespace MelmeVel.Modelo.Salida
             return instancia;
         }
 
-        internal UsuarioWeb ValidarUsuario(UltimoUsuario ultimomusuario)
+        internal UsuarioWeb ValidarUsuario(UltimoUsuario ultimoUsuario)
         {
             var usuario = new UsuarioWeb();
-            return usuario.GetUsuario(ultimomusuario.idUsuarioWeb);
+            return usuario.GetUsuario(ultimoUsuario.idUsuarioWeb);
         }
     }
 
