@@ -9,7 +9,7 @@ namespace MelmeVel.Modelo.Salida
 {
     /// <summary>
     /// Row for one recorded status change of a task; id is assigned by SQLite on insert and is the
-    /// key used by GetTarea, Delete and UpdateDatos.
+    /// key used by GetRegistro, Delete and UpdateDatos.
     /// </summary>
     public class TareaCambioEstado
     {
@@ -92,13 +92,13 @@ namespace MelmeVel.Modelo.Salida
            
         }
 
-        public TareaCambioEstado GetTarea(int idTarea)
+        public TareaCambioEstado GetRegistro(int idCambio)
         {
             using var db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly, true)
             { BusyTimeout = System.TimeSpan.FromSeconds(3) };
 
             // Get throws if no row has this id, and nothing here catches it.
-            TareaCambioEstado Dato = db.Get<TareaCambioEstado>(idTarea);
+            TareaCambioEstado Dato = db.Get<TareaCambioEstado>(idCambio);
             db.Close();
             return Dato;
         }
@@ -160,13 +160,13 @@ namespace MelmeVel.Modelo.Salida
         /// <summary>
         /// Función para eliminar datos
         /// </summary>
-        public bool Delete(int idTarea)
+        public bool Delete(int idCambio)
         {
             using var db = new SQLiteConnection(ShComandos.GetRuta(), true)
             { BusyTimeout = System.TimeSpan.FromSeconds(3) };
             // Returns true only if a row with this id was removed; a missing id gives false, not
             // an error.
-            int i = db.Delete<TareaCambioEstado>(idTarea);
+            int i = db.Delete<TareaCambioEstado>(idCambio);
             db.Close();
 
             if (i != 0)
@@ -206,7 +206,7 @@ namespace MelmeVel.Modelo.Salida
         /// <summary>
         /// Uses its own async connection, closed in the finally.
         /// </summary>
-        public async Task<bool> ExistenTareas()
+        public async Task<bool> ExistenCambios()
         {
             var db = new SQLiteAsyncConnection(ShComandos.GetRuta(), true);
             try
@@ -232,7 +232,6 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public string[] GetAllTable()
         {
-            TareaCambioEstado Dato = new TareaCambioEstado();
             try
             {
 
@@ -271,14 +270,14 @@ namespace MelmeVel.Modelo.Salida
            
         }
 
-        internal void DeleteAll(int idtarea, string eMPRESA)
+        internal void DeleteAll(int idtarea, string empresa)
         {
             try
             {
                 TareaCambioEstado cambios = new TareaCambioEstado();
                 // Deletes each change of this task for the company one row at a time; errors are
                 // logged and not passed to the caller.
-                foreach (TareaCambioEstado element in cambios.GetTareasEstadoPorTarea(idtarea,eMPRESA))
+                foreach (TareaCambioEstado element in cambios.GetTareasEstadoPorTarea(idtarea,empresa))
                 {
                     element.Delete(element.id);
                 }
