@@ -137,15 +137,15 @@ namespace MelmeVel.Modelo.Salida
 
 
         /// <summary>
-        /// Despite the parameter name, the value is matched against CODIGO, not idTarea. If no row
-        /// matches, First throws, and the catch logs the error and returns null.
+        /// The value is matched against CODIGO, not idTarea. If no row matches, First throws, and
+        /// the catch logs the error and returns null.
         /// </summary>
-        internal TAREA GetTareaPorCODIGO(int idTarea, string idempresa)
+        internal TAREA GetTareaPorCODIGO(int codigo, string idempresa)
         {
             try
             {
                 SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
-                var Encontrado = database.Query<TAREA>("SELECT * FROM TAREA where EMPRESA=? AND CODIGO=" + idTarea.ToString(), idempresa ?? "");
+                var Encontrado = database.Query<TAREA>("SELECT * FROM TAREA where EMPRESA=? AND CODIGO=" + codigo.ToString(), idempresa ?? "");
                 database.Close();
                 return Encontrado.First();
             }
@@ -316,7 +316,6 @@ namespace MelmeVel.Modelo.Salida
         //Devuelve la lista de registros en la tabla
         public async Task<List<TAREA>> GetAll()
         {
-            TAREA Item = new TAREA();
             try
             {
                 SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
@@ -343,7 +342,6 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public string[] GetAllTable()
         {
-            TAREA Item = new TAREA();
             try
             {
                 SQLiteConnection Nuevadb = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
@@ -367,17 +365,15 @@ namespace MelmeVel.Modelo.Salida
                 return null;
             }
         }
-        public List<TAREA> GetTareasAsociadas(int codigoservicio, string empresa)
+        public List<TAREA> GetTareasAsociadas(int idservicio, string empresa)
         {
             try
             {
-                TAREA Item = new TAREA();
-
                 SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
                 // Matches both service and company; a null company is treated as "". Rows come
                 // back in no set order.
-                var ListaTareas = database.Query<TAREA>("SELECT * FROM TAREA where idServicio=" + codigoservicio.ToString() + " AND EMPRESA =?", empresa ?? "");
+                var ListaTareas = database.Query<TAREA>("SELECT * FROM TAREA where idServicio=" + idservicio.ToString() + " AND EMPRESA =?", empresa ?? "");
                 database.Close();
                 return ListaTareas;
             }
@@ -386,7 +382,7 @@ namespace MelmeVel.Modelo.Salida
                 if (ex.HResult == -2146233088 && ex.Message.Contains("database is locked"))
                 {
                     Task.Delay(100).Wait();
-                    return GetTareasAsociadas(codigoservicio, empresa);
+                    return GetTareasAsociadas(idservicio, empresa);
                 }
                 ShUtils.GenerarError(ex, 4, System.Reflection.MethodBase.GetCurrentMethod().Name);
                 return null;
@@ -406,8 +402,6 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                TAREA Item = new TAREA();
-
                 SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
                 var ListaTareas = database.Query<TAREA>("SELECT * FROM TAREA where idServicio=" + idservicio.ToString() + " ORDER BY ORDEN");
