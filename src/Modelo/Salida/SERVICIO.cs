@@ -199,10 +199,7 @@ namespace MelmeVel.Modelo.Salida
 
                 // Unlike GetAll, this filter never widens for a user with CODTRA 0 and does not
                 // load TAREAS.
-                var ReadData = Rs.Where(x=>x.ESTADO!="F" && x.CODTRA==Transportista).ToList();
-
-                
-                return ReadData;
+                return Rs.Where(x=>x.ESTADO!="F" && x.CODTRA==Transportista).ToList();
             }
             catch (Exception ex)
             {
@@ -277,7 +274,7 @@ namespace MelmeVel.Modelo.Salida
                 {
                     // Each entry reads "id-ORIGEN LLEGADA", for example 12, "Madrid", "Valencia"
                     // gives "12-Madrid Valencia".
-                    lista[id] = item.idServicio + "-" + item.ORIGEN + " " + item.LLEGADA; ;
+                    lista[id] = item.idServicio + "-" + item.ORIGEN + " " + item.LLEGADA;
                     id++;
                 }
                 conn.Close();
@@ -355,8 +352,7 @@ namespace MelmeVel.Modelo.Salida
             List<TAREA> ListaTareas = tareas.GetTareasAsociadas(this.idServicio);
             // indiceTarea is a zero-based position in the list returned by GetTareasAsociadas; an
             // index outside it throws ArgumentOutOfRangeException to the caller.
-            var tarea = ListaTareas[indiceTarea];
-            return tarea; 
+            return ListaTareas[indiceTarea];
         }
 
         /// <summary>
