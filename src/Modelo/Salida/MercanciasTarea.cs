@@ -167,7 +167,6 @@ namespace MelmeVel.Modelo.Salida
         //Devuelve la lista de registros en la tabla
         public async Task<List<MERCANCIAS>> GetAll()
         {
-            MERCANCIAS Item = new MERCANCIAS();
             try
             {
                 using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
@@ -194,7 +193,6 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public string[] GetAllTable()
         {
-            MERCANCIAS Item = new MERCANCIAS();
             try
             {
                 using SQLiteConnection Nuevadb = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
@@ -223,13 +221,11 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                MERCANCIAS Item = new MERCANCIAS();
-
                 using SQLiteConnection database = new SQLiteConnection(ShComandos.GetRuta(), SQLiteOpenFlags.ReadOnly) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
-                var ListaMErcancias = database.Query<MERCANCIAS>("SELECT * FROM MERCANCIAS where idTarea=" + idTarea.ToString());
+                var ListaMercancias = database.Query<MERCANCIAS>("SELECT * FROM MERCANCIAS where idTarea=" + idTarea.ToString());
                 database.Close();
-                return ListaMErcancias;
+                return ListaMercancias;
             }
             catch (Exception ex)
             {
