@@ -31,7 +31,7 @@ namespace MelmeVel.Modelo.Salida
                 KEYSUBEMPRESA = keysubempresa,
                 MODIFICADO = fecha
             });
-            int PAso = 1;
+            int Paso = 1;
             ServicioWebPlus server = null;
             IRestResponse response = null;
             try
@@ -50,11 +50,11 @@ namespace MelmeVel.Modelo.Salida
                 foreach (SERVICIO item in server.Servicios)
                 {
 
-                    // PAso holds the index of the service being processed, so the error log shows
+                    // Paso holds the index of the service being processed, so the error log shows
                     // which element failed. IndexOf returns the first equal element, so duplicates
                     // report the earlier index.
-                    PAso = server.Servicios.IndexOf(item);
-                    ProcesarServicio(PAso, contenidoResponse, item);
+                    Paso = server.Servicios.IndexOf(item);
+                    ProcesarServicio(Paso, contenidoResponse, item);
 
                     // A control ticket is requested only when the CartaPorteGruas parameter is on
                     // and at least one task still lacks a control document.
@@ -73,7 +73,7 @@ namespace MelmeVel.Modelo.Salida
             {
                 // On failure the partly processed result is returned instead of null, so services
                 // handled before the error stay saved and visible to the caller.
-                ShUtils.GenerarError(ex, PAso, "ObtenerServiciosDesdeWeb Contenido recibido<>");
+                ShUtils.GenerarError(ex, Paso, "ObtenerServiciosDesdeWeb Contenido recibido<>");
                 return server;
             }
 
@@ -167,7 +167,7 @@ namespace MelmeVel.Modelo.Salida
             }
         }
 
-        internal static void ProcesarServicio(int PAso, string contenidoResponse, SERVICIO item)
+        internal static void ProcesarServicio(int Paso, string contenidoResponse, SERVICIO item)
         {
             try
             {
@@ -213,7 +213,7 @@ namespace MelmeVel.Modelo.Salida
                         }
                     }
                     else
-                        ShUtils.GenerarInformacion($"Servicio sin tareas: {item.idServicio} Tareas: {item.TAREAS?.Count}. <{contenidoResponse}>", PAso, "ObtenerServiciosDesdeWeb");
+                        ShUtils.GenerarInformacion($"Servicio sin tareas: {item.idServicio} Tareas: {item.TAREAS?.Count}. <{contenidoResponse}>", Paso, "ObtenerServiciosDesdeWeb");
                 }
             }
             catch (Exception ex)
@@ -298,8 +298,6 @@ namespace MelmeVel.Modelo.Salida
         internal async Task<bool> ObtenerYProcesarServiciosAEliminar(string keysubempresa, string token)
         {
             MelmeVel.Modelo.Entrada.ServicioEliminar solicitarPendienteBorrar = new Entrada.ServicioEliminar();
-            TAREA itinerario = new TAREA();
-            List<TAREA> itinerariosSalida = new List<TAREA>();
             solicitarPendienteBorrar.KEYSUBEMPRESA = keysubempresa;
             solicitarPendienteBorrar.TOKEN = token;
 
@@ -333,7 +331,7 @@ namespace MelmeVel.Modelo.Salida
             }
             catch (Exception ex)
             {
-                return false; ;
+                return false;
             }
         }
 
@@ -405,7 +403,7 @@ namespace MelmeVel.Modelo.Salida
             }
             catch (Exception ex)
             {
-                return false; ;
+                return false;
             }
         }
 
