@@ -131,7 +131,6 @@ namespace MelmeVel.Modelo.Salida
         #region Métodos de la clase
         public TipoGd GetElemento(int idclave)
         {
-            TipoGd item = new TipoGd();
             using var db = new SQLiteConnection(ShComandos.GetRuta(), true)
             { BusyTimeout = System.TimeSpan.FromSeconds(3) };
 
@@ -207,7 +206,6 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public async Task<List<TipoGd>> GetAll()
         {
-            TipoGd Dato = new TipoGd();
             try
             {
 
@@ -218,8 +216,6 @@ namespace MelmeVel.Modelo.Salida
                 List<TipoGd> tipos = new List<TipoGd>();
                 foreach (var tipo in query)
                 {
-                    Dato = new TipoGd();
-
                     tipos.Add(tipo);
                 }
                 db.Close();
@@ -238,7 +234,6 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public List<TipoGd> GetAllSincrono(string empresa)
         {
-            TipoGd Dato = new TipoGd();
             try
             {
 
@@ -249,7 +244,6 @@ namespace MelmeVel.Modelo.Salida
                 List<TipoGd> tipos = new List<TipoGd>();
                 foreach (var tipo in query)
                 {
-                    Dato = new TipoGd();
                     // Filters in memory after reading the whole table; only rows of this company
                     // with type "PC" are kept, matched with ordinal string equality.
                     if (tipo.EMPRESA == empresa && tipo.TIPO == "PC")
@@ -294,7 +288,6 @@ namespace MelmeVel.Modelo.Salida
 
         public TipoGd GetPorCodigo(int codigo , string Empresa)
         {
-            TipoGd item = new TipoGd();
             try
             {
                 using var db = new SQLiteConnection(ShComandos.GetRuta(), true)
