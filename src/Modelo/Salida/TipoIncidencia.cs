@@ -45,20 +45,20 @@ namespace MelmeVel.Modelo.Salida
                     // is always OK.
                     if (Respuesta.TiposIncidencias != null)
                     {
-                       foreach (TipoIncidencia TipoIndicencia in Respuesta.TiposIncidencias)
+                       foreach (TipoIncidencia tipoIncidencia in Respuesta.TiposIncidencias)
                         {
                             
                             // Existing rows are updated and new ones inserted; the local table is
                             // not emptied first, so types the server no longer sends stay on the
                             // device.
-                            if (!TipoIndicencia.ExisteRegistro(TipoIndicencia.EMPRESA, TipoIndicencia.CODIGO))
+                            if (!tipoIncidencia.ExisteRegistro(tipoIncidencia.EMPRESA, tipoIncidencia.CODIGO))
                             {                                
-                                TipoIndicencia.InsertarDatos(TipoIndicencia);
+                                tipoIncidencia.InsertarDatos(tipoIncidencia);
                             }
                             else
                             {
                                 // Update finds the local row by CODIGO and EMPRESA and keeps its id.
-                                TipoIndicencia.Update(TipoIndicencia);
+                                tipoIncidencia.Update(tipoIncidencia);
                             }
                         }
                         
@@ -105,7 +105,6 @@ namespace MelmeVel.Modelo.Salida
 
         public TipoIncidencia GetElemento(int idclave)
         {
-            TipoIncidencia item = new TipoIncidencia();
             var db = new SQLiteConnection(ShComandos.GetRuta(), true)
             { BusyTimeout = System.TimeSpan.FromSeconds(3) };
 
@@ -223,7 +222,6 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public async Task<List<TipoIncidencia>> GetAll()
         {
-            TipoIncidencia Dato = new TipoIncidencia();
             try
             {
 
@@ -234,8 +232,6 @@ namespace MelmeVel.Modelo.Salida
                 List<TipoIncidencia> tipos = new List<TipoIncidencia>();
                 foreach (var tipo in query)
                 {
-                    Dato = new TipoIncidencia();
-
                     tipos.Add(tipo);
                 }
                 db.Close();
@@ -254,7 +250,6 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public List<TipoIncidencia> GetAllSincrono()
         {
-            TipoIncidencia Dato = new TipoIncidencia();
             try
             {
 
@@ -265,7 +260,6 @@ namespace MelmeVel.Modelo.Salida
                 List<TipoIncidencia> tipos = new List<TipoIncidencia>();
                 foreach (var tipo in query)
                 {
-                    Dato = new TipoIncidencia();
                     tipos.Add(tipo);
                     
 
@@ -309,10 +303,10 @@ namespace MelmeVel.Modelo.Salida
         }
 
         /// <summary>
-        /// Despite the name it deletes the rows matching the code and company; the result is
-        /// true when some row was removed.
+        /// Deletes the rows matching the code and company; the result is true when some row was
+        /// removed.
         /// </summary>
-        internal bool UPDATEFROM(string Empresa, int Codigo)
+        internal bool DeletePorCodigo(string Empresa, int Codigo)
         {
             try
             {
