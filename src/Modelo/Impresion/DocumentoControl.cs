@@ -64,8 +64,6 @@ namespace MelmeVel.Modelo.Impresion
         /// </summary>
         public List<DocumentoControl> GetDocumento(int idtarea, string Empresa)
         {
-            DocumentoControl docControl = new DocumentoControl();
-
             using var connection = new SQLiteConnection(ShComandos.GetRuta(), true)
             {
                 BusyTimeout = TimeSpan.FromSeconds(3)
@@ -89,9 +87,6 @@ namespace MelmeVel.Modelo.Impresion
         /// </summary>
         public bool ExisteDocumento(int idtarea, string Empresa)
         {
-            DocumentoControl docControl = new DocumentoControl();
-
-
             var connection = new SQLiteConnection(ShComandos.GetRuta(), true)
             {
                 BusyTimeout = TimeSpan.FromSeconds(3)

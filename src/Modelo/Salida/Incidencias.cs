@@ -198,8 +198,6 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public async System.Threading.Tasks.Task<List<Incidencias>> GetAll(string Empresa)
         {
-            Incidencias Datos = new Incidencias();
-
             try
             {
                 using SQLiteConnection conn = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
@@ -231,8 +229,6 @@ namespace MelmeVel.Modelo.Salida
         /// </summary>
         public string[] GetAllTable(string Empresa)
         {
-            Incidencias Datos = new Incidencias();
-
             try
             {
                 using SQLiteConnection conn = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
@@ -270,7 +266,6 @@ namespace MelmeVel.Modelo.Salida
         {
             try
             {
-                Incidencias Datos = new Incidencias();
                 using SQLiteConnection db = new SQLiteConnection(ShComandos.GetRuta()) { BusyTimeout = new TimeSpan(0, 0, 3) };
 
                 List<Incidencias> lista = db.Query<Incidencias>("SELECT * FROM Incidencias where CODTAR=" + codigotarea.ToString() + " AND EMPRESA=?", Empresa);

@@ -110,9 +110,6 @@ namespace MelmeVel.Modelo.Salida
 
         internal UltimoUsuario GetUsuarioActivo()
         {
-            var _usuario = new UltimoUsuario();
-
-
             var db = new SQLiteConnection(@ShComandos.GetRuta(), true)
             {
                 BusyTimeout = new TimeSpan(0, 0, 3)
