@@ -365,7 +365,7 @@ namespace MelmeVel.Modelo.Salida
             //Eliminaremos TODO lo colgando del servicio
             var DocumentoControl = new MelmeVel.Modelo.Impresion.DocumentoControl();
             var CambioEstado = new TareaCambioEstado();
-            var Mercancias = new MERCANCIAS();
+            var MercanciasTarea = new MERCANCIAS();
             var Tarea = new TAREA();
             var Incidencias = new Incidencias();
             var Gd = new GDTareas();
@@ -401,10 +401,10 @@ namespace MelmeVel.Modelo.Salida
                 //Mercancias
                 try
                 {
-                    var ListaMercancias = Mercancias.GetMercanciasAsociadas(item.CODIGO);
+                    var ListaMercancias = MercanciasTarea.GetMercanciasAsociadas(item.CODIGO);
                     foreach (var elemento in ListaMercancias)
                     {
-                        Mercancias.Delete(elemento.idMercancia);
+                        MercanciasTarea.Delete(elemento.idMercancia);
                     }
                 }
                 catch (Exception ex)
