@@ -436,7 +436,6 @@ namespace MelmeVel.Modelo.Salida
             List<Mensajes> erroresEncontrados = new List<Mensajes>();
 
             TareaCambioEstado ultimoEstado = new TareaCambioEstado();
-            ColasComunicaciones cola = new ColasComunicaciones();
 
             SERVICIO ser = new SERVICIO();
             // If the service is not found, ser is null and reading KMINI throws.
