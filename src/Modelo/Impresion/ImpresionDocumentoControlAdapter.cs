@@ -16,7 +16,6 @@ namespace MelmeVel.Modelo.Impresion
     /// </summary>
     public class ImpresionDocumentoControlAdapter : PrintDocumentAdapter
     {
-        MelmeVel.Pantallas.DocumentoControl DocumentoAImprimir;
         PrintDocumentAdapter mWrappedInstance;
         MelmeVel.Pantallas.DocumentoControl self;
         public ImpresionDocumentoControlAdapter(MelmeVel.Pantallas.DocumentoControl self)
