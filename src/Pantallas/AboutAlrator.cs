@@ -51,7 +51,7 @@ namespace MelmeVel.Pantallas
 
 
             btweb.Click += Btweb_Click;
-            BtActualizar.Click += BtActualizar_Click1;
+            BtActualizar.Click += BtActualizar_Click;
             txtCabecera.LongClick += TxtCabecera_LongClick;
 
 
@@ -139,15 +139,15 @@ namespace MelmeVel.Pantallas
 
                 
 
-        private void BtActualizar_Click1(object sender, EventArgs e)
+        private void BtActualizar_Click(object sender, EventArgs e)
         {
 
 
             // ActionView with this address opens the store page in whatever app handles it, or in
             // a browser.
             Android.Net.Uri uri = Android.Net.Uri.Parse("https://play.google.com/store/apps/details?id=ags.melmevel.dravinix&hl=es");
-            Intent intentpdf = new Intent(Intent.ActionView, uri);
-            this.StartActivity(intentpdf);
+            Intent intent = new Intent(Intent.ActionView, uri);
+            this.StartActivity(intent);
 
 
 
@@ -159,8 +159,8 @@ namespace MelmeVel.Pantallas
            // This address uses plain http, so it opens in whatever app handles http links, usually
            // a browser.
            Android.Net.Uri uri = Android.Net.Uri.Parse("http://www.vendor.example/soluciones.php?view=mm");
-            Intent intentpdf = new Intent(Intent.ActionView, uri);
-            this.StartActivity(intentpdf);
+            Intent intent = new Intent(Intent.ActionView, uri);
+            this.StartActivity(intent);
 
            
 
