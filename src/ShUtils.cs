@@ -1681,8 +1681,8 @@ namespace MelmeVel
                                 unaTareaRetorno.GetTarea(Convert.ToInt32(idTarea));
                                 Clases.Negocios.TareasCambioEstado(
                                      idTarea,
-                                     CambioEstadoMultipleSeguroDialogo.getMyFecha() + " " + CambioEstadoMultipleSeguroDialogo.getMyHora(),
-                                     Convert.ToInt32(CambioEstadoMultipleSeguroDialogo.getMyKM()) ,
+                                     CambioEstadoMultipleSeguroDialogo.GetFecha() + " " + CambioEstadoMultipleSeguroDialogo.GetHora(),
+                                     Convert.ToInt32(CambioEstadoMultipleSeguroDialogo.GetKm()) ,
                                      accion);
                             });
                         }

@@ -221,12 +221,12 @@ namespace MelmeVel.Pantallas {
             return view;
         }
 
-        public string getMyFecha()
+        public string GetFecha()
         {
             return this.TxtFecha.Text;
         }
 
-        public string getMyHora()
+        public string GetHora()
         {
             return this.TxtHora.Text;
         }

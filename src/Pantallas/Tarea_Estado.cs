@@ -139,12 +139,12 @@ namespace MelmeVel.Pantallas
 
 
 
-        public string getMyFecha()
+        public string GetFecha()
         {
             return TxtFecha.Text;
         }
 
-        public string getMyHora()
+        public string GetHora()
         {
             return TxtHora.Text;
         }

@@ -13,7 +13,7 @@ namespace MelmeVel.Pantallas
     /// <summary>
     /// Dialog for one state change of a task (arrival, start, finish, departure) with date, time
     /// and km. Arguments: "TITULO", "NUMEROTAREA", "KMANTERIOR" and "OCULTARKM" ("S" hides the km).
-    /// The caller reads the values through getMyFecha, getMyHora and getMyKM when Dismissed fires.
+    /// The caller reads the values through GetFecha, GetHora and GetKm when Dismissed fires.
     /// </summary>
     public class Tareas_EstadoMultiple : DialogFragment
     {
@@ -67,7 +67,7 @@ namespace MelmeVel.Pantallas
             view.FindViewById<Button>(Resource.Id.btAceptar).Click += delegate
             {
                 TAREA objTarea = new TAREA().GetTarea(Convert.ToInt32(Arguments.GetString("NUMEROTAREA")));
-                List<Mensajes> mensajes = objTarea.ValidarEstadoTarea(objTarea, getMyKM(), TxtFecha.Text, TxtHora.Text);
+                List<Mensajes> mensajes = objTarea.ValidarEstadoTarea(objTarea, GetKm(), TxtFecha.Text, TxtHora.Text);
                 if (mensajes.Count > 0)
                 {
                     ShUtils.MostrarMensaje(Activity, "Validaciones", mensajes, ToastLength.Long);
@@ -85,17 +85,17 @@ namespace MelmeVel.Pantallas
             return view;
         }
 
-        public string getMyFecha()
+        public string GetFecha()
         {
             return TxtFecha.Text;
         }
 
-        public string getMyHora()
+        public string GetHora()
         {
             return TxtHora.Text;
         }
 
-        public string getMyKM()
+        public string GetKm()
         {
             return string.IsNullOrWhiteSpace(TxtKm.Text) ? "0" : TxtKm.Text;
         }
