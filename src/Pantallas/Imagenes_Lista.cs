@@ -78,7 +78,7 @@ namespace MelmeVel.Pantallas
 
                 var btSelecFoto = FindViewById<Android.Widget.ImageButton>(Resource.Id.btSeleccFoto);
 
-                var btAttas = FindViewById<Android.Widget.ImageView>(Resource.Id.imagenes_Lista_btAtras);
+                var btAtras = FindViewById<Android.Widget.ImageView>(Resource.Id.imagenes_Lista_btAtras);
 
                 btEditar = FindViewById<Android.Widget.ImageView>(Resource.Id.imagenes_Lista_btEditar);
 
@@ -87,7 +87,7 @@ namespace MelmeVel.Pantallas
                 listView = FindViewById<Android.Widget.ListView>(Resource.Id.Imagenes_Lista_ListView01);
 
 
-                btAttas.Click += btAtras_Click;
+                btAtras.Click += btAtras_Click;
 
                 btHacerFoto.Click += HacerFoto;
 

@@ -44,9 +44,9 @@ namespace MelmeVel.Pantallas
              opciones.InJustDecodeBounds = false;
              bitmap = Android.Graphics.BitmapFactory.DecodeFile(Path, opciones);
 
-            var btSalirzz = FindViewById<ImageView>(Resource.Id.Imagenes_Zoom_Imagen);
+            var imgImagen = FindViewById<ImageView>(Resource.Id.Imagenes_Zoom_Imagen);
 
-            btSalirzz.SetImageBitmap(bitmap);
+            imgImagen.SetImageBitmap(bitmap);
 
             var Titulovar = FindViewById<TextView>(Resource.Id.Imagenes_Zoom_Titulo);
 
