@@ -33,7 +33,7 @@ namespace MelmeVel.Pantallas {
 
         List<TipoIncidencia> ListaTiposIncidencias = new List<TipoIncidencia>();
         List<TipoClasesIncidencias> ListaAsociadasA = new List<TipoClasesIncidencias>();
-        Incidencias objIndicencia = new Incidencias();
+        Incidencias objIncidencia = new Incidencias();
 
         /// <summary>
         /// These stay -1 until a spinner raises ItemSelected. Accept checks only the type code, so
@@ -152,7 +152,7 @@ namespace MelmeVel.Pantallas {
                 {
                     // The class is passed as the spinner index, not as CodigoSeleccionadoClase.
                     // Date and time go in as the displayed strings.
-                    Clases.Negocios.IncidenciasCrearOModificar(objIndicencia, NuevoSN, NumeroIncidencia,
+                    Clases.Negocios.IncidenciasCrearOModificar(objIncidencia, NuevoSN, NumeroIncidencia,
                         Convert.ToInt32(NumeroTarea), TxtObservaciones.Text, CodigoSeleccionadoTipo, IndiceSeleccionadoClase,
                         TxtFecha.Text, TxtHora.Text, TxtImporte.Text);
                 }
@@ -186,33 +186,33 @@ namespace MelmeVel.Pantallas {
 
                 // The loaded record replaces the empty Incidencias created at field
                 // initialisation. Accept then passes this same object for modification.
-                objIndicencia = objIndicencia.GetINCIDENCIA(Convert.ToInt32(NumeroIncidencia));
+                objIncidencia = objIncidencia.GetINCIDENCIA(Convert.ToInt32(NumeroIncidencia));
 
-                TxtFecha.Text = Convert.ToDateTime(objIndicencia.FECHA).ToShortDateString();
-                TxtHora.Text = Convert.ToDateTime(objIndicencia.FECHA).ToShortTimeString();
-                TxtImporte.Text = Convert.ToString(objIndicencia.IMPORTE);
-                TxtObservaciones.Text = objIndicencia.DESCRIPCION;
+                TxtFecha.Text = Convert.ToDateTime(objIncidencia.FECHA).ToShortDateString();
+                TxtHora.Text = Convert.ToDateTime(objIncidencia.FECHA).ToShortTimeString();
+                TxtImporte.Text = Convert.ToString(objIncidencia.IMPORTE);
+                TxtObservaciones.Text = objIncidencia.DESCRIPCION;
                 try
                 {
                     // The selection uses the Id of the matching class as a spinner position. This
                     // only works while class Ids equal their positions in ListaAsociadasA.
-                    spinner1Clase.SetSelection(ShUtils.CargaClaseIncidencia(objIndicencia.ASOCIADAA).Id);
+                    spinner1Clase.SetSelection(ShUtils.CargaClaseIncidencia(objIncidencia.ASOCIADAA).Id);
                 }
                 catch (Exception ex)
                 {
                     // A class that can't be matched is logged, and the spinner keeps its default
                     // selection.
-                    ShUtils.GenerarError(ex, 1, objIndicencia.ASOCIADAA.ToString());
+                    ShUtils.GenerarError(ex, 1, objIncidencia.ASOCIADAA.ToString());
                 }
 
                 try
                 {
-                    spinner2Tipo.SetSelection(ShUtils.CargarIncideCodIncidencia(objIndicencia.CODINDICENCIA, ListaTiposIncidencias));
-                    spinner2Tipo.SetSelection(ShUtils.CargarIncideCodIncidencia(objIndicencia.CODINDICENCIA, ListaTiposIncidencias));
+                    spinner2Tipo.SetSelection(ShUtils.CargarIncideCodIncidencia(objIncidencia.CODINDICENCIA, ListaTiposIncidencias));
+                    spinner2Tipo.SetSelection(ShUtils.CargarIncideCodIncidencia(objIncidencia.CODINDICENCIA, ListaTiposIncidencias));
                 }
                 catch (Exception ex)
                 {
-                    ShUtils.GenerarError(ex, 1, objIndicencia.CODINDICENCIA.ToString());
+                    ShUtils.GenerarError(ex, 1, objIncidencia.CODINDICENCIA.ToString());
                 }
             }
 

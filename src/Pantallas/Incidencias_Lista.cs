@@ -61,7 +61,7 @@ namespace MelmeVel.Pantallas {
             FindViewById<ImageView>(Resource.Id.Atras).Click += btAtras_Click; 
 
             btCrearNueva = FindViewById<ImageButton>(Resource.Id.DetalleIncidenciasbtCrearIncidencia);
-            btCrearNueva.Click += btExistente_Click;
+            btCrearNueva.Click += btCrearNueva_Click;
 
             btEliminar = FindViewById<ImageButton>(Resource.Id.DetalleIncidenciasbtEliminarIncidencia);
             btEliminar.Click += btEliminar_Click;
@@ -133,7 +133,7 @@ namespace MelmeVel.Pantallas {
         }
 
 
-        void btExistente_Click(object sender, EventArgs e)
+        void btCrearNueva_Click(object sender, EventArgs e)
         {
             AccionIncidencia(true);
         }
@@ -184,7 +184,7 @@ namespace MelmeVel.Pantallas {
                 // The row position is overwritten at once by the ID of the adapter item at that
                 // position.
                 CodigoIncidencia = e.Position;
-                TableItem item = (TableItem)ListAdapterRejilla[e.Position];
+                TableItem item = ListAdapterRejilla[e.Position];
                 CodigoIncidencia = item.ID;
                 EjecutarSeleccion();
                 // A long press selects the row and opens it straight away for editing.
@@ -199,7 +199,7 @@ namespace MelmeVel.Pantallas {
         void listView_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
             CodigoIncidencia = e.Position;
-            TableItem item = (TableItem)ListAdapterRejilla[e.Position];
+            TableItem item = ListAdapterRejilla[e.Position];
             CodigoIncidencia = item.ID;
             EjecutarSeleccion();
         }
