@@ -14,7 +14,7 @@ namespace MelmeVel.Pantallas
     [Activity(Label = "Servicios_Estadisticas")]
     public class Servicios_Estadisticas : Activity
     {
-        int numeroPEdido = -1;
+        int numeroPedido = -1;
         Modelo.Salida.SERVICIO objServicio = new Modelo.Salida.SERVICIO();
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -32,9 +32,9 @@ namespace MelmeVel.Pantallas
             {
                 // CodigoServicio arrives as a string extra; a missing or non-numeric value throws
                 // here and is logged with paso 0.
-                numeroPEdido = Convert.ToInt32(Intent.GetStringExtra("CodigoServicio"));
+                numeroPedido = Convert.ToInt32(Intent.GetStringExtra("CodigoServicio"));
                 paso = 1;
-                objServicio = objServicio.GetServicio(numeroPEdido);
+                objServicio = objServicio.GetServicio(numeroPedido);
                 paso = 2;
                 // When the service is not found the screen stays blank and the back button is
                 // never wired.
@@ -89,7 +89,7 @@ namespace MelmeVel.Pantallas
             }
             catch (Exception ex)
             {
-                ShUtils.GenerarError(ex, paso, "Servicios_Estadisticas Pedido: " + numeroPEdido);
+                ShUtils.GenerarError(ex, paso, "Servicios_Estadisticas Pedido: " + numeroPedido);
             }
 
         }

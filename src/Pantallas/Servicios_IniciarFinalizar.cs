@@ -29,7 +29,7 @@ namespace MelmeVel.Pantallas {
         EditText TxtKm;
         Button btMovildataKm;
 
-        int numeroPEdido;
+        int numeroPedido;
         string Inicio = "";
         SERVICIO objServicio = new SERVICIO();
 
@@ -93,7 +93,7 @@ namespace MelmeVel.Pantallas {
                 PasoEnCurso = 1;
                 string sNumeroPedido = this.Arguments.GetString("NUMEROPEDIDO");
                 BtMovildataKmIni.Text = "Obtener km tacógrafo (" + ShUtils.GetIdWap()+")";
-                numeroPEdido = Convert.ToInt32(sNumeroPedido);
+                numeroPedido = Convert.ToInt32(sNumeroPedido);
 
                 PasoEnCurso = 2;
 
@@ -102,7 +102,7 @@ namespace MelmeVel.Pantallas {
                 Inicio = this.Arguments.GetString("INICIO");
 
                 PasoEnCurso = 4;
-                this.objServicio = objServicio.GetServicio(numeroPEdido);
+                this.objServicio = objServicio.GetServicio(numeroPedido);
 
                 PasoEnCurso = 5;
 
@@ -164,11 +164,11 @@ namespace MelmeVel.Pantallas {
 
 
 
-            var BtIniciar = view.FindViewById<Button>(Resource.Id.Servicio_Izquierda);
-            var BtFinalizar = view.FindViewById<Button>(Resource.Id.Servicio_Derecha);
-            if (BtIniciar != null)
+            var BtAceptar = view.FindViewById<Button>(Resource.Id.Servicio_Izquierda);
+            var BtCancelar = view.FindViewById<Button>(Resource.Id.Servicio_Derecha);
+            if (BtAceptar != null)
             {
-                BtIniciar.Click += delegate
+                BtAceptar.Click += delegate
                     {
                         // An empty field becomes "0" so Convert.ToInt32 in validation and in the
                         // save doesn't fail. Any other non-numeric text still throws.
@@ -212,9 +212,9 @@ namespace MelmeVel.Pantallas {
 
 
 
-            if (BtFinalizar != null)
+            if (BtCancelar != null)
             {
-                BtFinalizar.Click += delegate
+                BtCancelar.Click += delegate
                     {
                         Dismiss();
                     };
