@@ -36,10 +36,9 @@ namespace MelmeVel.Pantallas
 
             TxtFecha = view.FindViewById<EditText>(Resource.Id.TxtFecha);
             TxtHora = view.FindViewById<EditText>(Resource.Id.TxtHora);
-            var mydata = Arguments.GetString("NUMEROTAREA");
             // The argument is stored as a string; Convert.ToInt32 gives 0 for a null string and
             // throws on text that is not a number.
-            NumeroTarea = Convert.ToInt32(mydata);
+            NumeroTarea = Convert.ToInt32(Arguments.GetString("NUMEROTAREA"));
             objTarea = objTarea.GetTarea(NumeroTarea);
             // An unfinished task defaults the switch to "start"; a finished one defaults it to
             // "finish" and shows its recorded time.
@@ -71,10 +70,10 @@ namespace MelmeVel.Pantallas
 
             TxtFecha.Click += delegate
             {
-                var myintent = new Bundle();
-                myintent.PutString("fecha", TxtFecha.Text);
+                var argumentos = new Bundle();
+                argumentos.PutString("fecha", TxtFecha.Text);
                 FragmentTransaction fragmentTransaction = FragmentManager.BeginTransaction();
-                Calendario calendario = new Calendario() { Arguments = myintent };
+                Calendario calendario = new Calendario() { Arguments = argumentos };
                 calendario.SetStyle(DialogFragmentStyle.NoTitle, 0);
                 calendario.Show(fragmentTransaction, "cierre");
                 // Any earlier handlers are cleared before subscribing, so the date field is set
@@ -90,13 +89,13 @@ namespace MelmeVel.Pantallas
             TxtHora.Click += delegate
             {
                 FragmentTransaction fragmentTransaction = FragmentManager.BeginTransaction();
-                SeleccionTiempo calendario = new SeleccionTiempo();
-                calendario.SetStyle(DialogFragmentStyle.NoTitle, 0);
+                SeleccionTiempo seleccionTiempo = new SeleccionTiempo();
+                seleccionTiempo.SetStyle(DialogFragmentStyle.NoTitle, 0);
                 // Shown under the same "cierre" tag as the date picker; only one of the two is
                 // expected to be open at a time.
-                calendario.Show(fragmentTransaction, "cierre");
-                ShUtils.ClearEventInvocations(calendario, "Dismissed");
-                calendario.Dismissed += delegate (object sender, SeleccionTiempo.DialogEventArgs args)
+                seleccionTiempo.Show(fragmentTransaction, "cierre");
+                ShUtils.ClearEventInvocations(seleccionTiempo, "Dismissed");
+                seleccionTiempo.Dismissed += delegate (object sender, SeleccionTiempo.DialogEventArgs args)
                 {
                     TxtHora.Text = args.ValorRetorno;
                 };
