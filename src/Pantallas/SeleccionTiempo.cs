@@ -38,7 +38,7 @@ namespace MelmeVel.Pantallas
          
                 // Raises Dismissed with no null check, so the caller must subscribe before showing
                 // the dialog.
-                Dismissed(this, new DialogEventArgs { ValorRetorno =  args.ValorRetorno});
+                Dismissed(this, args);
             
                    Dismiss();
             };
