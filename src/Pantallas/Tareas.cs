@@ -628,28 +628,28 @@ namespace MelmeVel.Pantallas
             }
             else
             {                                    
-                    if (objTareaMotivo.ESTADOACTUAL == 0)
+                    if (objTareaMotivo.ESTADOACTUAL == (int)ShUtils.EstadoTarea.LlegadaAZona)
                     {                        
                         menuAceptarRechazar.Menu.GetItem(0).SetEnabled(false);
                         menuAceptarRechazar.Menu.GetItem(1).SetEnabled(true);
                         menuAceptarRechazar.Menu.GetItem(2).SetEnabled(false);
                         menuAceptarRechazar.Menu.GetItem(3).SetEnabled(false);
                     }
-                    if (objTareaMotivo.ESTADOACTUAL == 1)
+                    if (objTareaMotivo.ESTADOACTUAL == (int)ShUtils.EstadoTarea.IniciadaCargaDescarga)
                     {
                         menuAceptarRechazar.Menu.GetItem(0).SetEnabled(false);
                         menuAceptarRechazar.Menu.GetItem(1).SetEnabled(false);
                         menuAceptarRechazar.Menu.GetItem(2).SetEnabled(true);
                         menuAceptarRechazar.Menu.GetItem(3).SetEnabled(false);
                     }
-                    if (objTareaMotivo.ESTADOACTUAL == 2)
+                    if (objTareaMotivo.ESTADOACTUAL == (int)ShUtils.EstadoTarea.FinalizadaCargaDescarga)
                     {
                         menuAceptarRechazar.Menu.GetItem(0).SetEnabled(false);
                         menuAceptarRechazar.Menu.GetItem(1).SetEnabled(false);
                         menuAceptarRechazar.Menu.GetItem(2).SetEnabled(false);
                         menuAceptarRechazar.Menu.GetItem(3).SetEnabled(true);
                     }
-                    if (objTareaMotivo.ESTADOACTUAL == 3)
+                    if (objTareaMotivo.ESTADOACTUAL == (int)ShUtils.EstadoTarea.SalidaDeZona)
                     {
                         menuAceptarRechazar.Menu.GetItem(0).SetEnabled(false);
                         menuAceptarRechazar.Menu.GetItem(1).SetEnabled(false);
