@@ -43,8 +43,8 @@ namespace MelmeVel.Pantallas
         /// <summary>
         /// 0 and 0 means no origin known yet; AbrirMapa then looks one up.
         /// </summary>
-        double latitudeText;
-        double longitudeText;
+        double latitudeOrigen;
+        double longitudeOrigen;
         ImageButton btRuta, btTarea, btImagenes, btDetalles, btnincidencias;
         const string permission = Android.Manifest.Permission.AccessFineLocation;
 
@@ -414,23 +414,23 @@ namespace MelmeVel.Pantallas
                 string MAPS2 = "https://www.google.com/maps/dir/@latitudOrigen,@longitudOrigen/@latitudDestino,@longitudDestino";
                 // Origin order: the last GPS fix, then the last stored history entry, looked up
                 // again for each route.
-                latitudeText = longitudeText = 0;
-                if (latitudeText == 0 && longitudeText == 0)
+                latitudeOrigen = longitudeOrigen = 0;
+                if (latitudeOrigen == 0 && longitudeOrigen == 0)
                 {
                     Criteria crit = new Criteria();
                     string provider = locMgr.GetBestProvider(crit, false);                                        
                     Android.Locations.Location ubicacionActual = locMgr.GetLastKnownLocation(LocationManager.GpsProvider);
                     if (ubicacionActual != null)
                     {
-                        latitudeText = ubicacionActual.Latitude;
-                        longitudeText = ubicacionActual.Longitude;
+                        latitudeOrigen = ubicacionActual.Latitude;
+                        longitudeOrigen = ubicacionActual.Longitude;
                     }
                     else
                     {
                         Modelo.Salida.HistorialPosicionamiento objHistorial = new Modelo.Salida.HistorialPosicionamiento();
                         objHistorial = objHistorial.GetUltimo();
-                        latitudeText = objHistorial.Latitud;
-                        longitudeText = objHistorial.Longitud;
+                        latitudeOrigen = objHistorial.Latitud;
+                        longitudeOrigen = objHistorial.Longitud;
                     }
 
                 }
@@ -466,8 +466,8 @@ namespace MelmeVel.Pantallas
 
                 // ToString uses the device culture, so "," is changed back to "." as the URL
                 // expects.
-                MAPS2 = MAPS2.Replace("@latitudOrigen", latitudeText.ToString().Replace(",", "."));
-                MAPS2 = MAPS2.Replace("@longitudOrigen", longitudeText.ToString().Replace(",", "."));
+                MAPS2 = MAPS2.Replace("@latitudOrigen", latitudeOrigen.ToString().Replace(",", "."));
+                MAPS2 = MAPS2.Replace("@longitudOrigen", longitudeOrigen.ToString().Replace(",", "."));
 
                 MAPS2 = MAPS2.Replace("@latitudDestino", latitudeDestino.ToString().Replace(",", "."));
                 MAPS2 = MAPS2.Replace("@longitudDestino", longitudeDestino.ToString().Replace(",", "."));
