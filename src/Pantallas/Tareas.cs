@@ -495,24 +495,24 @@ namespace MelmeVel.Pantallas
         {
             try
             {
-                Android.Widget.PopupMenu menuAceptarRechazar = new Android.Widget.PopupMenu(this, btTarea);
+                Android.Widget.PopupMenu menuCambioEstado = new Android.Widget.PopupMenu(this, btTarea);
                 // Reflection on the private mPopup field forces menu icons to show; a platform
                 // without that field throws and the menu is not shown.
-                Java.Lang.Reflect.Field menuPopupWindow = menuAceptarRechazar.Class.GetDeclaredField("mPopup");
+                Java.Lang.Reflect.Field menuPopupWindow = menuCambioEstado.Class.GetDeclaredField("mPopup");
                 menuPopupWindow.Accessible = true;
-                Java.Lang.Object mPopup = menuPopupWindow.Get(menuAceptarRechazar);
+                Java.Lang.Object mPopup = menuPopupWindow.Get(menuCambioEstado);
                 mPopup.Class
                     .GetDeclaredMethod("setForceShowIcon", Java.Lang.Boolean.Type).Invoke(mPopup, true);
 
 
 
-                    menuAceptarRechazar.Inflate(Resource.Menu.MenuTareas);
-                ConfiguraOpcionesMenu(menuAceptarRechazar, IndiceSeleccionado);
-                menuAceptarRechazar.Show();
+                    menuCambioEstado.Inflate(Resource.Menu.MenuTareas);
+                ConfiguraOpcionesMenu(menuCambioEstado, IndiceSeleccionado);
+                menuCambioEstado.Show();
                         // Cleared after Show, before subscribing, so one handler is active per
                         // menu.
-                        ShUtils.ClearEventInvocations(menuAceptarRechazar, "MenuItemClick");
-                    menuAceptarRechazar.MenuItemClick += delegate (object s2, Android.Widget.PopupMenu.MenuItemClickEventArgs arg1)
+                        ShUtils.ClearEventInvocations(menuCambioEstado, "MenuItemClick");
+                    menuCambioEstado.MenuItemClick += delegate (object s2, Android.Widget.PopupMenu.MenuItemClickEventArgs arg1)
                    {
                        int order = arg1.Item.Order;
 
@@ -594,7 +594,7 @@ namespace MelmeVel.Pantallas
         /// <summary>
         /// Menu items are addressed by position, so this depends on the item order in MenuTareas.
         /// </summary>
-        private void ConfiguraOpcionesMenu(Android.Widget.PopupMenu menuAceptarRechazar, int indiceSeleccionado)
+        private void ConfiguraOpcionesMenu(Android.Widget.PopupMenu menuCambioEstado, int indiceSeleccionado)
         {
             Modelo.Salida.TareaCambioEstado objTareaMotivo = new Modelo.Salida.TareaCambioEstado();
 
@@ -604,13 +604,13 @@ namespace MelmeVel.Pantallas
             // Items 6 and 7 need both a task template and the checking setting.
             if (string.IsNullOrEmpty(objTarea.GuidPlantilla) || ! ShUtils.GetParametroBooleano(ShUtils.EnParametrosWap.ChekingActivo))
             {
-                menuAceptarRechazar.Menu.GetItem(6).SetVisible(false);
-                menuAceptarRechazar.Menu.GetItem(7).SetVisible(false);                
+                menuCambioEstado.Menu.GetItem(6).SetVisible(false);
+                menuCambioEstado.Menu.GetItem(7).SetVisible(false);                
             }
 
             if (! ShUtils.GetParametroBooleano(ShUtils.EnParametrosWap.CartaPorteGruas))
             {
-                menuAceptarRechazar.Menu.GetItem(8).SetVisible(false);                
+                menuCambioEstado.Menu.GetItem(8).SetVisible(false);                
             }
 
 
@@ -621,40 +621,40 @@ namespace MelmeVel.Pantallas
             // next item, and state 3 enables none of the first four.
             if (objTareaMotivo == null)
             {                   
-                menuAceptarRechazar.Menu.GetItem(0).SetEnabled(true);
-                menuAceptarRechazar.Menu.GetItem(1).SetEnabled(false);
-                menuAceptarRechazar.Menu.GetItem(2).SetEnabled(false);
-                menuAceptarRechazar.Menu.GetItem(3).SetEnabled(false);
+                menuCambioEstado.Menu.GetItem(0).SetEnabled(true);
+                menuCambioEstado.Menu.GetItem(1).SetEnabled(false);
+                menuCambioEstado.Menu.GetItem(2).SetEnabled(false);
+                menuCambioEstado.Menu.GetItem(3).SetEnabled(false);
             }
             else
             {                                    
                     if (objTareaMotivo.ESTADOACTUAL == (int)ShUtils.EstadoTarea.LlegadaAZona)
                     {                        
-                        menuAceptarRechazar.Menu.GetItem(0).SetEnabled(false);
-                        menuAceptarRechazar.Menu.GetItem(1).SetEnabled(true);
-                        menuAceptarRechazar.Menu.GetItem(2).SetEnabled(false);
-                        menuAceptarRechazar.Menu.GetItem(3).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(0).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(1).SetEnabled(true);
+                        menuCambioEstado.Menu.GetItem(2).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(3).SetEnabled(false);
                     }
                     if (objTareaMotivo.ESTADOACTUAL == (int)ShUtils.EstadoTarea.IniciadaCargaDescarga)
                     {
-                        menuAceptarRechazar.Menu.GetItem(0).SetEnabled(false);
-                        menuAceptarRechazar.Menu.GetItem(1).SetEnabled(false);
-                        menuAceptarRechazar.Menu.GetItem(2).SetEnabled(true);
-                        menuAceptarRechazar.Menu.GetItem(3).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(0).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(1).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(2).SetEnabled(true);
+                        menuCambioEstado.Menu.GetItem(3).SetEnabled(false);
                     }
                     if (objTareaMotivo.ESTADOACTUAL == (int)ShUtils.EstadoTarea.FinalizadaCargaDescarga)
                     {
-                        menuAceptarRechazar.Menu.GetItem(0).SetEnabled(false);
-                        menuAceptarRechazar.Menu.GetItem(1).SetEnabled(false);
-                        menuAceptarRechazar.Menu.GetItem(2).SetEnabled(false);
-                        menuAceptarRechazar.Menu.GetItem(3).SetEnabled(true);
+                        menuCambioEstado.Menu.GetItem(0).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(1).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(2).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(3).SetEnabled(true);
                     }
                     if (objTareaMotivo.ESTADOACTUAL == (int)ShUtils.EstadoTarea.SalidaDeZona)
                     {
-                        menuAceptarRechazar.Menu.GetItem(0).SetEnabled(false);
-                        menuAceptarRechazar.Menu.GetItem(1).SetEnabled(false);
-                        menuAceptarRechazar.Menu.GetItem(2).SetEnabled(false);
-                    menuAceptarRechazar.Menu.GetItem(3).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(0).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(1).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(2).SetEnabled(false);
+                    menuCambioEstado.Menu.GetItem(3).SetEnabled(false);
 
                 }
 
