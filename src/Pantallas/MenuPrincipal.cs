@@ -604,7 +604,7 @@ namespace MelmeVel.Pantallas
         /// </summary>
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
-            if (requestCode == 1001)
+            if (requestCode == Keys.Constante_Actualizar)
             {
                 if (resultCode == Result.Ok)
                 {

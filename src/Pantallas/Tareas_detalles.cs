@@ -33,8 +33,8 @@ namespace MelmeVel.Pantallas
                 ActionBar.SetDisplayUseLogoEnabled(true);
                 ActionBar.SetBackgroundDrawable(bgActionBar);
 
-                AddTab("General", 2130837555, new Tareas_detalles_general(numeroTarea));
-                AddTab("Mercancias", 2130837555, new Tareas_detalles_mercancias(numeroTarea));
+                AddTab("General", Resource.Drawable.iniciomapa, new Tareas_detalles_general(numeroTarea));
+                AddTab("Mercancias", Resource.Drawable.iniciomapa, new Tareas_detalles_mercancias(numeroTarea));
 
                 ShUtils.ConfiguraTitulo(this, "Detalle tarea");
                 return;
