@@ -209,7 +209,6 @@ namespace MelmeVel.Pantallas
                 {
                     BluetoothAdapter mBluetoothAdapter = BluetoothAdapter.DefaultAdapter;
 
-                    var vvv = mBluetoothAdapter.IsEnabled;
 
                     if (mBluetoothAdapter.State == State.Off) return false;
 

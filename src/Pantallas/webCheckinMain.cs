@@ -37,13 +37,12 @@ namespace MelmeVel.Pantallas
                 objServicio = objServicio.GetServicio(objTarea.idServicio);
 
 
-                int iChecking = objTarea.IDCHECKING;
 
                 CheckingParametros objParametros = new CheckingParametros()
                 {
                     GuidPlantilla = objTarea.GuidPlantilla,
                     KeySubEmpresa = ShUtils.GetKeySubEmpresa(),
-                    Paso = Convert.ToInt32(objTarea.IDCHECKING)
+                    Paso = objTarea.IDCHECKING
                 };
 
 
