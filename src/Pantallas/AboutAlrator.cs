@@ -33,12 +33,12 @@ namespace MelmeVel.Pantallas
 
             //Contexto
             ShUtils.QuitarBarraTitulo(this);
-            var activity = this.ApplicationContext;
+            var contexto = this.ApplicationContext;
             
             // VersionName is the readable version and VersionCode the integer build number; the
             // title joins them as code, then name.
-            var versionName = activity.PackageManager.GetPackageInfo(activity.PackageName, 0).VersionName;
-            var versionNumber = activity.PackageManager.GetPackageInfo(activity.PackageName, 0).VersionCode;
+            var versionName = contexto.PackageManager.GetPackageInfo(contexto.PackageName, 0).VersionName;
+            var versionNumber = contexto.PackageManager.GetPackageInfo(contexto.PackageName, 0).VersionCode;
 
             
             SetContentView(Resource.Layout.AboutDravinix);

@@ -48,21 +48,21 @@ namespace MelmeVel.Pantallas
 
             imgImagen.SetImageBitmap(bitmap);
 
-            var Titulovar = FindViewById<TextView>(Resource.Id.Imagenes_Zoom_Titulo);
+            var txtTitulo = FindViewById<TextView>(Resource.Id.Imagenes_Zoom_Titulo);
 
-            Titulovar.Text = Intent.GetStringExtra("Titulo");
+            txtTitulo.Text = Intent.GetStringExtra("Titulo");
 
-            var Fechavar = FindViewById<TextView>(Resource.Id.Imagenes_Zoom_Fecha);
+            var txtFecha = FindViewById<TextView>(Resource.Id.Imagenes_Zoom_Fecha);
 
-            Fechavar.Text = Intent.GetStringExtra("Fecha");
+            txtFecha.Text = Intent.GetStringExtra("Fecha");
 
-            var Transfervar = FindViewById<TextView>(Resource.Id.Imagenes_Zoom_Transferido);
+            var txtTransferido = FindViewById<TextView>(Resource.Id.Imagenes_Zoom_Transferido);
 
-            Transfervar.Text = Intent.GetStringExtra("Transferido");
+            txtTransferido.Text = Intent.GetStringExtra("Transferido");
 
             var btSalir = FindViewById<Button>(Resource.Id.Imagenes_Zoom_btContinuar);
 
-            btSalir.Click += Boton_Click;
+            btSalir.Click += btSalir_Click;
 
             // Clears only the local reference; the ImageView still holds the bitmap while it is on
             // screen.
@@ -70,7 +70,7 @@ namespace MelmeVel.Pantallas
 
         }
 
-        private void Boton_Click(object sender, EventArgs e)
+        private void btSalir_Click(object sender, EventArgs e)
         {
             Finish();
         }
