@@ -1679,8 +1679,8 @@ namespace MelmeVel
                                 unaTareaRetorno.GetTarea(idTarea);
                                 Clases.Negocios.TareasCambioEstado(
                                      idTarea,
-                                     CambioEstadoMultipleSeguroDialogo.getMyFecha() + " " + CambioEstadoMultipleSeguroDialogo.getMyHora(),
-                                     Convert.ToInt32(CambioEstadoMultipleSeguroDialogo.getMyKM()) ,
+                                     CambioEstadoMultipleSeguroDialogo.GetFecha() + " " + CambioEstadoMultipleSeguroDialogo.GetHora(),
+                                     Convert.ToInt32(CambioEstadoMultipleSeguroDialogo.GetKm()) ,
                                      accion);
                             });
                         }

@@ -33,12 +33,12 @@ namespace MelmeVel.Pantallas
 
             //Contexto
             ShUtils.QuitarBarraTitulo(this);
-            var activity = this.ApplicationContext;
+            var contexto = this.ApplicationContext;
             
             // VersionName is the readable version and VersionCode the integer build number; the
             // title joins them as code, then name.
-            var versionName = activity.PackageManager.GetPackageInfo(activity.PackageName, 0).VersionName;
-            var versionNumber = activity.PackageManager.GetPackageInfo(activity.PackageName, 0).VersionCode;
+            var versionName = contexto.PackageManager.GetPackageInfo(contexto.PackageName, 0).VersionName;
+            var versionNumber = contexto.PackageManager.GetPackageInfo(contexto.PackageName, 0).VersionCode;
 
             
             SetContentView(Resource.Layout.AboutDravinix);
@@ -51,7 +51,7 @@ namespace MelmeVel.Pantallas
 
 
             btweb.Click += Btweb_Click;
-            BtActualizar.Click += BtActualizar_Click1;
+            BtActualizar.Click += BtActualizar_Click;
             txtCabecera.LongClick += TxtCabecera_LongClick;
 
 
@@ -139,15 +139,15 @@ namespace MelmeVel.Pantallas
 
                 
 
-        private void BtActualizar_Click1(object sender, EventArgs e)
+        private void BtActualizar_Click(object sender, EventArgs e)
         {
 
 
             // ActionView with this address opens the store page in whatever app handles it, or in
             // a browser.
             Android.Net.Uri uri = Android.Net.Uri.Parse("https://play.google.com/store/apps/details?id=ags.melmevel.dravinix&hl=es");
-            Intent intentpdf = new Intent(Intent.ActionView, uri);
-            this.StartActivity(intentpdf);
+            Intent intent = new Intent(Intent.ActionView, uri);
+            this.StartActivity(intent);
 
 
 
@@ -159,8 +159,8 @@ namespace MelmeVel.Pantallas
            // This address uses plain http, so it opens in whatever app handles http links, usually
            // a browser.
            Android.Net.Uri uri = Android.Net.Uri.Parse("http://www.vendor.example/soluciones.php?view=mm");
-            Intent intentpdf = new Intent(Intent.ActionView, uri);
-            this.StartActivity(intentpdf);
+            Intent intent = new Intent(Intent.ActionView, uri);
+            this.StartActivity(intent);
 
            
 

@@ -43,8 +43,8 @@ namespace MelmeVel.Pantallas
         /// <summary>
         /// 0 and 0 means no origin known yet; AbrirMapa then looks one up.
         /// </summary>
-        double latitudeText;
-        double longitudeText;
+        double latitudeOrigen;
+        double longitudeOrigen;
         ImageButton btRuta, btTarea, btImagenes, btDetalles, btnincidencias;
         const string permission = Android.Manifest.Permission.AccessFineLocation;
 
@@ -414,23 +414,23 @@ namespace MelmeVel.Pantallas
                 string MAPS2 = "https://www.google.com/maps/dir/@latitudOrigen,@longitudOrigen/@latitudDestino,@longitudDestino";
                 // Origin order: the last GPS fix, then the last stored history entry, looked up
                 // again for each route.
-                latitudeText = longitudeText = 0;
-                if (latitudeText == 0 && longitudeText == 0)
+                latitudeOrigen = longitudeOrigen = 0;
+                if (latitudeOrigen == 0 && longitudeOrigen == 0)
                 {
                     Criteria crit = new Criteria();
                     string provider = locMgr.GetBestProvider(crit, false);                                        
                     Android.Locations.Location ubicacionActual = locMgr.GetLastKnownLocation(LocationManager.GpsProvider);
                     if (ubicacionActual != null)
                     {
-                        latitudeText = ubicacionActual.Latitude;
-                        longitudeText = ubicacionActual.Longitude;
+                        latitudeOrigen = ubicacionActual.Latitude;
+                        longitudeOrigen = ubicacionActual.Longitude;
                     }
                     else
                     {
                         Modelo.Salida.HistorialPosicionamiento objHistorial = new Modelo.Salida.HistorialPosicionamiento();
                         objHistorial = objHistorial.GetUltimo();
-                        latitudeText = objHistorial.Latitud;
-                        longitudeText = objHistorial.Longitud;
+                        latitudeOrigen = objHistorial.Latitud;
+                        longitudeOrigen = objHistorial.Longitud;
                     }
 
                 }
@@ -466,8 +466,8 @@ namespace MelmeVel.Pantallas
 
                 // ToString uses the device culture, so "," is changed back to "." as the URL
                 // expects.
-                MAPS2 = MAPS2.Replace("@latitudOrigen", latitudeText.ToString().Replace(",", "."));
-                MAPS2 = MAPS2.Replace("@longitudOrigen", longitudeText.ToString().Replace(",", "."));
+                MAPS2 = MAPS2.Replace("@latitudOrigen", latitudeOrigen.ToString().Replace(",", "."));
+                MAPS2 = MAPS2.Replace("@longitudOrigen", longitudeOrigen.ToString().Replace(",", "."));
 
                 MAPS2 = MAPS2.Replace("@latitudDestino", latitudeDestino.ToString().Replace(",", "."));
                 MAPS2 = MAPS2.Replace("@longitudDestino", longitudeDestino.ToString().Replace(",", "."));
@@ -495,24 +495,24 @@ namespace MelmeVel.Pantallas
         {
             try
             {
-                Android.Widget.PopupMenu menuAceptarRechazar = new Android.Widget.PopupMenu(this, btTarea);
+                Android.Widget.PopupMenu menuCambioEstado = new Android.Widget.PopupMenu(this, btTarea);
                 // Reflection on the private mPopup field forces menu icons to show; a platform
                 // without that field throws and the menu is not shown.
-                Java.Lang.Reflect.Field menuPopupWindow = menuAceptarRechazar.Class.GetDeclaredField("mPopup");
+                Java.Lang.Reflect.Field menuPopupWindow = menuCambioEstado.Class.GetDeclaredField("mPopup");
                 menuPopupWindow.Accessible = true;
-                Java.Lang.Object mPopup = menuPopupWindow.Get(menuAceptarRechazar);
+                Java.Lang.Object mPopup = menuPopupWindow.Get(menuCambioEstado);
                 mPopup.Class
                     .GetDeclaredMethod("setForceShowIcon", Java.Lang.Boolean.Type).Invoke(mPopup, true);
 
 
 
-                    menuAceptarRechazar.Inflate(Resource.Menu.MenuTareas);
-                ConfiguraOpcionesMenu(menuAceptarRechazar, IndiceSeleccionado);
-                menuAceptarRechazar.Show();
+                    menuCambioEstado.Inflate(Resource.Menu.MenuTareas);
+                ConfiguraOpcionesMenu(menuCambioEstado, IndiceSeleccionado);
+                menuCambioEstado.Show();
                         // Cleared after Show, before subscribing, so one handler is active per
                         // menu.
-                        ShUtils.ClearEventInvocations(menuAceptarRechazar, "MenuItemClick");
-                    menuAceptarRechazar.MenuItemClick += delegate (object s2, Android.Widget.PopupMenu.MenuItemClickEventArgs arg1)
+                        ShUtils.ClearEventInvocations(menuCambioEstado, "MenuItemClick");
+                    menuCambioEstado.MenuItemClick += delegate (object s2, Android.Widget.PopupMenu.MenuItemClickEventArgs arg1)
                    {
                        int order = arg1.Item.Order;
 
@@ -594,7 +594,7 @@ namespace MelmeVel.Pantallas
         /// <summary>
         /// Menu items are addressed by position, so this depends on the item order in MenuTareas.
         /// </summary>
-        private void ConfiguraOpcionesMenu(Android.Widget.PopupMenu menuAceptarRechazar, int indiceSeleccionado)
+        private void ConfiguraOpcionesMenu(Android.Widget.PopupMenu menuCambioEstado, int indiceSeleccionado)
         {
             Modelo.Salida.TareaCambioEstado objTareaMotivo = new Modelo.Salida.TareaCambioEstado();
 
@@ -604,13 +604,13 @@ namespace MelmeVel.Pantallas
             // Items 6 and 7 need both a task template and the checking setting.
             if (string.IsNullOrEmpty(objTarea.GuidPlantilla) || ! ShUtils.GetParametroBooleano(ShUtils.EnParametrosWap.CheckingActivo))
             {
-                menuAceptarRechazar.Menu.GetItem(6).SetVisible(false);
-                menuAceptarRechazar.Menu.GetItem(7).SetVisible(false);                
+                menuCambioEstado.Menu.GetItem(6).SetVisible(false);
+                menuCambioEstado.Menu.GetItem(7).SetVisible(false);                
             }
 
             if (! ShUtils.GetParametroBooleano(ShUtils.EnParametrosWap.CartaPorteGruas))
             {
-                menuAceptarRechazar.Menu.GetItem(8).SetVisible(false);                
+                menuCambioEstado.Menu.GetItem(8).SetVisible(false);                
             }
 
 
@@ -621,40 +621,40 @@ namespace MelmeVel.Pantallas
             // next item, and state 3 enables none of the first four.
             if (objTareaMotivo == null)
             {                   
-                menuAceptarRechazar.Menu.GetItem(0).SetEnabled(true);
-                menuAceptarRechazar.Menu.GetItem(1).SetEnabled(false);
-                menuAceptarRechazar.Menu.GetItem(2).SetEnabled(false);
-                menuAceptarRechazar.Menu.GetItem(3).SetEnabled(false);
+                menuCambioEstado.Menu.GetItem(0).SetEnabled(true);
+                menuCambioEstado.Menu.GetItem(1).SetEnabled(false);
+                menuCambioEstado.Menu.GetItem(2).SetEnabled(false);
+                menuCambioEstado.Menu.GetItem(3).SetEnabled(false);
             }
             else
             {                                    
-                    if (objTareaMotivo.ESTADOACTUAL == 0)
+                    if (objTareaMotivo.ESTADOACTUAL == (int)ShUtils.EstadoTarea.LlegadaAZona)
                     {                        
-                        menuAceptarRechazar.Menu.GetItem(0).SetEnabled(false);
-                        menuAceptarRechazar.Menu.GetItem(1).SetEnabled(true);
-                        menuAceptarRechazar.Menu.GetItem(2).SetEnabled(false);
-                        menuAceptarRechazar.Menu.GetItem(3).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(0).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(1).SetEnabled(true);
+                        menuCambioEstado.Menu.GetItem(2).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(3).SetEnabled(false);
                     }
-                    if (objTareaMotivo.ESTADOACTUAL == 1)
+                    if (objTareaMotivo.ESTADOACTUAL == (int)ShUtils.EstadoTarea.IniciadaCargaDescarga)
                     {
-                        menuAceptarRechazar.Menu.GetItem(0).SetEnabled(false);
-                        menuAceptarRechazar.Menu.GetItem(1).SetEnabled(false);
-                        menuAceptarRechazar.Menu.GetItem(2).SetEnabled(true);
-                        menuAceptarRechazar.Menu.GetItem(3).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(0).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(1).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(2).SetEnabled(true);
+                        menuCambioEstado.Menu.GetItem(3).SetEnabled(false);
                     }
-                    if (objTareaMotivo.ESTADOACTUAL == 2)
+                    if (objTareaMotivo.ESTADOACTUAL == (int)ShUtils.EstadoTarea.FinalizadaCargaDescarga)
                     {
-                        menuAceptarRechazar.Menu.GetItem(0).SetEnabled(false);
-                        menuAceptarRechazar.Menu.GetItem(1).SetEnabled(false);
-                        menuAceptarRechazar.Menu.GetItem(2).SetEnabled(false);
-                        menuAceptarRechazar.Menu.GetItem(3).SetEnabled(true);
+                        menuCambioEstado.Menu.GetItem(0).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(1).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(2).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(3).SetEnabled(true);
                     }
-                    if (objTareaMotivo.ESTADOACTUAL == 3)
+                    if (objTareaMotivo.ESTADOACTUAL == (int)ShUtils.EstadoTarea.SalidaDeZona)
                     {
-                        menuAceptarRechazar.Menu.GetItem(0).SetEnabled(false);
-                        menuAceptarRechazar.Menu.GetItem(1).SetEnabled(false);
-                        menuAceptarRechazar.Menu.GetItem(2).SetEnabled(false);
-                    menuAceptarRechazar.Menu.GetItem(3).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(0).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(1).SetEnabled(false);
+                        menuCambioEstado.Menu.GetItem(2).SetEnabled(false);
+                    menuCambioEstado.Menu.GetItem(3).SetEnabled(false);
 
                 }
 
