@@ -511,45 +511,45 @@ namespace MelmeVel.Clases
 		/// NuevoSN "S" creates a new incident; any other value reloads the incident by
 		/// NumeroIncidencia, which must then parse as an int.
 		/// </summary>
-		internal static void IncidenciasCrearOModificar(Incidencias objIndicencia, string NuevoSN, string NumeroIncidencia, int NumeroTarea, string TxtObservaciones, int CodigoSeleccionadoTipo, int IndiceSeleccionadoClase, string TxtFecha, string TxtHora, string TxtImporte)
+		internal static void IncidenciasCrearOModificar(Incidencias objIncidencia, string NuevoSN, string NumeroIncidencia, int NumeroTarea, string TxtObservaciones, int CodigoSeleccionadoTipo, int IndiceSeleccionadoClase, string TxtFecha, string TxtHora, string TxtImporte)
 		{
 			if (NuevoSN == "N")
             {
-				objIndicencia = objIndicencia.GetINCIDENCIA(Convert.ToInt32(NumeroIncidencia));
+				objIncidencia = objIncidencia.GetINCIDENCIA(Convert.ToInt32(NumeroIncidencia));
 			}
 			TipoIncidencia myTipoIncidencia = new TipoIncidencia();
 			TAREA myTarea = new TAREA();
 			ColasComunicaciones datos = new ColasComunicaciones();
 			myTipoIncidencia = myTipoIncidencia.GetElemento(CodigoSeleccionadoTipo);
 			myTarea = myTarea.GetTarea(NumeroTarea);
-			objIndicencia.EMPRESA = ShUtils.GetEmpresaActual("IncidenciasCrearOModificar");
-			objIndicencia.CODTAR = NumeroTarea;
-			objIndicencia.DESCRIPCION = TxtObservaciones;
-			objIndicencia.CODINDICENCIA = CodigoSeleccionadoTipo;
-			objIndicencia.ASOCIADAA = ShUtils.CargaClaseIncidencia(IndiceSeleccionadoClase).Descripcion;
-			objIndicencia.FECHA = ShUtils.NormalizarFechaHora(TxtFecha + " " + TxtHora);
+			objIncidencia.EMPRESA = ShUtils.GetEmpresaActual("IncidenciasCrearOModificar");
+			objIncidencia.CODTAR = NumeroTarea;
+			objIncidencia.DESCRIPCION = TxtObservaciones;
+			objIncidencia.CODINDICENCIA = CodigoSeleccionadoTipo;
+			objIncidencia.ASOCIADAA = ShUtils.CargaClaseIncidencia(IndiceSeleccionadoClase).Descripcion;
+			objIncidencia.FECHA = ShUtils.NormalizarFechaHora(TxtFecha + " " + TxtHora);
             // Only an empty string becomes "0"; null or blank input makes Convert throw.
             if (TxtImporte == "")
             {
                 TxtImporte = "0";
             }
 			// A comma is read as the decimal point, whatever the device's culture: "12,5" and "12.5" give 12.5.
-			objIndicencia.IMPORTE = Convert.ToDouble(TxtImporte.Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
-			objIndicencia.PROCESADO = false;
+			objIncidencia.IMPORTE = Convert.ToDouble(TxtImporte.Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
+			objIncidencia.PROCESADO = false;
 			IncidenciasInsertar datosWaf = new IncidenciasInsertar
 			{
-				CODTAR = objIndicencia.CODTAR,
-				SOBRE = objIndicencia.ASOCIADAA,
+				CODTAR = objIncidencia.CODTAR,
+				SOBRE = objIncidencia.ASOCIADAA,
 				CONCEPTO = myTipoIncidencia.NOMBRE,
-				FECHA = objIndicencia.FECHA,
-				IMPORTE = objIndicencia.IMPORTE,
-				OBSERVACIONES = objIndicencia.DESCRIPCION
+				FECHA = objIncidencia.FECHA,
+				IMPORTE = objIncidencia.IMPORTE,
+				OBSERVACIONES = objIncidencia.DESCRIPCION
 			};
 			datosWaf.KEYSUBEMPRESA = ShUtils.GetKeySubEmpresa();
 			datosWaf.TOKEN = ShUtils.GetToken();
 			datosWaf.IDLINCAR = myTarea.CODIGO;
 			datosWaf.ORDEN = myTarea.ORDEN;
-			datosWaf.IDINCIDENCIA = objIndicencia.IDINCIDENCIA;
+			datosWaf.IDINCIDENCIA = objIncidencia.IDINCIDENCIA;
 			if (NuevoSN=="S")
 			{
 				datosWaf.TIPOACCION = ColaMensajes.enTipoMensaje.IncidenciaNueva;
@@ -571,9 +571,9 @@ namespace MelmeVel.Clases
 				// For a new incident the local row is inserted first so its generated IDINCIDENCIA
 				// can go into the JSON, which is then serialised again. The message is queued only
 				// if the local insert succeeds.
-				if (objIndicencia.InsertarDatos(objIndicencia))
+				if (objIncidencia.InsertarDatos(objIncidencia))
 				{
-					datosWaf.IDINCIDENCIA = objIndicencia.IDINCIDENCIA;
+					datosWaf.IDINCIDENCIA = objIncidencia.IDINCIDENCIA;
 					json = JsonConvert.SerializeObject(datosWaf);
 					datos.MENSAJEJSON = json;
 					datos.InsertarDatos(datos);
@@ -585,7 +585,7 @@ namespace MelmeVel.Clases
 				datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.IncidenciaModificada;
 				if (datos.InsertarDatos(datos))
 				{
-					objIndicencia.Update(objIndicencia);
+					objIncidencia.Update(objIncidencia);
 				}
 			}
 			ForzarEnviar();
@@ -594,21 +594,21 @@ namespace MelmeVel.Clases
 		/// <summary>
 		/// The local incident is deleted only after the delete message is queued.
 		/// </summary>
-		internal static void IncidenciasEliminar(Incidencias objIndicencia)
+		internal static void IncidenciasEliminar(Incidencias objIncidencia)
 		{
 			TAREA myTarea = new TAREA();
-			myTarea = myTarea.GetTarea(objIndicencia.CODTAR);
+			myTarea = myTarea.GetTarea(objIncidencia.CODTAR);
 			ColasComunicaciones datos = new ColasComunicaciones();
 			IncidenciasEliminar datosWaf = new IncidenciasEliminar
 			{
-				CODINC = objIndicencia.IDINCIDENCIA,
-				CODTAR = objIndicencia.CODTAR,
+				CODINC = objIncidencia.IDINCIDENCIA,
+				CODTAR = objIncidencia.CODTAR,
 				KEYSUBEMPRESA = ShUtils.GetKeySubEmpresa(),
 				TOKEN = ShUtils.GetToken(),
 				TIPOACCION = ColaMensajes.enTipoMensaje.IncidenciaEliminada,
 				IDLINCAR = myTarea.CODIGO,
 				ORDEN = myTarea.ORDEN,
-				IDINCIDENCIA = objIndicencia.IDINCIDENCIA
+				IDINCIDENCIA = objIncidencia.IDINCIDENCIA
 			};
 			datos.EMPRESA = ShUtils.GetEmpresaActual("IncidenciasEliminar");
 			datos.ENTIDAD = Convert.ToInt32(ShUtils.Entidades.Incidencias);
@@ -620,7 +620,7 @@ namespace MelmeVel.Clases
 			datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.IncidenciaEliminada;
 			if (datos.InsertarDatos(datos))
 			{
-				objIndicencia.Delete(objIndicencia.IDINCIDENCIA);
+				objIncidencia.Delete(objIncidencia.IDINCIDENCIA);
 			}
 			ForzarEnviar();
 		}
