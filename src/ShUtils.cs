@@ -1192,25 +1192,25 @@ namespace MelmeVel
         {
             try
             {
-                var tarea = new Modelo.Salida.TiposGd();
+                var tiposGd = new Modelo.Salida.TiposGd();
                 // UsuarioValidado must be set before this call. A null user throws, and the catch
                 // turns that into false.
-                tarea = tarea.ObtenerRegistrosDesdeWeb(UsuarioValidado.Token,
+                tiposGd = tiposGd.ObtenerRegistrosDesdeWeb(UsuarioValidado.Token,
                                                     UsuarioValidado.Dominio,
                                                     FechaActualizacion);
-                bool fin1 = tarea != null;
+                bool fin1 = tiposGd != null;
 
 
 
-                var tareab = new Modelo.Salida.TiposIncidencia();
-                tareab.ObtenerRegistrosDesdeWeb(UsuarioValidado.Token,
+                var tiposIncidencia = new Modelo.Salida.TiposIncidencia();
+                tiposIncidencia.ObtenerRegistrosDesdeWeb(UsuarioValidado.Token,
                                                     UsuarioValidado.Dominio,
                                                     FechaActualizacion);
 
 
                 // This is true when the first download returned its types. The incident-type
                 // result is ignored.
-                return (fin1 && tarea != null);
+                return (fin1 && tiposGd != null);
             }
             catch (Exception ex)
             {
@@ -2093,11 +2093,11 @@ namespace MelmeVel
             }
         }
 
-        internal static void AlmacenarTokenPush(string v)
+        internal static void AlmacenarTokenPush(string token)
         {
             try
             {
-                Clases.Negocios.FCMRegistrarToken(v, false);
+                Clases.Negocios.FCMRegistrarToken(token, false);
             }
             catch (Exception ex)
             {

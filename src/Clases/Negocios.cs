@@ -272,7 +272,7 @@ namespace MelmeVel.Clases
                 datos.ENTIDAD = Convert.ToInt32(ShUtils.Entidades.ServicioRechazado);
                 datosWaf.TIPOACCION = ColaMensajes.enTipoMensaje.ServicioRechazado;
                 string json = JsonConvert.SerializeObject(datosWaf);
-                string json1 = JsonConvert.SerializeObject(datosePlanning);
+                string jsonPlanning = JsonConvert.SerializeObject(datosePlanning);
                 datos.MENSAJEJSON = json;
                 datos.RESPUESTAJSON = "";
                 datos.PROCESADO = false;
@@ -289,7 +289,7 @@ namespace MelmeVel.Clases
                 // if InsertarDatos creates a new row each time it is called.
                 datos.EMPRESA = ShUtils.GetEmpresaActual("ServicioRechazar");
                 datos.ENTIDAD = Convert.ToInt32(ShUtils.Entidades.ServicioDeletePlanning);
-                datos.MENSAJEJSON = json1;
+                datos.MENSAJEJSON = jsonPlanning;
                 datos.RESPUESTAJSON = "";
                 datos.PROCESADO = false;
                 datos.CLASEMENSAJE = (int)ColaMensajes.enTipoMensaje.ServicioDELETEPlanning;
